@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it adds nothing to the object it is attached to.
+/// </summary>
+public class WP8DebugLogToVS : MonoBehaviour
+{
+}
