@@ -1,0 +1,515 @@
+// Stand-in for the Unity 4 engine (UnityEngine.dll), which is absent here: renderers, materials,
+// meshes, textures, cameras, particles, audio, animation, colliders and text. Plain holders of what
+// the scripts set and read; nothing is drawn or heard. Playing sounds and animations run on Time.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Shader : Object
+	{
+		public static Shader Find (string name) { return new Shader { name = name }; }
+	}
+
+	public class Texture : Object
+	{
+		public int width, height;
+		public TextureWrapMode wrapMode;
+		public FilterMode filterMode;
+	}
+
+	public class Texture2D : Texture
+	{
+		public Texture2D (int width, int height) { this.width = width; this.height = height; }
+		public Texture2D (int width, int height, TextureFormat format, bool mipmap) : this (width, height) { }
+		public void SetPixel (int x, int y, Color c) { }
+		public void Apply () { }
+	}
+
+	public enum TextureWrapMode { Repeat, Clamp }
+	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+
+	public class Material : Object
+	{
+		public Shader shader;
+		public int renderQueue = 2000;
+		Dictionary<string, Color> colors = new Dictionary<string, Color> ();
+		Dictionary<string, float> floats = new Dictionary<string, float> ();
+		Dictionary<string, Texture> textures = new Dictionary<string, Texture> ();
+		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2> ();
+		Dictionary<string, Vector2> scales = new Dictionary<string, Vector2> ();
+
+		public Material (Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
+		public Material (Material source)
+		{
+			name = source.name;
+			shader = source.shader;
+			renderQueue = source.renderQueue;
+			colors = new Dictionary<string, Color> (source.colors);
+			floats = new Dictionary<string, float> (source.floats);
+			textures = new Dictionary<string, Texture> (source.textures);
+			offsets = new Dictionary<string, Vector2> (source.offsets);
+			scales = new Dictionary<string, Vector2> (source.scales);
+		}
+		static T Get<T> (Dictionary<string, T> d, string key, T fallback) { T v; return d.TryGetValue (key, out v) ? v : fallback; }
+		public Color color { get { return GetColor ("_Color"); } set { SetColor ("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture ("_MainTex"); } set { SetTexture ("_MainTex", value); } }
+		public Vector2 mainTextureOffset { get { return Get (offsets, "_MainTex", Vector2.zero); } set { offsets ["_MainTex"] = value; } }
+		public Vector2 mainTextureScale { get { return Get (scales, "_MainTex", Vector2.one); } set { scales ["_MainTex"] = value; } }
+		public Color GetColor (string p) { return Get (colors, p, Color.white); }
+		public void SetColor (string p, Color c) { colors [p] = c; }
+		public float GetFloat (string p) { return Get (floats, p, 0f); }
+		public void SetFloat (string p, float f) { floats [p] = f; }
+		public Texture GetTexture (string p) { return Get (textures, p, null); }
+		public void SetTexture (string p, Texture t) { textures [p] = t; }
+		public void SetTextureOffset (string p, Vector2 o) { offsets [p] = o; }
+		public void SetTextureScale (string p, Vector2 s) { scales [p] = s; }
+		public bool HasProperty (string p) { return true; }
+	}
+
+	public class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0];
+		public Vector3[] normals = new Vector3[0];
+		public Vector2[] uv = new Vector2[0];
+		public Color[] colors = new Color[0];
+		public int[] triangles = new int[0];
+		public Bounds bounds;
+		public void RecalculateBounds ()
+		{
+			if (vertices.Length == 0) {
+				bounds = new Bounds ();
+				return;
+			}
+			Bounds b = new Bounds (vertices [0], Vector3.zero);
+			foreach (Vector3 v in vertices)
+				b.Encapsulate (v);
+			bounds = b;
+		}
+		public void RecalculateNormals () { }
+		public void MarkDynamic () { }
+		public void Clear () { vertices = new Vector3[0]; triangles = new int[0]; }
+	}
+
+	public class MeshFilter : Component
+	{
+		public Mesh sharedMesh;
+		[NonSerialized] bool ownMesh;
+		public Mesh mesh {
+			get {
+				if (!ownMesh && sharedMesh != null) {
+					Mesh copy = new Mesh { name = sharedMesh.name, vertices = (Vector3[])sharedMesh.vertices.Clone (), normals = (Vector3[])sharedMesh.normals.Clone (),
+						uv = (Vector2[])sharedMesh.uv.Clone (), colors = (Color[])sharedMesh.colors.Clone (), triangles = (int[])sharedMesh.triangles.Clone (), bounds = sharedMesh.bounds };
+					sharedMesh = copy;
+				}
+				ownMesh = true;
+				return sharedMesh;
+			}
+			set { sharedMesh = value; ownMesh = true; }
+		}
+	}
+
+	public class Renderer : Component
+	{
+		public bool enabled = true;
+		public Material[] sharedMaterials = new Material[0];
+		public int sortingOrder;
+		public bool castShadows, receiveShadows;
+		[NonSerialized] bool ownMaterials;
+
+		public Material sharedMaterial {
+			get { return sharedMaterials.Length > 0 ? sharedMaterials [0] : null; }
+			set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials [0] = value; }
+		}
+		// Reading material or materials gives this renderer its own copies, as Unity does.
+		public Material[] materials {
+			get {
+				if (!ownMaterials) {
+					sharedMaterials = Array.ConvertAll (sharedMaterials, m => m == null ? null : new Material (m) { name = m.name + " (Instance)" });
+					ownMaterials = true;
+				}
+				return sharedMaterials;
+			}
+			set { sharedMaterials = value; ownMaterials = true; }
+		}
+		public Material material {
+			get { Material[] m = materials; return m.Length > 0 ? m [0] : null; }
+			set { sharedMaterial = value; ownMaterials = true; }
+		}
+		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		public Bounds bounds {
+			get {
+				MeshFilter f = GetComponent<MeshFilter> ();
+				Vector3 size = f != null && f.sharedMesh != null ? Vector3.Scale (f.sharedMesh.bounds.size, transform.lossyScale) : Vector3.zero;
+				return new Bounds (transform.position, size);
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+	public class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
+		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
+		public float depth;
+		public int cullingMask = -1;
+		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+		public Color backgroundColor;
+		public Rect rect = new Rect (0, 0, 1, 1);
+		[NonSerialized] internal int renders;
+
+		public static Camera main {
+			get {
+				foreach (Object o in Host.Find (typeof (Camera)))
+					if (((Camera)o).enabled && ((Camera)o).CompareTag ("MainCamera"))
+						return (Camera)o;
+				return null;
+			}
+		}
+		public Rect pixelRect {
+			get { return new Rect (rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
+			set { rect = new Rect (value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
+		}
+		public float aspect { get { Rect p = pixelRect; return p.height == 0 ? 1f : p.width / p.height; } }
+		// Draws nothing: there is no renderer here.
+		public void Render () { renders++; }
+
+		float HalfHeightAt (float distance)
+		{
+			return orthographic ? orthographicSize : distance * (float)Math.Tan (fieldOfView * 0.5f * Mathf.Deg2Rad);
+		}
+		public Vector3 ScreenToWorldPoint (Vector3 p)
+		{
+			Rect r = pixelRect;
+			float h = HalfHeightAt (p.z);
+			float nx = (p.x - r.x) / r.width * 2f - 1f, ny = (p.y - r.y) / r.height * 2f - 1f;
+			return transform.TransformPoint (new Vector3 (nx * h * aspect, ny * h, p.z));
+		}
+		public Vector3 WorldToScreenPoint (Vector3 p)
+		{
+			Vector3 local = Quaternion.Inverse (transform.rotation) * (p - transform.position);
+			Rect r = pixelRect;
+			float h = HalfHeightAt (local.z);
+			if (h == 0)
+				return new Vector3 (r.center.x, r.center.y, local.z);
+			return new Vector3 (r.x + (local.x / (h * aspect) + 1f) * 0.5f * r.width, r.y + (local.y / h + 1f) * 0.5f * r.height, local.z);
+		}
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool enableEmission = true;
+		public float emissionRate = 10f;
+		public float startLifetime = 5f, startSpeed = 5f, startSize = 1f;
+		public Color startColor = Color.white;
+		public bool loop = true;
+		public bool playOnAwake = true;
+		[NonSerialized] bool playing;
+		[NonSerialized] float lastEmit = -1f;
+		public int particleCount { get { return isPlaying || (Time.time - lastEmit < startLifetime && lastEmit >= 0) ? 1 : 0; } }
+		public bool isPlaying { get { return playing; } }
+		public bool isStopped { get { return !playing; } }
+		public void Play () { playing = true; }
+		public void Play (bool withChildren) { Play (); }
+		public void Stop () { playing = false; }
+		public void Stop (bool withChildren) { Stop (); }
+		public void Pause () { playing = false; }
+		public void Clear () { lastEmit = -1f; }
+		public void Clear (bool withChildren) { Clear (); }
+		public void Emit (int count) { lastEmit = Time.time; }
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get; private set; }
+		public int samples { get; private set; }
+		public int frequency { get; private set; }
+		public static AudioClip Create (string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
+		{
+			return new AudioClip { name = name, samples = lengthSamples, frequency = frequency, length = (float)lengthSamples / frequency };
+		}
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f, pitch = 1f;
+		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause;
+		public int priority = 128;
+		[NonSerialized] float startedAt = float.NegativeInfinity;
+		[NonSerialized] bool paused;
+		[NonSerialized] internal int oneShots;
+
+		public bool isPlaying {
+			get { return clip != null && !paused && (loop ? startedAt > float.NegativeInfinity : Time.time - startedAt < clip.length / Math.Max (pitch, 0.01f)); }
+		}
+		public float time {
+			get { return clip == null || startedAt == float.NegativeInfinity ? 0 : (Time.time - startedAt) * pitch % Math.Max (clip.length, 1e-6f); }
+			set { startedAt = Time.time - value / Math.Max (pitch, 0.01f); }
+		}
+		public void Play () { startedAt = Time.time; paused = false; }
+		public void Play (ulong delay) { Play (); }
+		public void Stop () { startedAt = float.NegativeInfinity; paused = false; }
+		public void Pause () { paused = true; }
+		public void PlayOneShot (AudioClip c) { oneShots++; }
+		public void PlayOneShot (AudioClip c, float volumeScale) { oneShots++; }
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class AudioLowPassFilter : Behaviour
+	{
+		public float cutoffFrequency = 5000f;
+		public float lowpassResonaceQ = 1f;
+	}
+
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public class AnimationClip : Object
+	{
+		public WrapMode wrapMode;
+		public float frameRate = 60f;
+		[NonSerialized] float lastKey;
+		public float length { get { return lastKey; } }
+		// Only the curve's last key time is kept: it gives the clip its length.
+		public void SetCurve (string relativePath, Type type, string propertyName, AnimationCurve curve)
+		{
+			if (curve != null && curve.length > 0)
+				lastKey = Math.Max (lastKey, curve [curve.length - 1].time);
+		}
+	}
+
+	[Serializable]
+	public class AnimationState
+	{
+		[NonSerialized] internal Animation owner;
+		[NonSerialized] internal float startedAt;
+		[NonSerialized] internal bool playing;
+		public AnimationClip clip;
+		public string name;
+		public float speed = 1f;
+		public float weight = 1f;
+		public int layer;
+		public bool enabled;
+		public WrapMode wrapMode;
+		public AnimationBlendMode blendMode;
+		public float length { get { return clip == null ? 0 : clip.length; } }
+		WrapMode Mode { get { return wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip.wrapMode; } }
+		public float time {
+			get { return playing ? (Time.time - startedAt) * speed : 0f; }
+			set { startedAt = Time.time - (speed == 0 ? 0 : value / speed); }
+		}
+		public float normalizedTime { get { return length == 0 ? 0 : time / length; } set { time = value * length; } }
+		internal bool Running {
+			get {
+				if (!playing)
+					return false;
+				WrapMode m = Mode;
+				if (m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever)
+					return true;
+				float t = time;
+				return speed >= 0 ? t < length : t > 0;
+			}
+		}
+	}
+
+	public class Animation : Behaviour, IEnumerable
+	{
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		public WrapMode wrapMode;
+		List<AnimationState> states = new List<AnimationState> ();
+
+		public AnimationState this [string name] { get { return states.Find (s => s.name == name); } }
+		public IEnumerator GetEnumerator () { return states.GetEnumerator (); }
+		public int GetClipCount () { return states.Count; }
+		public void AddClip (AnimationClip c, string name)
+		{
+			states.RemoveAll (s => s.name == name);
+			states.Add (new AnimationState { owner = this, clip = c, name = name });
+			if (clip == null)
+				clip = c;
+		}
+		public AnimationClip GetClip (string name) { AnimationState s = this [name]; return s == null ? null : s.clip; }
+		public bool isPlaying { get { return states.Exists (s => s.Running); } }
+		public bool IsPlaying (string name) { AnimationState s = this [name]; return s != null && s.Running; }
+		public bool Play () { return clip != null && Play (clip.name); }
+		public bool Play (PlayMode mode) { return Play (); }
+		public bool Play (string name)
+		{
+			AnimationState state = this [name];
+			if (state == null && clip != null && clip.name == name) {
+				AddClip (clip, name);
+				state = this [name];
+			}
+			if (state == null)
+				return false;
+			foreach (AnimationState s in states)
+				if (s != state && s.layer == state.layer)
+					s.playing = s.enabled = false;
+			state.owner = this;
+			state.playing = state.enabled = true;
+			state.startedAt = Time.time;
+			if (state.speed < 0)
+				state.time = state.length;
+			return true;
+		}
+		public bool Play (string name, PlayMode mode) { return Play (name); }
+		public void CrossFade (string name) { Play (name); }
+		public void CrossFade (string name, float fadeLength) { Play (name); }
+		public void Blend (string name) { Blend (name, 1f, 0.3f); }
+		public void Blend (string name, float targetWeight) { Blend (name, targetWeight, 0.3f); }
+		public void Blend (string name, float targetWeight, float fadeLength)
+		{
+			AnimationState state = this [name];
+			if (state == null)
+				return;
+			if (!state.playing) {
+				state.owner = this;
+				state.playing = state.enabled = true;
+				state.startedAt = Time.time;
+			}
+			state.weight = targetWeight;
+		}
+		public void Stop () { foreach (AnimationState s in states) s.playing = s.enabled = false; }
+		public void Stop (string name) { AnimationState s = this [name]; if (s != null) s.playing = s.enabled = false; }
+		public void Rewind () { foreach (AnimationState s in states) s.time = 0; }
+		public void Rewind (string name) { AnimationState s = this [name]; if (s != null) s.time = 0; }
+		public void Sample () { }
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public virtual Bounds bounds { get { return new Bounds (transform.position, Vector3.zero); } }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		public override Bounds bounds { get { return new Bounds (transform.TransformPoint (center), Vector3.Scale (size, transform.lossyScale)); } }
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center;
+		public float radius = 0.5f;
+		public override Bounds bounds {
+			get {
+				Vector3 s = transform.lossyScale;
+				float r = radius * Math.Max (Math.Abs (s.x), Math.Max (Math.Abs (s.y), Math.Abs (s.z)));
+				return new Bounds (transform.TransformPoint (center), Vector3.one * 2f * r);
+			}
+		}
+	}
+
+	public class Font : Object
+	{
+		public Material material;
+	}
+
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAlignment { Left, Center, Right }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Font font;
+		public int fontSize;
+		public float characterSize = 1f;
+		public Color color = Color.white;
+		public TextAnchor anchor;
+		public TextAlignment alignment;
+		public FontStyle fontStyle;
+	}
+
+	public class GUIText : Behaviour
+	{
+		public string text = "";
+		public Font font;
+		public int fontSize;
+		public Color color = Color.white;
+		public Vector2 pixelOffset;
+		public TextAnchor anchor;
+		public Material material;
+	}
+
+	public sealed class TextAsset : Object
+	{
+		public string text { get; internal set; }
+	}
+
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T> () where T : ScriptableObject, new() { return new T (); }
+	}
+
+	public struct LayerMask
+	{
+		static List<string> layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		public static int NameToLayer (string name)
+		{
+			int i = layers.IndexOf (name);
+			if (i >= 0)
+				return i;
+			// The project's own layers start at 8, as in Unity's Tags and Layers settings.
+			while (layers.Count < 8)
+				layers.Add ("");
+			layers.Add (name);
+			return layers.Count - 1;
+		}
+	}
+
+	public static class SystemInfo
+	{
+		public static string deviceModel { get { return "Stand-in"; } }
+		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
+		public static string operatingSystem { get { return Environment.OSVersion.ToString (); } }
+		public static int systemMemorySize { get { return 1024; } }
+	}
+
+	public static class Gizmos
+	{
+		public static void DrawIcon (Vector3 center, string name, bool allowScaling) { }
+	}
+
+	public static class Graphics
+	{
+		public static void DrawTexture (Rect screenRect, Texture texture, Material mat) { GUI.Record ("texture", screenRect, texture == null ? null : texture.name); }
+	}
+
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject (string className, params object[] args) { }
+		public void Call (string method, params object[] args) { }
+		public T Call<T> (string method, params object[] args) { return default (T); }
+		public T GetStatic<T> (string field) { return default (T); }
+		public void Dispose () { }
+	}
+
+	// There is no Java VM here: calls do nothing and answer defaults.
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass (string className) : base (className) { }
+		public void CallStatic (string method, params object[] args) { }
+		public T CallStatic<T> (string method, params object[] args) { return default (T); }
+	}
+}

@@ -1,0 +1,285 @@
+// Stand-in for the Unity 4 engine (UnityEngine.dll), which is absent here: the immediate-mode GUI.
+// Nothing is drawn; each Repaint records what it would draw (kind, screen rect, text or texture
+// name) for the host to read. Buttons answer the MouseUp inside their rect, once per click.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8, Used = 12, Ignore = 11 }
+
+	public class Event
+	{
+		internal Vector2 screenMouse;
+		public static Event current { get; internal set; }
+		public EventType type;
+		public Vector2 delta;
+		public int button;
+		public int clickCount;
+		public KeyCode keyCode;
+		public char character;
+		// Relative to the innermost group, as in Unity.
+		public Vector2 mousePosition { get { return screenMouse - GUI.Offset; } set { screenMouse = value + GUI.Offset; } }
+		public bool isMouse { get { return type <= EventType.MouseDrag; } }
+		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
+		public void Use () { type = EventType.Used; }
+	}
+
+	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
+	public enum TextClipping { Overflow, Clip }
+
+	public class GUIContent
+	{
+		public string text = "";
+		public Texture image;
+		public string tooltip = "";
+		public static GUIContent none { get { return new GUIContent (""); } }
+		public GUIContent () { }
+		public GUIContent (string text) { this.text = text ?? ""; }
+		public GUIContent (Texture image) { this.image = image; }
+		public GUIContent (string text, Texture image) { this.text = text ?? ""; this.image = image; }
+	}
+
+	[Serializable]
+	public class GUIStyleState
+	{
+		public Texture2D background;
+		public Color textColor = Color.black;
+	}
+
+	[Serializable]
+	public class GUIStyle
+	{
+		public string name = "";
+		public GUIStyleState normal = new GUIStyleState (), hover = new GUIStyleState (), active = new GUIStyleState (), focused = new GUIStyleState ();
+		public GUIStyleState onNormal = new GUIStyleState (), onHover = new GUIStyleState (), onActive = new GUIStyleState (), onFocused = new GUIStyleState ();
+		public RectOffset border = new RectOffset (), padding = new RectOffset (), margin = new RectOffset (), overflow = new RectOffset ();
+		public Font font;
+		public int fontSize;
+		public FontStyle fontStyle;
+		public TextAnchor alignment;
+		public bool wordWrap, richText = true, stretchWidth = true, stretchHeight;
+		public TextClipping clipping;
+		public ImagePosition imagePosition;
+		public Vector2 contentOffset;
+		public float fixedWidth, fixedHeight;
+
+		public GUIStyle () { }
+		public GUIStyle (GUIStyle other)
+		{
+			name = other.name;
+			normal = Copy (other.normal); hover = Copy (other.hover); active = Copy (other.active); focused = Copy (other.focused);
+			onNormal = Copy (other.onNormal); onHover = Copy (other.onHover); onActive = Copy (other.onActive); onFocused = Copy (other.onFocused);
+			border = Copy (other.border); padding = Copy (other.padding); margin = Copy (other.margin); overflow = Copy (other.overflow);
+			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
+			wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
+			clipping = other.clipping; imagePosition = other.imagePosition; contentOffset = other.contentOffset;
+			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
+		}
+		static GUIStyleState Copy (GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
+		static RectOffset Copy (RectOffset r) { return new RectOffset (r.left, r.right, r.top, r.bottom); }
+
+		public static GUIStyle none { get { return new GUIStyle { name = "none" }; } }
+		public static implicit operator GUIStyle (string name) { return GUI.skin.GetStyle (name); }
+
+		int Size { get { return fontSize > 0 ? fontSize : 14; } }
+		public float lineHeight { get { return (float)Math.Round (Size * 1.2f); } }
+		// Text is measured at half the font size a character: there are no glyphs here.
+		public Vector2 CalcSize (GUIContent content)
+		{
+			float w = 0;
+			string[] lines = content.text.Split ('\n');
+			foreach (string line in lines)
+				w = Math.Max (w, line.Length * Size * 0.5f);
+			if (content.image != null)
+				w += content.image.width;
+			return new Vector2 (w + padding.horizontal, lines.Length * lineHeight + padding.vertical);
+		}
+		public float CalcHeight (GUIContent content, float width)
+		{
+			float inner = Math.Max (1f, width - padding.horizontal);
+			int lines = 0;
+			foreach (string line in content.text.Split ('\n'))
+				lines += wordWrap ? Math.Max (1, (int)Math.Ceiling (line.Length * Size * 0.5f / inner)) : 1;
+			return lines * lineHeight + padding.vertical;
+		}
+	}
+
+	public class GUISkin : ScriptableObject
+	{
+		public Font font;
+		public GUIStyle box = new GUIStyle { name = "box" }, button = new GUIStyle { name = "button" }, label = new GUIStyle { name = "label" };
+		public GUIStyle textField = new GUIStyle { name = "textfield" }, window = new GUIStyle { name = "window" }, scrollView = new GUIStyle { name = "scrollview" };
+		public GUIStyle horizontalScrollbar = new GUIStyle { name = "horizontalscrollbar" }, verticalScrollbar = new GUIStyle { name = "verticalscrollbar" };
+		public GUIStyle[] customStyles = new GUIStyle[0];
+
+		public GUIStyle FindStyle (string styleName)
+		{
+			foreach (GUIStyle s in new[] { box, button, label, textField, window, scrollView, horizontalScrollbar, verticalScrollbar })
+				if (string.Equals (s.name, styleName, StringComparison.OrdinalIgnoreCase))
+					return s;
+			foreach (GUIStyle s in customStyles)
+				if (s != null && string.Equals (s.name, styleName, StringComparison.OrdinalIgnoreCase))
+					return s;
+			return null;
+		}
+		public GUIStyle GetStyle (string styleName)
+		{
+			GUIStyle s = FindStyle (styleName);
+			if (s == null) {
+				Debug.LogWarning ("Unable to find style '" + styleName + "' in skin '" + name + "'");
+				return GUIStyle.none;
+			}
+			return s;
+		}
+	}
+
+	public class GUI
+	{
+		static readonly GUISkin defaultSkin = new GUISkin { name = "default" };
+		static readonly List<Rect> groups = new List<Rect> ();
+		static GUISkin currentSkin;
+		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
+		public static bool enabled = true, changed;
+		public static int depth;
+		public static GUISkin skin { get { return currentSkin ?? defaultSkin; } set { currentSkin = value; } }
+
+		internal static Vector2 Offset {
+			get {
+				Vector2 o = Vector2.zero;
+				foreach (Rect r in groups)
+					o += r.position;
+				return o;
+			}
+		}
+		internal static void ResetState ()
+		{
+			color = backgroundColor = contentColor = Color.white;
+			enabled = true;
+			currentSkin = null;
+			groups.Clear ();
+		}
+		internal static Rect ToScreen (Rect r) { Vector2 o = Offset; return new Rect (r.x + o.x, r.y + o.y, r.width, r.height); }
+		internal static void Record (string kind, Rect screenRect, string content)
+		{
+			if (Event.current != null && Event.current.type == EventType.Repaint)
+				Host.Drawn.Add (new Host.DrawCall { kind = kind, rect = screenRect, content = content });
+		}
+		static void Draw (string kind, Rect position, GUIContent content, GUIStyle style)
+		{
+			if (Event.current == null || Event.current.type != EventType.Repaint)
+				return;
+			Rect r = ToScreen (position);
+			if (style != null && style.normal.background != null)
+				Record ("texture", r, style.normal.background.name);
+			if (content.image != null)
+				Record ("texture", r, content.image.name);
+			if (!string.IsNullOrEmpty (content.text))
+				Record (kind, r, content.text);
+		}
+
+		public static void Label (Rect position, string text) { Label (position, new GUIContent (text), skin.label); }
+		public static void Label (Rect position, string text, GUIStyle style) { Label (position, new GUIContent (text), style); }
+		public static void Label (Rect position, Texture image) { Label (position, new GUIContent (image), skin.label); }
+		public static void Label (Rect position, Texture image, GUIStyle style) { Label (position, new GUIContent (image), style); }
+		public static void Label (Rect position, GUIContent content) { Label (position, content, skin.label); }
+		public static void Label (Rect position, GUIContent content, GUIStyle style) { Draw ("label", position, content, style); }
+
+		public static void Box (Rect position, string text) { Box (position, new GUIContent (text), skin.box); }
+		public static void Box (Rect position, string text, GUIStyle style) { Box (position, new GUIContent (text), style); }
+		public static void Box (Rect position, Texture image) { Box (position, new GUIContent (image), skin.box); }
+		public static void Box (Rect position, GUIContent content, GUIStyle style) { Draw ("box", position, content, style); }
+
+		public static bool Button (Rect position, string text) { return Button (position, new GUIContent (text), skin.button); }
+		public static bool Button (Rect position, string text, GUIStyle style) { return Button (position, new GUIContent (text), style); }
+		public static bool Button (Rect position, Texture image) { return Button (position, new GUIContent (image), skin.button); }
+		public static bool Button (Rect position, Texture image, GUIStyle style) { return Button (position, new GUIContent (image), style); }
+		public static bool Button (Rect position, GUIContent content) { return Button (position, content, skin.button); }
+		public static bool Button (Rect position, GUIContent content, GUIStyle style)
+		{
+			Event e = Event.current;
+			if (e == null)
+				return false;
+			if (e.type == EventType.Repaint) {
+				Rect r = ToScreen (position);
+				Draw ("button", position, content, style);
+				if (string.IsNullOrEmpty (content.text) && content.image == null && (style == null || style.normal.background == null))
+					Record ("button", r, "");
+				return false;
+			}
+			if (!enabled || !position.Contains (e.mousePosition))
+				return false;
+			if (e.type == EventType.MouseDown) {
+				e.Use ();
+			} else if (e.type == EventType.MouseUp) {
+				e.Use ();
+				changed = true;
+				return true;
+			}
+			return false;
+		}
+
+		public static void DrawTexture (Rect position, Texture image) { DrawTexture (position, image, ScaleMode.StretchToFill, true, 0f); }
+		public static void DrawTexture (Rect position, Texture image, ScaleMode scaleMode) { DrawTexture (position, image, scaleMode, true, 0f); }
+		public static void DrawTexture (Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture (position, image, scaleMode, alphaBlend, 0f); }
+		public static void DrawTexture (Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
+		{
+			Record ("texture", ToScreen (position), image == null ? null : image.name);
+		}
+		public static void DrawTextureWithTexCoords (Rect position, Texture image, Rect texCoords) { DrawTexture (position, image); }
+		public static void DrawTextureWithTexCoords (Rect position, Texture image, Rect texCoords, bool alphaBlend) { DrawTexture (position, image); }
+
+		public static void BeginGroup (Rect position) { BeginGroup (position, GUIContent.none, GUIStyle.none); }
+		public static void BeginGroup (Rect position, GUIStyle style) { BeginGroup (position, GUIContent.none, style); }
+		public static void BeginGroup (Rect position, string text) { BeginGroup (position, new GUIContent (text), GUIStyle.none); }
+		public static void BeginGroup (Rect position, string text, GUIStyle style) { BeginGroup (position, new GUIContent (text), style); }
+		public static void BeginGroup (Rect position, Texture image) { BeginGroup (position, new GUIContent (image), GUIStyle.none); }
+		public static void BeginGroup (Rect position, GUIContent content, GUIStyle style)
+		{
+			Draw ("label", position, content, style);
+			groups.Add (position);
+		}
+		public static void EndGroup ()
+		{
+			if (groups.Count > 0)
+				groups.RemoveAt (groups.Count - 1);
+		}
+
+		public static Vector2 BeginScrollView (Rect position, Vector2 scrollPosition, Rect viewRect) { return BeginScrollView (position, scrollPosition, viewRect, false, false); }
+		public static Vector2 BeginScrollView (Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
+		{
+			groups.Add (new Rect (position.x - scrollPosition.x, position.y - scrollPosition.y, viewRect.width, viewRect.height));
+			return scrollPosition;
+		}
+		public static Vector2 BeginScrollView (Rect position, Vector2 scrollPosition, Rect viewRect, GUIStyle horizontalScrollbar, GUIStyle verticalScrollbar)
+		{
+			return BeginScrollView (position, scrollPosition, viewRect, false, false);
+		}
+		public static void EndScrollView () { EndGroup (); }
+	}
+
+	public sealed class GUILayoutOption
+	{
+	}
+
+	// Lays its labels out top-down from the group's origin.
+	public class GUILayout
+	{
+		static float y;
+		internal static void ResetState () { y = 0; }
+		public static void BeginVertical (params GUILayoutOption[] options) { }
+		public static void BeginVertical (GUIStyle style, params GUILayoutOption[] options) { }
+		public static void EndVertical () { }
+		public static void Label (string text, params GUILayoutOption[] options) { Label (text, GUI.skin.label, options); }
+		public static void Label (string text, GUIStyle style, params GUILayoutOption[] options)
+		{
+			GUIContent c = new GUIContent (text);
+			Vector2 size = style.CalcSize (c);
+			GUI.Label (new Rect (0, y, size.x, size.y), c, style);
+			y += size.y;
+		}
+		public static GUILayoutOption Width (float w) { return new GUILayoutOption (); }
+		public static GUILayoutOption Height (float h) { return new GUILayoutOption (); }
+	}
+}

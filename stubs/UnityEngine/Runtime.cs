@@ -1,0 +1,301 @@
+// Stand-in for the Unity 4 engine (UnityEngine.dll), which is absent here: time, application,
+// levels, player prefs, input, screen, resources and the log. The host (Host.cs) sets what a device
+// would give.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		internal static float scaledTime, unscaledTime, delta, unscaledDelta, levelLoadTime;
+		internal static int frames;
+		public static float time { get { return scaledTime; } }
+		public static float deltaTime { get { return delta; } }
+		public static float unscaledDeltaTime { get { return unscaledDelta; } }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static float timeSinceLevelLoad { get { return scaledTime - levelLoadTime; } }
+		public static float timeScale = 1f;
+		public static int frameCount { get { return frames; } }
+		public static float fixedDeltaTime = 0.02f;
+	}
+
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20 }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage
+	{
+		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
+		French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish,
+		Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal int level;
+		public float progress { get; internal set; }
+		public bool isDone { get; internal set; }
+		public bool allowSceneActivation = true;
+		public int priority;
+	}
+
+	public static class Application
+	{
+		public static RuntimePlatform platform { get { return Host.Platform; } }
+		public static SystemLanguage systemLanguage { get { return Host.Language; } }
+		public static NetworkReachability internetReachability { get { return Host.Reachability; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static int loadedLevel { get { return Host.LoadedLevel; } }
+		public static string loadedLevelName { get { return Host.LoadedLevelName; } }
+		public static int targetFrameRate = -1;
+		public static void OpenURL (string url) { Host.OpenedUrls.Add (url); Debug.Log ("OpenURL: " + url); }
+		public static void Quit () { Host.Quit (); }
+		public static void LoadLevel (int index) { Host.RequestLoad (index); }
+		public static AsyncOperation LoadLevelAsync (int index) { return Host.LoadAsync (index); }
+	}
+
+	// Kept in memory and written to one file (Host.PlayerPrefsPath) on Save and when the host stops,
+	// so a later start reads what an earlier one saved.
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, object> values;
+		static Dictionary<string, object> Values {
+			get {
+				if (values == null)
+					values = Load ();
+				return values;
+			}
+		}
+		internal static void Forget () { values = null; }
+
+		static Dictionary<string, object> Load ()
+		{
+			Dictionary<string, object> d = new Dictionary<string, object> ();
+			if (!File.Exists (Host.PlayerPrefsPath))
+				return d;
+			foreach (string line in File.ReadAllLines (Host.PlayerPrefsPath)) {
+				string[] parts = line.Split ('\t');
+				if (parts.Length != 3)
+					continue;
+				string key = Unescape (parts [1]), v = Unescape (parts [2]);
+				d [key] = parts [0] == "i" ? (object)int.Parse (v, CultureInfo.InvariantCulture) : parts [0] == "f" ? (object)float.Parse (v, CultureInfo.InvariantCulture) : v;
+			}
+			return d;
+		}
+		static string Escape (string s) { return s.Replace ("\\", "\\\\").Replace ("\t", "\\t").Replace ("\n", "\\n").Replace ("\r", "\\r"); }
+		static string Unescape (string s)
+		{
+			StringBuilder b = new StringBuilder ();
+			for (int i = 0; i < s.Length; i++) {
+				if (s [i] == '\\' && i + 1 < s.Length) {
+					char c = s [++i];
+					b.Append (c == 't' ? '\t' : c == 'n' ? '\n' : c == 'r' ? '\r' : c);
+				} else
+					b.Append (s [i]);
+			}
+			return b.ToString ();
+		}
+
+		public static void Save ()
+		{
+			if (values == null)
+				return;
+			StringBuilder b = new StringBuilder ();
+			foreach (KeyValuePair<string, object> kv in values) {
+				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
+				string v = kv.Value is float ? ((float)kv.Value).ToString ("R", CultureInfo.InvariantCulture) : Convert.ToString (kv.Value, CultureInfo.InvariantCulture);
+				b.Append (type).Append ('\t').Append (Escape (kv.Key)).Append ('\t').Append (Escape (v)).Append ('\n');
+			}
+			string dir = Path.GetDirectoryName (Path.GetFullPath (Host.PlayerPrefsPath));
+			Directory.CreateDirectory (dir);
+			File.WriteAllText (Host.PlayerPrefsPath, b.ToString ());
+		}
+
+		public static bool HasKey (string key) { return Values.ContainsKey (key); }
+		public static void DeleteKey (string key) { Values.Remove (key); }
+		public static void DeleteAll () { Values.Clear (); }
+		public static void SetInt (string key, int value) { Values [key] = value; }
+		public static void SetFloat (string key, float value) { Values [key] = value; }
+		public static void SetString (string key, string value) { Values [key] = value; }
+		public static int GetInt (string key) { return GetInt (key, 0); }
+		public static int GetInt (string key, int fallback) { object v; return Values.TryGetValue (key, out v) && v is int ? (int)v : fallback; }
+		public static float GetFloat (string key) { return GetFloat (key, 0f); }
+		public static float GetFloat (string key, float fallback) { object v; return Values.TryGetValue (key, out v) && v is float ? (float)v : fallback; }
+		public static string GetString (string key) { return GetString (key, ""); }
+		public static string GetString (string key, string fallback) { object v; return Values.TryGetValue (key, out v) && v is string ? (string)v : fallback; }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; internal set; }
+		public Vector2 position { get; internal set; }
+		public Vector2 deltaPosition { get; internal set; }
+		public float deltaTime { get; internal set; }
+		public int tapCount { get; internal set; }
+		public TouchPhase phase { get; internal set; }
+	}
+
+	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+
+	public static class Input
+	{
+		internal static Touch[] currentTouches = new Touch[0];
+		internal static HashSet<KeyCode> keysUp = new HashSet<KeyCode> (), keysDown = new HashSet<KeyCode> ();
+		internal static Vector3 mouse;
+		internal static bool mouseHeld, mouseDown, mouseUp;
+		public static Vector3 acceleration { get { return Host.Acceleration; } }
+		public static int touchCount { get { return currentTouches.Length; } }
+		public static Touch[] touches { get { return (Touch[])currentTouches.Clone (); } }
+		public static Touch GetTouch (int i) { return currentTouches [i]; }
+		public static bool multiTouchEnabled = true;
+		public static bool GetKeyUp (KeyCode key) { return keysUp.Contains (key); }
+		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains (key); }
+		public static Vector3 mousePosition { get { return mouse; } }
+		public static bool GetMouseButton (int button) { return button == 0 && mouseHeld; }
+		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown; }
+		public static bool GetMouseButtonUp (int button) { return button == 0 && mouseUp; }
+	}
+
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+
+	public static class Screen
+	{
+		public static int width { get { return Host.ScreenWidth; } }
+		public static int height { get { return Host.ScreenHeight; } }
+		public static float dpi { get { return Host.Dpi; } }
+		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
+		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait = true, autorotateToPortraitUpsideDown;
+		public static int sleepTimeout;
+	}
+
+	public static class Debug
+	{
+		public static void Log (object message) { Host.Log ("", message); }
+		public static void Log (object message, Object context) { Log (message); }
+		public static void LogWarning (object message) { Host.Log ("Warning: ", message); }
+		public static void LogWarning (object message, Object context) { LogWarning (message); }
+		public static void LogError (object message) { Host.Log ("Error: ", message); }
+		public static void LogError (object message, Object context) { LogError (message); }
+		public static void LogException (Exception e) { Host.Log ("Exception: ", e); }
+		public static void DrawLine (Vector3 a, Vector3 b, Color c) { }
+		public static void DrawRay (Vector3 a, Vector3 d, Color c) { }
+		public static bool isDebugBuild { get { return false; } }
+	}
+
+	// Loads from the folder Host.ResourcesPath: an image as a Texture2D named after its file, a
+	// .prefab (JSON: {"name", "components": {"Type": {"field": value}}}) as a prefab object whose
+	// components' serialized fields are filled by name, any other file as a TextAsset.
+	public static class Resources
+	{
+		static Dictionary<string, Object> loaded = new Dictionary<string, Object> ();
+
+		public static Object Load (string path) { return Load (path, typeof (Object)); }
+		public static Object Load (string path, Type type)
+		{
+			Object o;
+			if (loaded.TryGetValue (path, out o) && o && type.IsInstanceOfType (o))
+				return o;
+			string dir = Path.Combine (Host.ResourcesPath, Path.GetDirectoryName (path) ?? "");
+			if (!Directory.Exists (dir))
+				return null;
+			string name = Path.GetFileName (path);
+			foreach (string file in Directory.GetFiles (dir, name + ".*")) {
+				o = LoadFile (file, name);
+				if (o != null && type.IsInstanceOfType (o)) {
+					loaded [path] = o;
+					return o;
+				}
+			}
+			return null;
+		}
+		public static T Load<T> (string path) where T : Object { return (T)Load (path, typeof (T)); }
+		public static void UnloadAsset (Object o)
+		{
+			foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>> (loaded))
+				if (ReferenceEquals (kv.Value, o))
+					loaded.Remove (kv.Key);
+		}
+
+		static Object LoadFile (string file, string name)
+		{
+			string ext = Path.GetExtension (file).ToLowerInvariant ();
+			if (ext == ".png" || ext == ".jpg") {
+				byte[] data = File.ReadAllBytes (file);
+				int w = 0, h = 0;
+				if (ext == ".png" && data.Length >= 24) {
+					w = data [16] << 24 | data [17] << 16 | data [18] << 8 | data [19];
+					h = data [20] << 24 | data [21] << 16 | data [22] << 8 | data [23];
+				}
+				return new Texture2D (w, h) { name = name };
+			}
+			if (ext == ".prefab")
+				return LoadPrefab (file, name);
+			return new TextAsset { name = name, text = File.ReadAllText (file) };
+		}
+
+		static GameObject LoadPrefab (string file, string name)
+		{
+			using (JsonDocument doc = JsonDocument.Parse (File.ReadAllText (file))) {
+				JsonElement root = doc.RootElement;
+				JsonElement n;
+				GameObject go = Host.NewPrefab (root.TryGetProperty ("name", out n) ? n.GetString () : name);
+				JsonElement comps;
+				if (root.TryGetProperty ("components", out comps))
+					foreach (JsonProperty c in comps.EnumerateObject ()) {
+						Component component = Host.Attach (go, Host.TypeByName (c.Name), false);
+						Fill (component, c.Value);
+					}
+				return go;
+			}
+		}
+
+		static void Fill (object target, JsonElement json)
+		{
+			foreach (JsonProperty p in json.EnumerateObject ()) {
+				FieldInfo f = null;
+				for (Type t = target.GetType (); t != null && f == null; t = t.BaseType)
+					f = t.GetField (p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (f != null)
+					f.SetValue (target, Convert (p.Value, f.FieldType));
+			}
+		}
+
+		static object Convert (JsonElement v, Type type)
+		{
+			if (v.ValueKind == JsonValueKind.Null)
+				return null;
+			if (type == typeof (string))
+				return v.GetString ();
+			if (type == typeof (bool))
+				return v.GetBoolean ();
+			if (type.IsEnum)
+				return Enum.Parse (type, v.GetString ());
+			if (type.IsPrimitive)
+				return System.Convert.ChangeType (v.GetDouble (), type, CultureInfo.InvariantCulture);
+			if (type.IsArray) {
+				Array a = Array.CreateInstance (type.GetElementType (), v.GetArrayLength ());
+				int i = 0;
+				foreach (JsonElement e in v.EnumerateArray ())
+					a.SetValue (Convert (e, type.GetElementType ()), i++);
+				return a;
+			}
+			if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>)) {
+				System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance (type);
+				foreach (JsonElement e in v.EnumerateArray ())
+					list.Add (Convert (e, type.GetGenericArguments () [0]));
+				return list;
+			}
+			object o = RuntimeHelpers.GetUninitializedObject (type);
+			Fill (o, v);
+			return o;
+		}
+	}
+}
