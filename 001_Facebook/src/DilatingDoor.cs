@@ -60,7 +60,7 @@ public class DilatingDoor : TunnelElement
 		// The sound plays once per setup, when the door first passes the start distance.
 		if (transform.position.z < animationStartDistance && !isPlayingSound)
 		{
-		        SoundManager.Instance.PlaySound (dilatingDoorSound, false, 1f, (int)AudioChannel.TubeEffect);
+		        SoundManager.Instance.PlaySound (dilatingDoorSound, false, 1f, (int)SoundManager.Channel.TubeEffect);
 			isPlayingSound = true;
 		}
 		

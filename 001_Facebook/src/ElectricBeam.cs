@@ -73,7 +73,7 @@ public class ElectricBeam : InteractiveElement
 		
 		if (transform.position.z < 30f && !playingSound)
 		{
-			SoundManager.Instance.PlaySound(electricHummingSound, false, 1f, (int)AudioChannel.TubeEffect);
+			SoundManager.Instance.PlaySound(electricHummingSound, false, 1f, (int)SoundManager.Channel.TubeEffect);
 			playingSound = true;
 		}	
 		// The Lerp clamps once eTime times laneChangeSpeed reaches 1, so the move ends in the

@@ -153,6 +153,7 @@ public enum DBFlags
 [Flags]
 public enum Direction
 {
+	None = 0,
 	Left = 1 << 0,
 	Right = 1 << 1,
 	Up = 1 << 2,
@@ -219,7 +220,8 @@ public enum IntersectionType
 	Frontal = 8,
 	Sideways = 16,
 	Graze = 32,
-	FrontalSidewaysAndGraze = Frontal | Sideways | Graze
+	FrontalSidewaysAndGraze = Frontal | Sideways | Graze,
+	Wormhole = 64
 }
 
 [Flags]
@@ -312,7 +314,8 @@ public enum ScreenAspectRatio
 	AR9by16,
 	AR9by15,
 	AR10by16,
-	Unsupported
+	Unsupported,
+	AR3by5
 }
 
 public enum ShopState

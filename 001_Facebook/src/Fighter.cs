@@ -323,7 +323,7 @@ public class Fighter : MonoBehaviour {
 			foreach(PowerupPickup p in LevelManager.Instance.powerupPickups) {
 				if(p.sphereCollider.RayCast(oldPosition, 
 					movementTransform.position, direction,
-					distance, changeDirection) != IntersectionType.None) {
+					distance, changeDirection) != IntersectionType.NotColliding) {
 					GameManager.Instance.HandleCollision(p, 
 						IntersectionType.Frontal);
 				}	

@@ -130,7 +130,7 @@ public class GUI3DFormIngame : GUI3DForm
 
             backgroundObject.Color = currentPowerup.unlimited ? doublePowerMeterColor : GetPowerMeterColor(Mathf.Clamp01(currentPowerup.Steam));
             Texture icon = currentPowerup.icon;
-            if (currentPowerup.powerupType == Powerups.ScoreMultiplier)
+            if (currentPowerup.powerupType == Powerups.DoubleScore)
                 icon = multiplierIcons[gameDatabase.GetCondition(ConditionType.ScoreChaser) ? 1 : 0];
 
             if (!icon.Equals(foregroundObject.Texture))
@@ -156,7 +156,7 @@ public class GUI3DFormIngame : GUI3DForm
     {
         if (button.Rect.Contains(position))
         {
-            SoundManager.Instance.PlaySound(GUIManager.Instance.commonGUI.standardClick, false, 1f, SoundGroup.Interface);
+            SoundManager.Instance.PlaySound(GUIManager.Instance.commonGUI.standardClick, false, 1f, (int)SoundManager.Channel.Interface);
             GameManager.Instance.Pause();
         }
     }

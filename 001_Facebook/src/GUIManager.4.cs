@@ -186,7 +186,7 @@ public partial class GUIManager : MonoBehaviour
         }
     }
 
-    private void DrawBackground(Rect rect, bool dots)
+    private void DrawBackground(Rect rect, bool dots = false)
     {
         // The layout is only recomputed when a different rect is passed in, so repeated draws of
         // the same area reuse it.

@@ -125,7 +125,7 @@ public partial class GUIManager : MonoBehaviour {
                             logParams.Add("Boost", GameDatabase.Instance.ActiveBoosts[i].ToString());
                             logParams.Add("Price Type", priceManager.GetBoostPrices()[(int)GameDatabase.Instance.ActiveBoosts[i]] == 0 ? "Free" : "Paid");
                             FlurryManager.LogEvent("Boost bought", logParams);
-                            if (GameDatabase.Instance.ActiveBoosts[i] == BoostType.RepairDrone) {
+                            if (GameDatabase.Instance.ActiveBoosts[i] == BoostType.RepairDroid) {
                                 AchievementManager.Instance.HandleEvent(AchievementEventType.RepairDroidBought, 1);
                             }
                         }

@@ -96,9 +96,9 @@ public class InputManager : MonoBehaviour
 			
 			// The larger axis decides the direction; when both are equal it counts as vertical.
 			if ( Mathf.Abs(swipeDelta.x) > Mathf.Abs(swipeDelta.y) ) {
-				swipeDirection = (swipeDelta.x > 0 ) ? Direction.RIGHT : Direction.LEFT;			
+				swipeDirection = (swipeDelta.x > 0 ) ? Direction.Right : Direction.Left;			
 			} else {
-				swipeDirection = (swipeDelta.y > 0 ) ? Direction.TOP : Direction.BOTTOM;
+				swipeDirection = (swipeDelta.y > 0 ) ? Direction.Up : Direction.Down;
 			}
 			
 			GameManager.Instance.HandleSwipe (swipeDirection);

@@ -132,7 +132,7 @@ public static class SFTools
 	/// The rect is given in fractions of the screen width, e.g. x = 0.1 with a scale of 1 on a
 	/// 480-wide screen becomes 48 pixels.
 	/// </summary>
-	public static void ScaleAndRoundToPixels (ref Rect rect, float scaleFactor)
+	public static void ScaleAndRoundToPixels (ref Rect rect, float scaleFactor = 1f)
 	{
 		ScaleRect(ref rect, scaleFactor);
 		ScaleRect(ref rect, Screen.width);
@@ -223,7 +223,7 @@ public static class SFTools
 		return false;
 	}
 
-	public static bool Button(Rect position, string text, GUIStyle style, bool enabled)
+	public static bool Button(Rect position, string text, GUIStyle style, bool enabled = true)
 	{
 		if (enabled)
 			return GUI.Button(position, text, style);

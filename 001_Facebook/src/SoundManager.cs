@@ -8,6 +8,9 @@ public class SoundManager : MonoBehaviour
 
 	public static SoundManager Instance { get { return instance; } }
 
+	// Priorities handed to AudioSource.priority, as PlaySound's default of 128.
+	public enum Channel { Interface = 128, TubeEffect = 128 }
+
 	/// <summary>
 	/// The most recently woken instance becomes the shared one.
 	/// </summary>
@@ -27,7 +30,7 @@ public class SoundManager : MonoBehaviour
 		AudioListener.volume = enabled ? 100 : 0;
 	}
 	
-	public AudioSource PlaySound(AudioClip sound, bool loop, float pitch = 1, int priority = 128)
+	public AudioSource PlaySound(AudioClip sound, bool loop = false, float pitch = 1, int priority = 128)
 	{
 		if (sound == null)
 		{

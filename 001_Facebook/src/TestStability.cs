@@ -62,7 +62,7 @@ public class TestStability : MonoBehaviour
 			yield return null;
 		}
 		CharacterManager.Instance.ShowLandingGear( true );
-		SoundManager.Instance.PlaySound( GUIManager.Instance.commonGUI.standardClick, false, 1f,(int)AudioChannel.GUI );
+		SoundManager.Instance.PlaySound( GUIManager.Instance.commonGUI.standardClick, false, 1f,(int)SoundManager.Channel.Interface );
 		GameManager.Instance.ChangeState(State.Countdown);
 
 		yield return new WaitForSeconds(3);
@@ -71,7 +71,7 @@ public class TestStability : MonoBehaviour
 		while (Time.realtimeSinceStartup - t < 2f) {
 			yield return null;
 		}
-		SoundManager.Instance.PlaySound( GUIManager.Instance.commonGUI.closeClick, false, 1f, (int)AudioChannel.GUI );
+		SoundManager.Instance.PlaySound( GUIManager.Instance.commonGUI.closeClick, false, 1f, (int)SoundManager.Channel.Interface );
 		
 		GameDatabase.Instance.ResetActiveBoosts();
 		CharacterManager.Instance.ShowLandingGear(true);
