@@ -66,6 +66,7 @@ namespace UnityEngine
 		public void SetTexture (string p, Texture t) { textures [p] = t; }
 		public void SetTextureOffset (string p, Vector2 o) { offsets [p] = o; }
 		public void SetTextureScale (string p, Vector2 s) { scales [p] = s; }
+		public void SetVector (string p, Vector4 v) { colors [p] = new Color (v.x, v.y, v.z, v.w); }
 		public bool HasProperty (string p) { return true; }
 	}
 
@@ -163,6 +164,8 @@ namespace UnityEngine
 		public float depth;
 		public int cullingMask = -1;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
+		public int eventMask = -1;
+		[NonSerialized] float fixedAspect;
 		public Color backgroundColor;
 		public Rect rect = new Rect (0, 0, 1, 1);
 		[NonSerialized] internal int renders;
@@ -179,7 +182,10 @@ namespace UnityEngine
 			get { return new Rect (rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); }
 			set { rect = new Rect (value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
 		}
-		public float aspect { get { Rect p = pixelRect; return p.height == 0 ? 1f : p.width / p.height; } }
+		public float aspect {
+			get { Rect p = pixelRect; return fixedAspect > 0 ? fixedAspect : p.height == 0 ? 1f : p.width / p.height; }
+			set { fixedAspect = value; }
+		}
 		// Draws nothing: there is no renderer here.
 		public void Render () { renders++; }
 

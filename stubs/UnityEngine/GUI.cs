@@ -96,6 +96,28 @@ namespace UnityEngine
 				w += content.image.width;
 			return new Vector2 (w + padding.horizontal, lines.Length * lineHeight + padding.vertical);
 		}
+		public void CalcMinMaxWidth (GUIContent content, out float minWidth, out float maxWidth)
+		{
+			maxWidth = CalcSize (content).x;
+			float longestWord = 0;
+			foreach (string word in content.text.Split (' ', '\n'))
+				longestWord = Math.Max (longestWord, word.Length * Size * 0.5f);
+			minWidth = wordWrap ? longestWord + padding.horizontal : maxWidth;
+		}
+		// Where the text's character at index stands, measured as CalcSize measures.
+		public Vector2 GetCursorPixelPosition (Rect position, GUIContent content, int cursorStringIndex)
+		{
+			string before = content.text.Substring (0, Math.Min (cursorStringIndex, content.text.Length));
+			int line = before.Split ('\n').Length - 1;
+			int column = before.Length - before.LastIndexOf ('\n') - 1;
+			string[] lines = content.text.Split ('\n');
+			float lineWidth = lines [line].Length * Size * 0.5f, inner = position.width - padding.horizontal;
+			float x = alignment == TextAnchor.UpperCenter || alignment == TextAnchor.MiddleCenter || alignment == TextAnchor.LowerCenter ? (inner - lineWidth) / 2f
+				: alignment == TextAnchor.UpperRight || alignment == TextAnchor.MiddleRight || alignment == TextAnchor.LowerRight ? inner - lineWidth : 0f;
+			return new Vector2 (position.x + padding.left + x + column * Size * 0.5f, position.y + padding.top + line * lineHeight);
+		}
+		public void Draw (Rect position, string text, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { Draw (position, new GUIContent (text), isHover, isActive, on, hasKeyboardFocus); }
+		public void Draw (Rect position, GUIContent content, bool isHover, bool isActive, bool on, bool hasKeyboardFocus) { GUI.Label (position, content, this); }
 		public float CalcHeight (GUIContent content, float width)
 		{
 			float inner = Math.Max (1f, width - padding.horizontal);

@@ -94,6 +94,7 @@ namespace UnityEngine
 		public static Vector4 operator * (Vector4 a, float d) { return new Vector4 (a.x * d, a.y * d, a.z * d, a.w * d); }
 		public static Vector4 operator + (Vector4 a, Vector4 b) { return new Vector4 (a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
 		public static implicit operator Vector4 (Vector3 v) { return new Vector4 (v.x, v.y, v.z, 0); }
+		public static implicit operator Vector4 (Vector2 v) { return new Vector4 (v.x, v.y, 0, 0); }
 		public static implicit operator Vector3 (Vector4 v) { return new Vector3 (v.x, v.y, v.z); }
 		public override string ToString () { return string.Format ("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
@@ -235,6 +236,7 @@ namespace UnityEngine
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Max (params float[] values) { float m = values [0]; foreach (float v in values) m = Math.Max (m, v); return m; }
+		public static float Min (params float[] values) { float m = values [0]; foreach (float v in values) m = Math.Min (m, v); return m; }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
 		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Round (float f) { return (float)Math.Round (f); }
@@ -287,6 +289,7 @@ namespace UnityEngine
 	{
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect (Rect source) : this (source.x, source.y, source.width, source.height) { }
 		public float xMin { get { return x; } set { width += x - value; x = value; } }
 		public float yMin { get { return y; } set { height += y - value; y = value; } }
 		public float xMax { get { return x + width; } set { width = value - x; } }

@@ -223,6 +223,7 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
+		public bool useGUILayout = true;
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine (this, routine, null); }
 		public Coroutine StartCoroutine (string methodName) { return StartCoroutine (methodName, null); }
 		public Coroutine StartCoroutine (string methodName, object value)
@@ -342,6 +343,7 @@ namespace UnityEngine
 			return new Vector3 (Div (v.x, localScale.x), Div (v.y, localScale.y), Div (v.z, localScale.z));
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
+		public Vector3 TransformDirection (float x, float y, float z) { return rotation * new Vector3 (x, y, z); }
 		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
 		public void Translate (Vector3 d) { position += rotation * d; }
@@ -349,6 +351,7 @@ namespace UnityEngine
 		public void Translate (Vector3 d, Space space) { position += space == Space.World ? d : rotation * d; }
 		public void Rotate (Vector3 euler) { localRotation = localRotation * Quaternion.Euler (euler); }
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
+		public void Rotate (float x, float y, float z, Space space) { Rotate (new Vector3 (x, y, z), space); }
 		public void Rotate (Vector3 euler, Space space)
 		{
 			if (space == Space.Self)
