@@ -225,9 +225,9 @@ namespace UnityEngine
 				return false;
 			if (e.type == EventType.Repaint) {
 				Rect r = ToScreen (position);
-				Draw ("button", position, content, style);
-				if (string.IsNullOrEmpty (content.text) && content.image == null && (style == null || style.normal.background == null))
-					Record ("button", r, "");
+				if (style != null && style.normal.background != null)
+					Record ("texture", r, style.normal.background.name);
+				Record ("button", r, !string.IsNullOrEmpty (content.text) ? content.text : content.image != null ? content.image.name : "");
 				return false;
 			}
 			if (!enabled || !position.Contains (e.mousePosition))

@@ -84,7 +84,7 @@ namespace UnityEngine
 				LoadedLevelName = levels [index].Key;
 				Time.levelLoadTime = Time.scaledTime;
 				foreach (Component c in wake)
-					if (c && !c.awoken && c.gameObject.activeInHierarchy)
+					if (c && !c.awoken && c.gameObject.activeInHierarchy && !c.gameObject.isPrefab)
 						Wake (c);
 				foreach (MonoBehaviour b in behaviours.ToArray ())
 					if (b && b.awoken)
@@ -238,6 +238,19 @@ namespace UnityEngine
 			inputQueue.Enqueue (s);
 		}
 
+		// The 3D texts a camera would show: active TextMeshes whose renderer is on.
+		public static List<string> VisibleTexts ()
+		{
+			List<string> texts = new List<string> ();
+			foreach (Object o in Find (typeof (TextMesh))) {
+				TextMesh t = (TextMesh)o;
+				Renderer r = t.GetComponent<Renderer> ();
+				if ((r == null || r.enabled) && !string.IsNullOrEmpty (t.text))
+					texts.Add (t.name + ": " + t.text);
+			}
+			return texts;
+		}
+
 		public static bool InputPending { get { return inputQueue.Count > 0; } }
 
 		public static void ApplicationPause (bool paused)
@@ -389,8 +402,11 @@ namespace UnityEngine
 				foreach (Transform child in go.transform)
 					DestroyNow (child.gameObject);
 				bool active = go.activeInHierarchy;
+				// Every script hears OnDisable and OnDestroy while its siblings still exist.
 				foreach (Component c in go.components.ToArray ())
-					DestroyComponent (c, active);
+					Notify (c, active);
+				foreach (Component c in go.components.ToArray ())
+					DestroyComponent (c, false);
 				go.destroyed = true;
 				if (go.transform.parentTransform != null)
 					go.transform.parentTransform.children.Remove (go.transform);
@@ -401,14 +417,21 @@ namespace UnityEngine
 				o.destroyed = true;
 		}
 
+		static void Notify (Component c, bool active)
+		{
+			if (c.destroyed || !c.awoken)
+				return;
+			if (active && c is Behaviour && ((Behaviour)c).enabled)
+				Send (c, "OnDisable");
+			Send (c, "OnDestroy");
+			c.awoken = false;
+		}
+
 		static void DestroyComponent (Component c, bool active)
 		{
 			if (c.destroyed)
 				return;
-			if (c.awoken && active && c is Behaviour && ((Behaviour)c).enabled)
-				Send (c, "OnDisable");
-			if (c.awoken)
-				Send (c, "OnDestroy");
+			Notify (c, active);
 			if (c is MonoBehaviour) {
 				StopCoroutines ((MonoBehaviour)c, null);
 				behaviours.Remove ((MonoBehaviour)c);

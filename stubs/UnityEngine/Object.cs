@@ -64,7 +64,13 @@ namespace UnityEngine
 			return null;
 		}
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
-		public static Object[] FindObjectsOfType (Type type) { return new List<Object> (Host.Find (type)).ToArray (); }
+		public static Object[] FindObjectsOfType (Type type)
+		{
+			List<Object> found = new List<Object> (Host.Find (type));
+			Object[] result = (Object[])Array.CreateInstance (type, found.Count);
+			found.CopyTo (result);
+			return result;
+		}
 		public static T[] FindObjectsOfType<T> () where T : Object { return new List<Object> (Host.Find (typeof (T))).ConvertAll (o => (T)o).ToArray (); }
 	}
 

@@ -274,6 +274,9 @@ namespace UnityEngine
 				return null;
 			if (type == typeof (string))
 				return v.GetString ();
+			// An asset is named by a string: a resource of that path, or a blank placeholder.
+			if (typeof (Texture2D).IsAssignableFrom (type))
+				return Load (v.GetString (), typeof (Texture2D)) ?? new Texture2D (1, 1) { name = v.GetString () };
 			if (type == typeof (bool))
 				return v.GetBoolean ();
 			if (type.IsEnum)
