@@ -136,7 +136,7 @@ static partial class Scenes
 		o.GetComponent<MeshRenderer> ().sharedMaterial = m;
 		o.normalizedRect = NextCell ();
 		if (o is GUI3DLabel)
-			Add<TextMesh> ("Text", o.transform).gameObject.AddComponent<MeshRenderer> ();
+			Add<TextMesh> (name + "Text", o.transform).gameObject.AddComponent<MeshRenderer> ().sharedMaterial = new Material ((Shader)null) { name = name + "Text" };
 		return o;
 	}
 

@@ -109,6 +109,7 @@ static partial class Scenes
 		}
 		ElectricBeam beam = Element<ElectricBeam> ("Beam", segment.transform, new Vector3 (0, -1, 35), ElementType.EletricBeam);
 		BoxCollider (beam, new Vector3 (3, 0.2f, 0.2f));
+		beam.lightningMesh = new Mesh { name = "Lightning", vertices = new Vector3[20], colors = new Color[20] };
 		return segment;
 	}
 

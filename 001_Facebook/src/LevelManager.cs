@@ -60,11 +60,13 @@ public class LevelManager : MonoBehaviour
 
 		foreach (TubeSegment segment in activeSegments) {
 			segment.transform.position += Vector3.back * moveDelta;
-			bool settingUp = segment.State == NewSegmentState.Setup;
+			NewSegmentState stage = segment.State;
 			segment.DoUpdate();
-			if (settingUp && !joyRiding && Random.value < powerupChance) {
+			if (stage == NewSegmentState.Setup && !joyRiding && Random.value < powerupChance) {
 				SpawnPowerup(segment);
 			}
+			// A section's colliders count once it is set up; by then they have started.
+			collidersChanged |= stage == NewSegmentState.LateSetup;
 		}
 
 		while (activeSegments.Count > 0 && activeSegments[0].transform.position.z + activeSegments[0].length < -recycleDistance) {
@@ -95,7 +97,8 @@ public class LevelManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Group 0 holds the tunnel's colliders, group 1 the joy ride trail's while it is on.
+	/// Group 0 holds the colliders of the tunnel's set-up sections, group 1 the joy ride trail's
+	/// while it is on.
 	/// </summary>
 	public List<TunnelElementCollider> GetLevelColliders(int group) {
 		if (group == 1) {
@@ -111,7 +114,9 @@ public class LevelManager : MonoBehaviour
 			collidersChanged = false;
 			tunnelColliders.Clear();
 			foreach (TubeSegment segment in activeSegments) {
-				tunnelColliders.AddRange(segment.GetComponentsInChildren<TunnelElementCollider>());
+				if (segment.State == NewSegmentState.Done) {
+					tunnelColliders.AddRange(segment.GetComponentsInChildren<TunnelElementCollider>());
+				}
 			}
 		}
 		return tunnelColliders;

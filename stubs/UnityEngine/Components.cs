@@ -70,28 +70,33 @@ namespace UnityEngine
 		public bool HasProperty (string p) { return true; }
 	}
 
+	// As in Unity, the arrays are copied in and out, so a mesh's data changes only when assigned.
 	public class Mesh : Object
 	{
-		public Vector3[] vertices = new Vector3[0];
-		public Vector3[] normals = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
-		public Color[] colors = new Color[0];
-		public int[] triangles = new int[0];
+		Vector3[] vertexArray = new Vector3[0], normalArray = new Vector3[0];
+		Vector2[] uvArray = new Vector2[0];
+		Color[] colorArray = new Color[0];
+		int[] triangleArray = new int[0];
+		public Vector3[] vertices { get { return (Vector3[])vertexArray.Clone (); } set { vertexArray = (Vector3[])value.Clone (); } }
+		public Vector3[] normals { get { return (Vector3[])normalArray.Clone (); } set { normalArray = (Vector3[])value.Clone (); } }
+		public Vector2[] uv { get { return (Vector2[])uvArray.Clone (); } set { uvArray = (Vector2[])value.Clone (); } }
+		public Color[] colors { get { return (Color[])colorArray.Clone (); } set { colorArray = (Color[])value.Clone (); } }
+		public int[] triangles { get { return (int[])triangleArray.Clone (); } set { triangleArray = (int[])value.Clone (); } }
 		public Bounds bounds;
 		public void RecalculateBounds ()
 		{
-			if (vertices.Length == 0) {
+			if (vertexArray.Length == 0) {
 				bounds = new Bounds ();
 				return;
 			}
-			Bounds b = new Bounds (vertices [0], Vector3.zero);
-			foreach (Vector3 v in vertices)
+			Bounds b = new Bounds (vertexArray [0], Vector3.zero);
+			foreach (Vector3 v in vertexArray)
 				b.Encapsulate (v);
 			bounds = b;
 		}
 		public void RecalculateNormals () { }
 		public void MarkDynamic () { }
-		public void Clear () { vertices = new Vector3[0]; triangles = new int[0]; }
+		public void Clear () { vertexArray = new Vector3[0]; triangleArray = new int[0]; }
 	}
 
 	public class MeshFilter : Component
@@ -101,8 +106,8 @@ namespace UnityEngine
 		public Mesh mesh {
 			get {
 				if (!ownMesh && sharedMesh != null) {
-					Mesh copy = new Mesh { name = sharedMesh.name, vertices = (Vector3[])sharedMesh.vertices.Clone (), normals = (Vector3[])sharedMesh.normals.Clone (),
-						uv = (Vector2[])sharedMesh.uv.Clone (), colors = (Color[])sharedMesh.colors.Clone (), triangles = (int[])sharedMesh.triangles.Clone (), bounds = sharedMesh.bounds };
+					Mesh copy = new Mesh { name = sharedMesh.name, vertices = sharedMesh.vertices, normals = sharedMesh.normals,
+						uv = sharedMesh.uv, colors = sharedMesh.colors, triangles = sharedMesh.triangles, bounds = sharedMesh.bounds };
 					sharedMesh = copy;
 				}
 				ownMesh = true;
