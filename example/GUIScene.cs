@@ -114,6 +114,7 @@ static partial class Scenes
 		gui.messageGUI = new GUIManager.MessageGUIVariables { messageRect = new Rect (0, 0.02f, 0.9f, 0.1f), messageAnimationLength = 2f, missionAnimationLength = 2f };
 		GUI3DFormIngame ingame = Add<GUI3DFormIngame> ("Ingame3DGui", gui.transform);
 		ingame.button = Gui3D<GUI3DObject> ("PauseButton", ingame.transform);
+		ingame.button.normalizedRect = new Rect (0.85f, 0.02f, 0.12f, 0.06f);
 		ingame.multiplier = Gui3D<GUI3DLabel> ("Multiplier", ingame.transform);
 		ingame.pointLabel = Gui3D<GUI3DLabel> ("Points", ingame.transform);
 		ingame.gemLabel = Gui3D<GUI3DLabel> ("Gems", ingame.transform);

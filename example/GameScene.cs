@@ -258,24 +258,25 @@ static partial class Scenes
 	static void BuildMissions (MissionsManager missions)
 	{
 		missions.pickupMissions = new[] {
-			MissionOf (MissionType.Pickup, 0, "PickupBlue", Localized.MISSION_PICKUP_BLUE, MissionEventType.BlueGemPickedUp, 10, 200),
-			MissionOf (MissionType.Pickup, 1, "PickupShield", Localized.MISSION_PICKUP_SHIELD, MissionEventType.ShieldPickedUp, 1, 300),
+			MissionOf ("PickupBlue", Localized.MISSION_PICKUP_BLUE, MissionEventType.BlueGemPickedUp, 10, 200),
+			MissionOf ("PickupShield", Localized.MISSION_PICKUP_SHIELD, MissionEventType.ShieldPickedUp, 1, 300),
 		};
 		missions.scoreMissions = new[] {
-			MissionOf (MissionType.Score, 0, "ScorePoints", Localized.MISSION_SCORE_POINTS, MissionEventType.ScoreChanged, 500, 200),
-			MissionOf (MissionType.Score, 1, "ScoreWithoutDamage", Localized.MISSION_SCORE_WITHOUTDAMAGE, MissionEventType.ScoreChanged, 1000, 300),
+			MissionOf ("ScorePoints", Localized.MISSION_SCORE_POINTS, MissionEventType.ScoreChanged, 500, 200),
+			MissionOf ("ScoreWithoutDamage", Localized.MISSION_SCORE_WITHOUTDAMAGE, MissionEventType.ScoreChanged, 1000, 300),
 		};
 		missions.movesMissions = new[] {
-			MissionOf (MissionType.Moves, 0, "BarrelRolls", Localized.MISSION_MOVE_BARRELROLLS, MissionEventType.BarrelRoll, 3, 200),
-			MissionOf (MissionType.Moves, 1, "Graze", Localized.MISSION_MOVE_GRAZE, MissionEventType.GrazeCollision, 2, 300),
+			MissionOf ("BarrelRolls", Localized.MISSION_MOVE_BARRELROLLS, MissionEventType.BarrelRoll, 3, 200),
+			MissionOf ("Graze", Localized.MISSION_MOVE_GRAZE, MissionEventType.GrazeCollision, 2, 300),
 		};
-		missions.TutorialMission = MissionOf (MissionType.Tutorial, 0, "Tutorial", Localized.MISSION_TUTORIAL, MissionEventType.TutorialCompleted, 1, 500);
+		missions.TutorialMission = MissionOf ("Tutorial", Localized.MISSION_TUTORIAL, MissionEventType.TutorialCompleted, 1, 500);
+		missions.TutorialMission.goalIncrementSteps = 0;
 	}
 
-	static Mission MissionOf (MissionType type, int index, string name, LocalizedString description, MissionEventType events, int goal, int reward)
+	static Mission MissionOf (string name, LocalizedString description, MissionEventType events, int goal, int reward)
 	{
 		return new Mission {
-			name = name, missionType = type, index = index, baseLocalizedDescription = description, eventMask = events,
+			name = name, baseLocalizedDescription = description, eventMask = events,
 			baseGoal = goal, baseReward = reward, maxLevel = 5, goalIncrementSteps = goal, rewardIncrementSteps = 100, introduceMissionAt = 0
 		};
 	}

@@ -122,6 +122,10 @@ static class SceneTools
 			return ((Rect)v).width == 0 && ((Rect)v).height == 0 ? NextCell () : v;
 		if (type.IsArray) {
 			Array a = (Array)v;
+			// Sounds, meshes and materials come two to a list; other lists are sized by the scene.
+			Type e = type.GetElementType ();
+			if (a == null && (e == typeof (AudioClip) || e == typeof (Mesh) || e == typeof (Material)))
+				a = Array.CreateInstance (e, 2);
 			if (a == null)
 				return null;
 			for (int i = 0; i < a.Length; i++)

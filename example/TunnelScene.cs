@@ -62,12 +62,12 @@ static partial class Scenes
 	}
 
 	// A trail of gems down one lane, a power-up spawn point and the section's power-up.
-	static TubeSegment GemSection (string name, float x)
+	static TubeSegment GemSection (string name, float x, int gems)
 	{
 		TubeSegment segment = Section (name, 30f);
 		Trail trail = Add<Trail> ("Trail", segment.transform);
 		trail.transform.localPosition = new Vector3 (x, 0, 0);
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < gems; i++)
 			Gem ("Gem" + i, trail.transform, new Vector3 (0, 0, 4 + i * 4));
 		Obj ("SpawnPoint", segment.transform).AddComponent<PowerupSpawnPoint> ().transform.localPosition = new Vector3 (x, 0, 26);
 		PowerupPickup pickup = Element<PowerupPickup> ("Powerup", segment.transform, new Vector3 (0, 0, 26), ElementType.DoubleScore);
@@ -80,11 +80,13 @@ static partial class Scenes
 		return segment;
 	}
 
-	// A block filling the middle lane: a frontal hit there crashes, beside it a graze.
+	// A block filling the middle lane, where a frontal hit crashes, and a soft one in the left
+	// lane, which only grazes.
 	static TubeSegment ObstacleSection (string name)
 	{
 		TubeSegment segment = Section (name, 30f);
 		BoxCollider (Element<InteractiveElement> ("Block", segment.transform, new Vector3 (0, 0, 20), ElementType.Static), new Vector3 (1, 1, 1));
+		BoxCollider (Element<InteractiveElement> ("SoftBlock", segment.transform, new Vector3 (-1, 0, 20), ElementType.SoftStatic), new Vector3 (1, 1, 1));
 		return segment;
 	}
 
@@ -144,9 +146,12 @@ static partial class Scenes
 	static void BuildTunnel (LevelManager level, JoyRideManager joyRide, Transform root)
 	{
 		level.levelSegments = new[] {
-			new LevelSegment { name = "Opening", tubeSets = new[] { SetOf ("Gems", 0, GemSection ("GemsLeft", -1), GemSection ("GemsMiddle", 0)) } },
+			new LevelSegment { name = "Opening", tubeSets = new[] { SetOf ("Gems", 0, GemSection ("GemsLeft", -1, 5), GemSection ("GemsMiddle", 0, 3)) } },
 			new LevelSegment { name = "Blocks", tubeSets = new[] { SetOf ("Block", 0, ObstacleSection ("Block")), SetOf ("Hazards", 1, HazardSection ("Hazards")) } },
 		};
+		// Blue gems only, so that a trail's count is its value.
+		level.yellowGemChance = Curve (0, 0, 1, 0);
+		level.redGemChance = Curve (0, 0, 1, 0);
 		level.tutorialSegment = new LevelSegment { name = "Tutorial", tubeSets = new[] { SetOf ("Tutorial", 0, TutorialSection ("Tutorial")) } };
 		joyRide.spaceGemPrefab = Prefab (Gem ("JoyRideGem", null, Vector3.zero).gameObject);
 		joyRide.Mats = Materials ("Bend", 1);

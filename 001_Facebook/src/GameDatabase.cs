@@ -13,7 +13,7 @@ public class GameDatabase {
 	/// Key prefixes for mission levels, indexed by (int)MissionType, so there is one entry per
 	/// mission type in enum order.
 	/// </summary>
-	private string[] missionPrefix = new string[]{ "P", "S", "M"};
+	private string[] missionPrefix = new string[]{ "P", "S", "M", "T"};
 
 	public static GameDatabase Instance { get {
 		if (instance == null)

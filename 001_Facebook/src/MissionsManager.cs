@@ -38,6 +38,8 @@ public class MissionsManager : MonoBehaviour {
 			movesMissions[i].Initialize(MissionType.Moves, i);
 		}
 		
+		TutorialMission.Initialize(MissionType.Tutorial, 0);
+		
 		missions	= new Mission[][] {pickupMissions, scoreMissions, movesMissions};
 		
 		SetupMissions();

@@ -1,0 +1,57 @@
+using System.Linq;
+using Xunit;
+
+// One short test a job, played through the example's scenes as a player would.
+public class JobTests
+{
+	// From the start to the main menu, with the tutorial switched off in the settings.
+	const string ToMenu = "wait 6\n";
+	const string TutorialOff = ToMenu + "click 440 1100\nclick 30 270\nclick 560 800\n";
+	const string Run = "click 470 900\nclick 80 800\n";
+
+	static bool Has (string[] screen, string text) { return screen.Any (l => l.Contains (text)); }
+
+	[Fact]
+	public void StartShowsTheSplashWithTipAndLoadingBarThenTheMainMenu ()
+	{
+		Player p = new Player ().Play ("wait 1\nscreen\nwait 5\nscreen\n");
+		string[] splash = p.Screen (0), menu = p.Screen (1);
+		Assert.True (Has (splash, "Loading...") && Has (splash, "Tip:") && Has (splash, "whiteTexture"));
+		Assert.True (Has (menu, "mainMenuButton0") && Has (menu, "SHOP") && Has (menu, "exclamationTexture"));
+		Assert.False (Has (menu, "Loading..."));
+	}
+
+	[Fact]
+	public void ARunMovesTheShipCollectsGemsGrazesAndCrashesFrontally ()
+	{
+		// Left lane: the five gems of its trail, the soft block grazes; the middle lane's block
+		// crashes the ship that stays put.
+		Player left = new Player ().Play (TutorialOff + Run + "wait 0.5\nswipe left\nwait 1\ntap\ntap\nwait 3\nscreen\nwait 1.5\nclick 580 30\nscreen\n");
+		Assert.Contains ("GemsText: 5", string.Join ("\n", left.Screen (0)));
+		Assert.True (Has (left.Screen (1), "Do 6 barrel rolls (5 left)"));
+		Assert.Equal ("1", left.Prefs () ["AchievementCloseShave"]);
+		Player middle = new Player ().Play (TutorialOff + Run + "wait 5\nscreen\nwait 3\nscreen\n");
+		Assert.Contains ("GemsText: 3", string.Join ("\n", middle.Screen (0)));
+		Assert.True (Has (middle.Screen (1), "CONTINUE?"));
+	}
+
+	[Fact]
+	public void PauseResumesWithACountdownAndQuitsToTheMainMenu ()
+	{
+		Player p = new Player ().Play (TutorialOff + Run + "wait 1\nclick 580 30\nscreen\nclick 80 800\nscreen\nwait 4\nclick 580 30\nclick 560 800\nwait 0.5\nscreen\n");
+		Assert.True (Has (p.Screen (0), "RESUME"));
+		Assert.True (Has (p.Screen (1), "Get ready") && Has (p.Screen (1), "label (3,56 48x48) 3"));
+		Assert.True (Has (p.Screen (2), "SHOP") && !Has (p.Screen (2), "RESUME"));
+	}
+
+	[Fact]
+	public void SettingsToggleSoundAutoRenewAndTutorialAndGoBack ()
+	{
+		Player p = new Player ().Play (ToMenu + "click 440 1100\nclick 560 220\nclick 610 220\nclick 30 270\nscreen\nclick 560 800\nwait 0.5\nscreen\n");
+		string[] settings = p.Screen (0);
+		Assert.True (Has (settings, "Sound: off") && Has (settings, "Auto-renew boosts: on") && Has (settings, "Tutorial: off"));
+		Assert.True (Has (settings, "Version 1.2.2.0"));
+		Assert.True (Has (p.Screen (1), "SHOP"));
+		Assert.Equal ("2", p.Prefs () ["Flags"]);
+	}
+}
