@@ -234,7 +234,17 @@ static partial class Scenes
 		game.shieldEffect = Add<ShieldEffect> ("ShieldEffect", fighter.auxMovementTransform);
 		fighter.shieldEffect = game.shieldEffect;
 		game.spaceDock = BuildSpaceDock (t);
+		game.rewardWarpEffect = Warp ("RewardWarp", t);
+		game.highScoreWarpEffect = Warp ("HighScoreWarp", t);
 		SetPrivate (game, "introduceMinesDistance", 300f);
+	}
+
+	static WarpEffect Warp (string name, Transform parent)
+	{
+		WarpEffect warp = Add<WarpEffect> (name, parent);
+		warp.warpRenderer = new Renderer[] { Visible (Obj ("Warp0", warp.transform), name + "0"), Visible (Obj ("Warp1", warp.transform), name + "1") };
+		warp.uvAnimationRate = new[] { new Vector2 (0.1f, 0.5f), new Vector2 (-0.1f, 0.3f) };
+		return warp;
 	}
 
 	static SpaceDock BuildSpaceDock (Transform parent)
@@ -287,6 +297,12 @@ static partial class Scenes
 			AchievementOf ("Stubborn", Localized.ACHIEVEMENT_STUBBORN, AchievementEventType.RunStart, 3),
 			AchievementOf ("PowerUp", Localized.ACHIEVEMENT_POWERUP, AchievementEventType.PowerUpPickedUp, 5),
 			AchievementOf ("CloseShave", Localized.ACHIEVEMENT_CLOSESHAVE, AchievementEventType.GrazeCollision, 10),
+			AchievementOf ("ShieldsUp", Localized.ACHIEVEMENT_SHIELDSUP, AchievementEventType.SavedByShield, 3),
+			AchievementOf ("Engineer", Localized.ACHIEVEMENT_ENGINEER, AchievementEventType.RepairDroidUsed, 5),
+			AchievementOf ("Gadgets", Localized.ACHIEVEMENT_GADGETS, AchievementEventType.PowerShieldUsed, 5),
+			AchievementOf ("Kaboom", Localized.ACHIEVEMENT_KABOOOM, AchievementEventType.EMPUsed, 5),
+			AchievementOf ("Curious", Localized.ACHIEVEMENT_CURIOUS, AchievementEventType.PowerupDurationUsed, 5),
+			AchievementOf ("LookAtMe", Localized.ACHIEVEMENT_LOOKATME, AchievementEventType.ScoreChaserUsed, 5),
 		};
 	}
 

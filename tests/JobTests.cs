@@ -54,4 +54,46 @@ public class JobTests
 		Assert.True (Has (p.Screen (1), "SHOP"));
 		Assert.Equal ("2", p.Prefs () ["Flags"]);
 	}
+
+	[Fact]
+	public void BoostsBoughtInTheBriefingWorkInTheRunAndPowerUpsArePickedUp ()
+	{
+		// Repair droid, power shield and EMP, then a fourth that finds every slot in use.
+		Player p = new Player ().Play (TutorialOff + "click 470 900\nclick 240 270\nclick 290 270\nclick 340 270\nclick 400 270\nscreen\nclick 80 800\nwait 11\n");
+		Assert.True (Has (p.Screen (0), "ALL SLOTS USED"));
+		var prefs = p.Prefs ();
+		Assert.Equal ("7774677", prefs ["Gems"]);
+		Assert.Equal ("1", prefs ["AchievementEngineer"]);
+		Assert.Equal ("1", prefs ["AchievementGadgets"]);
+		Assert.Equal ("1", prefs ["AchievementKaboom"]);
+		// The power shield takes the middle lane's block instead of the ship.
+		Assert.Equal ("1", prefs ["AchievementShieldsUp"]);
+		Assert.Equal ("2", prefs ["AchievementPowerUp"]);
+	}
+
+	[Fact]
+	public void AContinueCostsLifePodsThatDoubleAndTooFewOfferTheStore ()
+	{
+		Player p = new Player ().Play (TutorialOff + Run + "wait 8\nscreen\nclick 660 400\nwait 0.2\nscreen\nwait 24\nscreen\n");
+		Assert.True (Has (p.Screen (0), "CONTINUE?") && Has (p.Screen (0), "label (703,383 48x48) 1"));
+		Assert.True (Has (p.Screen (1), "PointsText"));
+		Assert.True (Has (p.Screen (2), "CONTINUE?") && Has (p.Screen (2), "label (703,383 48x48) 2"));
+		Assert.Equal ("77776", p.Prefs () ["Lifepods"]);
+		Player poor = new Player ().Saved ("Lifepods", 0).Play (TutorialOff + Run + "wait 8\nclick 660 400\nwait 0.2\nscreen\nclick 500 210\nscreen\n");
+		Assert.True (Has (poor.Screen (0), "You need 1 more life pods. Buy 25?"));
+		Assert.True (Has (poor.Screen (1), "CONTINUE?"));
+		Assert.True (poor.Logged ("Purchase of US_NG_SH_LifePodsSmall_01 was not paid."));
+		Assert.Equal ("0", poor.Prefs () ["Lifepods"]);
+	}
+
+	[Fact]
+	public void TheEndOfARunBanksGemsShowsTheNewHighScoreAndTheScoreList ()
+	{
+		Player p = new Player ().Play (TutorialOff + Run + "wait 14\nscreen\ntap\nwait 2\nscreen\n");
+		Assert.True (Has (p.Screen (0), "NEW HIGH SCORE") && Has (p.Screen (0), "label (539,94 48x48) 1828"));
+		string[] gameOver = p.Screen (1);
+		Assert.True (Has (gameOver, "label (96,280 320x64) Me") && Has (gameOver, "label (416,280 192x64) 1828"));
+		Assert.Equal ("1828", p.Prefs () ["HighScore"]);
+		Assert.Equal ("7777780", p.Prefs () ["Gems"]);
+	}
 }

@@ -13,6 +13,13 @@ public class Player
 	public string Output { get; private set; }
 	public int ExitCode { get; private set; }
 
+	// A saved game to start from: whole-number values under their PlayerPrefs keys.
+	public Player Saved (string key, int value)
+	{
+		File.AppendAllText (PrefsPath, "i\t" + key + "\t" + value + "\n");
+		return this;
+	}
+
 	public Player Play (string script, params string[] flags)
 	{
 		string scriptPath = Path.GetTempFileName ();
