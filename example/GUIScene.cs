@@ -15,6 +15,17 @@ static partial class Scenes
 		return r;
 	}
 
+	// Rows across the menu, each holding its own group of controls.
+	static Rect[] Rows (int count, float top, float step, float height)
+	{
+		Rect[] r = new Rect[count];
+		for (int i = 0; i < count; i++) {
+			NextCell ();
+			r [i] = new Rect (0.05f, top + i * step, 0.9f, height);
+		}
+		return r;
+	}
+
 	static Rect[] Whole (int count)
 	{
 		Rect[] r = new Rect[count];
@@ -46,6 +57,10 @@ static partial class Scenes
 			cornerGUIRect = Cells (4), sideGUIRect = Cells (2), topBottomGUIRect = Cells (2), GUIFrameUVRect = Whole (4), GUIFrameTextures = Textures ("GUIFrame", 7),
 			styleOffsetUnit = 4, DropShadowOffsetUnit = 0.003f, prices = new string[0],
 			dockFighterTransform = Obj ("DockFighter", gui.transform).transform,
+			closeButtonRect = new Rect (0.82f, 0.02f, 0.15f, 0.1f), playButtonRect = new Rect (0.3f, 1.3f, 0.4f, 0.15f),
+			inventoryRect = new Rect (0.05f, 0.13f, 0.9f, 0.08f), GemInventoryCountRect = new Rect (0, 0, 0.25f, 0.08f), GemInventoryGemIconRect = new Rect (0.25f, 0, 0.06f, 0.08f),
+			GemInventoryAddRect = new Rect (0.32f, 0, 0.08f, 0.08f), lifePodInventoryCountRect = new Rect (0.5f, 0, 0.25f, 0.08f),
+			lifePodInventoryIconRect = new Rect (0.75f, 0, 0.06f, 0.08f), lifePodInventoryAddRect = new Rect (0.82f, 0, 0.08f, 0.08f),
 		};
 		gui.mainMenuGUI = new GUIManager.MainMenuGUIVariables {
 			mainMenuButtonRect = Cells (11), mainMenuButtonTexture = Textures ("mainMenuButton", 11), mainMenuExclamationRect = Cells (5),
@@ -60,9 +75,14 @@ static partial class Scenes
 		gui.gemShopGUI = new GUIManager.GemShopGUIVariables {
 			shopStateButtonRect = Cells (3), shopStateIconRect = Cells (3), shopStateTitleRect = Cells (3),
 			shopStateTitles = new[] { Localized.GEMSHOP_TAB1, Localized.GEMSHOP_TAB2, Localized.GEMSHOP_TAB3 },
-			upgradeGroupRect = Cells (4), UpgradeIconTexture = Textures ("upgradeIcon", 4), UpgradeBarTexture = Textures ("upgradeBar", 6),
+			upgradeGroupRect = Rows (4, 0.35f, 0.2f, 0.18f), UpgradeIconRect = new Rect (0.02f, 0.02f, 0.14f, 0.14f), UpgradeTextRect = new Rect (0.18f, 0.02f, 0.4f, 0.07f),
+			UpgradeBarRect = new Rect (0.18f, 0.1f, 0.4f, 0.05f), UpgradeButtonRect = new Rect (0.62f, 0.03f, 0.25f, 0.12f),
+			UpgradeButtonGemIconRect = new Rect (0.63f, 0.05f, 0.05f, 0.05f), UpgradeMaxUpgradedIconRect = new Rect (0.7f, 0.03f, 0.1f, 0.1f),
+			productIconRect = new Rect (0.02f, 0.02f, 0.12f, 0.11f), productIconQuadraticRect = new Rect (0.02f, 0.02f, 0.11f, 0.11f),
+			productTextRect = new Rect (0.16f, 0.02f, 0.45f, 0.11f), productButtonRect = new Rect (0.64f, 0.02f, 0.24f, 0.11f), gemDoublerCheckmarkRect = new Rect (0.7f, 0.03f, 0.08f, 0.08f),
+			UpgradeIconTexture = Textures ("upgradeIcon", 4), UpgradeBarTexture = Textures ("upgradeBar", 6),
 			upgradeTitles = new[] { Localized.GEMSHOP_UPGRADE_TITLE1, Localized.GEMSHOP_UPGRADE_TITLE2, Localized.GEMSHOP_UPGRADE_TITLE3, Localized.GEMSHOP_UPGRADE_TITLE4 },
-			shopIconTexture = Textures ("shopIcon", 3), buyGemPackSlotRect = Cells (5), shopProductsRects = Cells (5),
+			shopIconTexture = Textures ("shopIcon", 3), buyGemPackSlotRect = Cells (5), shopProductsRects = Rows (5, 0.35f, 0.17f, 0.15f),
 			storeGemProducts = new[] {
 				Product (ProductID.US_NG_SH_GemDoubler_01, 0, false, 0, Localized.GEMSHOP_GEMDOUBLER),
 				Product (ProductID.US_NG_SH_SmallGemStash_01, 5000, false, 0, Localized.GEMSHOP_SMALLGEMSTASH),
@@ -95,7 +115,16 @@ static partial class Scenes
 		};
 		gui.inGameGUI = new GUIManager.InGameGUIVariables { missionTextRect = Cells (3), tapTextures = Textures ("tap", 2) };
 		gui.pauseGUI = new GUIManager.PauseGUIVariables { missionFrameRect = Cells (3), missionCheckmarkRect = Cells (3), missionStatementRect = Cells (3) };
-		gui.popupGUI = new GUIManager.PopupGUIVariables { popUpImage = Textures ("popUpImage", 6), iconSubRects = Whole (1) };
+		gui.popupGUI = new GUIManager.PopupGUIVariables {
+			popUpImage = Textures ("popUpImage", 6), iconSubRects = Whole (1),
+			yesButtonRect = new Rect (0.1f, 0.9f, 0.35f, 0.12f), noButtonRect = new Rect (0.55f, 0.9f, 0.35f, 0.12f), okButtonRect = new Rect (0.3f, 0.9f, 0.4f, 0.12f),
+			continuePopup = new GUIManager.PopupGUIVariables.ContinuePopup {
+				popupRect = new Rect (0.05f, 0.4f, 0.9f, 0.7f), lifepodCountBackgroundRect = new Rect (0.05f, 0.05f, 0.3f, 0.1f), lifepodCountTextRect = new Rect (0.05f, 0.05f, 0.3f, 0.1f),
+				lifepodIconRect = new Rect (0.36f, 0.05f, 0.08f, 0.1f), continueTextRect = new Rect (0.05f, 0.2f, 0.8f, 0.1f), buttonRect = new Rect (0.25f, 0.35f, 0.4f, 0.15f),
+				buttonTextRect = new Rect (0.25f, 0.35f, 0.4f, 0.15f), buttonLifepodIconRect = new Rect (0.55f, 0.38f, 0.08f, 0.08f),
+				countDownBarBackgroundRect = new Rect (0.05f, 0.55f, 0.8f, 0.05f), countDownBarRect = new Rect (0.05f, 0.55f, 0.8f, 0.05f),
+			},
+		};
 		gui.creditGUI = new GUIManager.CreditVariables {
 			creditDuration = 4f, startDelay = 0.5f,
 			CreditEntries = new[] {
@@ -104,7 +133,7 @@ static partial class Scenes
 			},
 		};
 		gui.rewardGUI = new GUIManager.RewardGUIVariables { rewardTransform = Obj ("Reward", gui.transform).transform, highlightTransform = Obj ("Highlight", gui.transform).transform };
-		gui.rewardGUI.rewardMeshFilter = gui.rewardGUI.rewardTransform.gameObject.AddComponent<MeshFilter> ();
+		gui.rewardGUI.rewardMeshFilter = Visible (gui.rewardGUI.rewardTransform.gameObject, "Reward").GetComponent<MeshFilter> ();
 		gui.rewardGUI.boxRootTransform = Obj ("Box", gui.transform).transform;
 		gui.rewardGUI.boxPieceTransform = new Transform[6];
 		for (int i = 0; i < 6; i++)

@@ -104,7 +104,8 @@ static partial class Scenes
 		script.eyes = new[] { Obj ("LeftEye", go.transform).transform, Obj ("RightEye", go.transform).transform };
 		script.lookTarget = lookTarget;
 		script.exhaustColor = (ExhaustColor)((int)pilot % 4);
-		script.unlockAmount = 3;
+		// Chihiro and Duke are unlocked with tokens, Coyote and Panzer with gems.
+		script.unlockAmount = pilot == Character.Chihiro || pilot == Character.Duke ? 3 : 0;
 		script.dockFighter = Ship (pilot + "DockShip", dockShips);
 		script.gameFighter = Ship (pilot + "GameShip", gameShips);
 		Fill (script, script);

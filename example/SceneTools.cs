@@ -118,8 +118,11 @@ static class SceneTools
 
 	static object Value (Type type, object v, string name, Component owner)
 	{
-		if (type == typeof (Rect))
-			return ((Rect)v).width == 0 && ((Rect)v).height == 0 ? NextCell () : v;
+		if (type == typeof (Rect)) {
+			// Every rect takes its cell, set or not, so setting one moves no other.
+			Rect next = NextCell ();
+			return ((Rect)v).width == 0 && ((Rect)v).height == 0 ? next : v;
+		}
 		if (type.IsArray) {
 			Array a = (Array)v;
 			// Sounds, meshes and materials come two to a list; other lists are sized by the scene.

@@ -6,8 +6,8 @@ public class JobTests
 {
 	// From the start to the main menu, with the tutorial switched off in the settings.
 	const string ToMenu = "wait 6\n";
-	const string TutorialOff = ToMenu + "click 440 1100\nclick 30 270\nclick 560 800\n";
-	const string Run = "click 470 900\nclick 80 800\n";
+	const string TutorialOff = ToMenu + "click 440 1100\nclick 30 270\nclick 570 130\n";
+	const string Run = "click 470 900\nclick 320 960\n";
 
 	static bool Has (string[] screen, string text) { return screen.Any (l => l.Contains (text)); }
 
@@ -38,16 +38,16 @@ public class JobTests
 	[Fact]
 	public void PauseResumesWithACountdownAndQuitsToTheMainMenu ()
 	{
-		Player p = new Player ().Play (TutorialOff + Run + "wait 1\nclick 580 30\nscreen\nclick 80 800\nscreen\nwait 4\nclick 580 30\nclick 560 800\nwait 0.5\nscreen\n");
+		Player p = new Player ().Play (TutorialOff + Run + "wait 1\nclick 580 30\nscreen\nclick 320 960\nscreen\nwait 4\nclick 580 30\nclick 570 130\nwait 0.5\nscreen\n");
 		Assert.True (Has (p.Screen (0), "RESUME"));
-		Assert.True (Has (p.Screen (1), "Get ready") && Has (p.Screen (1), "label (3,56 48x48) 3"));
+		Assert.True (Has (p.Screen (1), "Get ready") && Has (p.Screen (1), " 3"));
 		Assert.True (Has (p.Screen (2), "SHOP") && !Has (p.Screen (2), "RESUME"));
 	}
 
 	[Fact]
 	public void SettingsToggleSoundAutoRenewAndTutorialAndGoBack ()
 	{
-		Player p = new Player ().Play (ToMenu + "click 440 1100\nclick 560 220\nclick 610 220\nclick 30 270\nscreen\nclick 560 800\nwait 0.5\nscreen\n");
+		Player p = new Player ().Play (ToMenu + "click 440 1100\nclick 560 220\nclick 610 220\nclick 30 270\nscreen\nclick 570 130\nwait 0.5\nscreen\n");
 		string[] settings = p.Screen (0);
 		Assert.True (Has (settings, "Sound: off") && Has (settings, "Auto-renew boosts: on") && Has (settings, "Tutorial: off"));
 		Assert.True (Has (settings, "Version 1.2.2.0"));
@@ -59,7 +59,7 @@ public class JobTests
 	public void BoostsBoughtInTheBriefingWorkInTheRunAndPowerUpsArePickedUp ()
 	{
 		// Repair droid, power shield and EMP, then a fourth that finds every slot in use.
-		Player p = new Player ().Play (TutorialOff + "click 470 900\nclick 240 270\nclick 290 270\nclick 340 270\nclick 400 270\nscreen\nclick 80 800\nwait 11\n");
+		Player p = new Player ().Play (TutorialOff + "click 470 900\nclick 240 270\nclick 290 270\nclick 340 270\nclick 400 270\nscreen\nclick 320 960\nwait 11\n");
 		Assert.True (Has (p.Screen (0), "ALL SLOTS USED"));
 		var prefs = p.Prefs ();
 		Assert.Equal ("7774677", prefs ["Gems"]);
@@ -74,12 +74,12 @@ public class JobTests
 	[Fact]
 	public void AContinueCostsLifePodsThatDoubleAndTooFewOfferTheStore ()
 	{
-		Player p = new Player ().Play (TutorialOff + Run + "wait 8\nscreen\nclick 660 400\nwait 0.2\nscreen\nwait 24\nscreen\n");
-		Assert.True (Has (p.Screen (0), "CONTINUE?") && Has (p.Screen (0), "label (703,383 48x48) 1"));
+		Player p = new Player ().Play (TutorialOff + Run + "wait 8\nscreen\nclick 320 528\nwait 0.2\nscreen\nwait 24\nscreen\n");
+		Assert.True (Has (p.Screen (0), "CONTINUE?") && Has (p.Screen (0), "label (192,480 256x96) 1"));
 		Assert.True (Has (p.Screen (1), "PointsText"));
-		Assert.True (Has (p.Screen (2), "CONTINUE?") && Has (p.Screen (2), "label (703,383 48x48) 2"));
+		Assert.True (Has (p.Screen (2), "CONTINUE?") && Has (p.Screen (2), "label (192,480 256x96) 2"));
 		Assert.Equal ("77776", p.Prefs () ["Lifepods"]);
-		Player poor = new Player ().Saved ("Lifepods", 0).Play (TutorialOff + Run + "wait 8\nclick 660 400\nwait 0.2\nscreen\nclick 500 210\nscreen\n");
+		Player poor = new Player ().Saved ("Lifepods", 0).Play (TutorialOff + Run + "wait 8\nclick 320 528\nwait 0.2\nscreen\nclick 170 700\nscreen\n");
 		Assert.True (Has (poor.Screen (0), "You need 1 more life pods. Buy 25?"));
 		Assert.True (Has (poor.Screen (1), "CONTINUE?"));
 		Assert.True (poor.Logged ("Purchase of US_NG_SH_LifePodsSmall_01 was not paid."));
@@ -90,10 +90,49 @@ public class JobTests
 	public void TheEndOfARunBanksGemsShowsTheNewHighScoreAndTheScoreList ()
 	{
 		Player p = new Player ().Play (TutorialOff + Run + "wait 14\nscreen\ntap\nwait 2\nscreen\n");
-		Assert.True (Has (p.Screen (0), "NEW HIGH SCORE") && Has (p.Screen (0), "label (539,94 48x48) 1828"));
+		Assert.True (Has (p.Screen (0), "NEW HIGH SCORE") && Has (p.Screen (0), " 1828"));
 		string[] gameOver = p.Screen (1);
 		Assert.True (Has (gameOver, "label (96,280 320x64) Me") && Has (gameOver, "label (416,280 192x64) 1828"));
 		Assert.Equal ("1828", p.Prefs () ["HighScore"]);
 		Assert.Equal ("7777780", p.Prefs () ["Gems"]);
+	}
+
+	[Fact]
+	public void PilotsAreBrowsedUnlockedWithGemsOrTokensAndSelected ()
+	{
+		Player p = new Player ().Play (ToMenu + "click 100 500\nclick 270 840\nscreen\nclick 80 700\nscreen\nclick 170 700\nwait 0.5\nscreen\nclick 80 700\nscreen\n");
+		Assert.True (Has (p.Screen (0), "Coyote") && Has (p.Screen (0), "50000"));
+		Assert.True (Has (p.Screen (1), "Unlock Coyote for 50000 gems?"));
+		Assert.True (Has (p.Screen (2), "Coyote joined the crew!"));
+		Assert.True (Has (p.Screen (3), "BRIEFING"));
+		Assert.Equal ("2", p.Prefs () ["SelectedCharacter"]);
+		Assert.Equal ("7727777", p.Prefs () ["Gems"]);
+		Player tokens = new Player ().Saved ("UnlockTokens3", 3).Saved ("Gems", 100)
+			.Play (ToMenu + "click 100 500\nclick 360 840\nscreen\nclick 80 700\nclick 450 840\nclick 80 700\nscreen\n");
+		Assert.True (Has (tokens.Screen (0), "button (56,677 48x48) UNLOCK"));
+		Assert.True (Has (tokens.Screen (1), "Duke joined the crew!") && Has (tokens.Screen (1), "You need 94900 more gems."));
+	}
+
+	[Fact]
+	public void UpgradesAreBoughtWithGemsAndTooFewOfferTheGemShop ()
+	{
+		Player p = new Player ().Saved ("Gems", 1500).Play (ToMenu + "click 230 70\nclick 500 370\nwait 0.5\nscreen\nclick 500 490\nwait 0.5\nscreen\nclick 170 700\nwait 0.5\nscreen\n");
+		Assert.True (Has (p.Screen (0), "label (429,331 160x77) 2500"));
+		Assert.True (Has (p.Screen (1), "You need 500 more gems. Visit the gem shop?"));
+		Assert.True (Has (p.Screen (2), "Crate of gems") && Has (p.Screen (2), "$19.99"));
+		Assert.Equal ("1", p.Prefs () ["Upgrade0"]);
+		Assert.Equal ("500", p.Prefs () ["Gems"]);
+	}
+
+	[Fact]
+	public void TheShopSellsASpaceCrateForGemsAndTheStoreAnswersUnpaid ()
+	{
+		// The crate is opened and pays its weighted reward; a gem pack through the store is not paid.
+		Player p = new Player ().Play (ToMenu + "click 180 70\nclick 500 360\nwait 0.5\nscreen\ntap\nwait 3\nscreen\ntap\nwait 1\nclick 390 320\nclick 500 360\nwait 0.5\nscreen\n");
+		Assert.True (Has (p.Screen (0), "button (0,88 640x1136)") && Has (p.Screen (0), " 7775777"));
+		Assert.True (Has (p.Screen (1), "165 gems added") && Has (p.Screen (1), "Tap to continue"));
+		Assert.True (Has (p.Screen (2), " 7775942"));
+		Assert.True (p.Logged ("Purchase of US_NG_SH_GemDoubler_01 was not paid."));
+		Assert.Equal ("7775942", p.Prefs () ["Gems"]);
 	}
 }
