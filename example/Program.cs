@@ -12,14 +12,17 @@ static class Program
 	static int Main (string[] args)
 	{
 		string script = null;
+		NtpResponder ntp = null;
 		foreach (string arg in args) {
 			if (arg == "--drivers")
 				Scenes.WithDrivers = true;
+			else if (arg == "--ntp")
+				ntp = new NtpResponder (System.Net.IPAddress.Parse ((Environment.GetEnvironmentVariable ("NTP_SERVERS") ?? "127.0.0.1").Split (',') [0]));
 			else
 				script = arg;
 		}
 		if (script == null) {
-			Console.Error.WriteLine ("usage: example <input script> [--drivers]");
+			Console.Error.WriteLine ("usage: example <input script> [--drivers] [--ntp]");
 			return 2;
 		}
 		Host.LogWriter = Environment.GetEnvironmentVariable ("EXAMPLE_LOG") == "1" ? Console.Error : null;
@@ -28,6 +31,8 @@ static class Program
 		Play (File.ReadAllLines (script), Console.Out);
 		int exceptions = Host.Exceptions.Count;
 		Host.Reset ();
+		if (ntp != null)
+			ntp.Dispose ();
 		return exceptions == 0 ? 0 : 1;
 	}
 

@@ -135,4 +135,25 @@ public class JobTests
 		Assert.True (p.Logged ("Purchase of US_NG_SH_GemDoubler_01 was not paid."));
 		Assert.Equal ("7775942", p.Prefs () ["Gems"]);
 	}
+
+	[Fact]
+	public void RestoreAsksTheStoreAndTheLinksOpen ()
+	{
+		Player p = new Player ().Play (ToMenu + "click 610 1105\nclick 440 1100\nclick 80 270\nclick 130 270\nwait 0.3\nscreen\n");
+		Assert.True (p.Logged ("Billing: restore answered 0 products"));
+		Assert.True (p.Logged ("OpenURL: https://www.facebook.com/spaceheadsgame"));
+		Assert.True (p.Logged ("OpenURL: http://www.game-studio.example/privacypolicy.html"));
+		Assert.True (Has (p.Screen (0), "Restore purchases"));
+	}
+
+	[Fact]
+	public void TheDailyCrateTakesServerTimeOpensOnceThenCountsDownToMidnight ()
+	{
+		Player p = new Player ().Play (ToMenu + "wait 1\nscreen\nclick 130 80\nwait 0.5\nscreen\ntap\nwait 3\ntap\nwait 1\nclick 130 80\nwait 0.5\nscreen\n", "--ntp");
+		Assert.True (Has (p.Screen (0), "texture (429,56 48x48) exclamationTexture"));
+		Assert.True (Has (p.Screen (1), "button (0,88 640x1136)"));
+		Assert.True (Has (p.Screen (2), "Next daily crate in"));
+		Assert.StartsWith (System.DateTime.Now.ToString ("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture), p.Prefs () ["DailyCrateDate"]);
+		Assert.True (int.Parse (p.Prefs () ["Gems"]) > 7777777);
+	}
 }

@@ -27,7 +27,8 @@ public class NTime
 	
 	private bool failed;
 	
-	public string[] servers = new string[] {
+	// The setting NTP_SERVERS (comma-separated) replaces the list below.
+	public string[] servers = Environment.GetEnvironmentVariable ("NTP_SERVERS") != null ? Environment.GetEnvironmentVariable ("NTP_SERVERS").Split (',') : new string[] {
 		                           "time.nist.gov",
 		"pool.ntp.org",
 		"europe.pool.ntp.org",
@@ -151,7 +152,10 @@ public class NTime
 				socketEventArg.UserToken = socket;
 				
 				isConnecting = true;
-				socket.ConnectAsync (socketEventArg);
+				// A connect that finishes synchronously raises no Completed event either.
+				if (!socket.ConnectAsync (socketEventArg)) {
+					ProcessConnect (socketEventArg);
+				}
 			} catch (Exception) {
 			}
 				

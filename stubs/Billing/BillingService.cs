@@ -43,6 +43,7 @@ public static class BillingService
 	{
 		Requests.Add ("purchase " + sku);
 		bool paid = PayPurchases && catalog.ContainsKey (sku);
+		UnityEngine.Debug.Log ("Billing: " + sku + (paid ? " paid" : " not paid"));
 		if (paid && !owned.Contains (sku))
 			owned.Add (sku);
 		onResult (sku, paid);
@@ -51,6 +52,7 @@ public static class BillingService
 	public static void Restore (Action<List<string>> onRestored)
 	{
 		Requests.Add ("restore");
+		UnityEngine.Debug.Log ("Billing: restore answered " + (PayPurchases ? owned.Count : 0) + " products");
 		onRestored (PayPurchases ? new List<string> (owned) : new List<string> ());
 	}
 }
