@@ -298,13 +298,15 @@ static partial class Scenes
 			AchievementOf ("Stubborn", Localized.ACHIEVEMENT_STUBBORN, AchievementEventType.RunStart, 3),
 			AchievementOf ("PowerUp", Localized.ACHIEVEMENT_POWERUP, AchievementEventType.PowerUpPickedUp, 5),
 			AchievementOf ("CloseShave", Localized.ACHIEVEMENT_CLOSESHAVE, AchievementEventType.GrazeCollision, 10),
-			AchievementOf ("ShieldsUp", Localized.ACHIEVEMENT_SHIELDSUP, AchievementEventType.SavedByShield, 3),
+			AchievementOf ("ShieldsUp", Localized.ACHIEVEMENT_SHIELDSUP, AchievementEventType.SavedByShield, 1),
 			AchievementOf ("Engineer", Localized.ACHIEVEMENT_ENGINEER, AchievementEventType.RepairDroidUsed, 5),
 			AchievementOf ("Gadgets", Localized.ACHIEVEMENT_GADGETS, AchievementEventType.PowerShieldUsed, 5),
 			AchievementOf ("Kaboom", Localized.ACHIEVEMENT_KABOOOM, AchievementEventType.EMPUsed, 5),
 			AchievementOf ("Curious", Localized.ACHIEVEMENT_CURIOUS, AchievementEventType.PowerupDurationUsed, 5),
 			AchievementOf ("LookAtMe", Localized.ACHIEVEMENT_LOOKATME, AchievementEventType.ScoreChaserUsed, 5),
 		};
+		// Power-ups are counted on the platform step by step.
+		manager.achievements [1].androidIncrementalAchievement = true;
 	}
 
 	static Achievement AchievementOf (string id, LocalizedString name, AchievementEventType events, int goal)
@@ -342,6 +344,7 @@ static partial class Scenes
 		for (int i = 0; i < comics.comicContainers.Length; i++) {
 			ComicContainer c = Add<ComicContainer> ("ComicContainer" + i, comics.transform);
 			c.frameRenderer = Visible (c.gameObject, "ComicPage" + i);
+			Animated (c.gameObject, Anim ("ComicSlide", 0.5f));
 			comics.comicContainers [i] = c;
 		}
 		comics.comicFrameRenderer = new Renderer[] { Visible (Obj ("ComicFrame", comics.transform), "ComicFrame") };

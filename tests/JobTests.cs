@@ -68,7 +68,7 @@ public class JobTests
 		Assert.Equal ("1", prefs ["AchievementKaboom"]);
 		// The power shield takes the middle lane's block instead of the ship.
 		Assert.Equal ("1", prefs ["AchievementShieldsUp"]);
-		Assert.Equal ("2", prefs ["AchievementPowerUp"]);
+		Assert.True (p.Logged ("PlayGames: android.PowerUp incremented by 1 to 2"));
 	}
 
 	[Fact]
@@ -155,5 +155,39 @@ public class JobTests
 		Assert.True (Has (p.Screen (2), "Next daily crate in"));
 		Assert.StartsWith (System.DateTime.Now.ToString ("M/d/yyyy", System.Globalization.CultureInfo.InvariantCulture), p.Prefs () ["DailyCrateDate"]);
 		Assert.True (int.Parse (p.Prefs () ["Gems"]) > 7777777);
+	}
+
+	[Fact]
+	public void MissionsProgressCompletePayGemsAndAreReplaced ()
+	{
+		Player p = new Player ().Play (TutorialOff + Run + "wait 0.5\nswipe left\nwait 4\nclick 580 30\nscreen\nclick 320 960\nwait 12\nclick 580 30\nclick 570 130\nwait 0.5\nscreen\nclick 470 900\nclick 320 960\nwait 0.2\nclick 580 30\nscreen\n");
+		Assert.True (Has (p.Screen (0), "Pick up 20 blue gems (15 left)"));
+		Assert.Equal ("2", p.Prefs () ["S1"]);
+		Assert.True (Has (p.Screen (1), "You received 400 gems"));
+		Assert.True (Has (p.Screen (2), "Score 3000 points without damage"));
+		Assert.Equal ("7778177", p.Prefs () ["Gems"]);
+	}
+
+	[Fact]
+	public void AchievementsAreSavedReportedAndShown ()
+	{
+		Player p = new Player ().Play (TutorialOff + "click 345 1055\nclick 470 900\nclick 290 270\nclick 320 960\nwait 11\n");
+		Assert.True (p.Logged ("Social: achievements UI shown"));
+		Assert.True (p.Logged ("Social: android.ShieldsUp reported at 100%"));
+		// The steps sent to the platform are taken off the saved count.
+		Assert.Equal ("0", p.Prefs () ["AchievementPowerUp"]);
+		Assert.Equal ("1", p.Prefs () ["AchievementShieldsUp"]);
+	}
+
+	[Fact]
+	public void ComicsOpenSwipeBetweenUnlockedOnesAndAreMarkedRead ()
+	{
+		Player p = new Player ().Saved ("Comiccomic1", 3).Saved ("Comiccomic2", 3)
+			.Play (ToMenu + "screen\nclick 505 1105\nwait 1\nscreen\nswipe left\nwait 1\nscreen\nclick 450 610\nwait 0.5\nscreen\n");
+		Assert.True (Has (p.Screen (0), "texture (376,1032 48x48) exclamationTexture"));
+		Assert.True (Has (p.Screen (1), "1 / 4") && Has (p.Screen (1), "Comic 1"));
+		Assert.True (Has (p.Screen (2), "2 / 4") && Has (p.Screen (2), "Comic 2"));
+		Assert.False (Has (p.Screen (3), "texture (376,1032 48x48) exclamationTexture"));
+		Assert.Equal ("1", p.Prefs () ["Comiccomic2"]);
 	}
 }

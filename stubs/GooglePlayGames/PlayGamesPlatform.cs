@@ -26,8 +26,7 @@ namespace GooglePlayGames
 			if (ok) {
 				int old;
 				Steps [achievementID] = (Steps.TryGetValue (achievementID, out old) ? old : 0) + steps;
-				if (DebugLogEnabled)
-					Debug.Log ("PlayGames: " + achievementID + " incremented by " + steps);
+				Debug.Log ("PlayGames: " + achievementID + " incremented by " + steps + " to " + Steps [achievementID]);
 			}
 			if (callback != null)
 				callback (ok);

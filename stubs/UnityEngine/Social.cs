@@ -65,6 +65,7 @@ namespace UnityEngine.SocialPlatforms
 			if (ok) {
 				double old;
 				achievements [achievementID] = achievements.TryGetValue (achievementID, out old) ? Math.Max (old, progress) : progress;
+				Debug.Log ("Social: " + achievementID + " reported at " + progress + "%");
 			}
 			if (callback != null)
 				callback (ok);
