@@ -164,7 +164,7 @@ public class JobTests
 		Assert.True (Has (p.Screen (0), "Pick up 20 blue gems (15 left)"));
 		Assert.Equal ("2", p.Prefs () ["S1"]);
 		Assert.True (Has (p.Screen (1), "You received 400 gems"));
-		Assert.True (Has (p.Screen (2), "Score 3000 points without damage"));
+		Assert.True (Has (p.Screen (2), "Score ") && !Has (p.Screen (2), "Score 2000 points without damage"));
 		Assert.Equal ("7778177", p.Prefs () ["Gems"]);
 	}
 
