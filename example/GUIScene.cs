@@ -110,7 +110,7 @@ static partial class Scenes
 		};
 		gui.gameOverGUI = new GUIManager.GameOverGUIVariables {
 			connectIconSubRects1 = Whole (2), connectIconSubRects2 = Whole (1), connectIcons = Textures ("connectIcon", 2),
-			highscoreRect = new Rect (0.05f, 0.3f, 0.9f, 0.6f), templateRect = new Rect (0, 0, 0.9f, 0.1f),
+			highscoreRect = new Rect (0.05f, 0.3f, 0.9f, 0.6f), facebookHighscoreRect = new Rect (0.05f, 0.3f, 0.9f, 0.6f), templateRect = new Rect (0, 0, 0.9f, 0.1f),
 			templateRankRect = new Rect (0, 0, 0.1f, 0.1f), templateNameRect = new Rect (0.1f, 0, 0.5f, 0.1f), templateScoreRect = new Rect (0.6f, 0, 0.3f, 0.1f),
 		};
 		gui.inGameGUI = new GUIManager.InGameGUIVariables { missionTextRect = Cells (3), tapTextures = Textures ("tap", 2) };

@@ -81,9 +81,11 @@ static partial class Scenes
 
 		if (WithDrivers) {
 			Add<TestStability> ("TestStability", root);
-			Add<AccelerometerControl> ("AccelerometerControl", root);
+			AccelerometerControl accelerometer = Add<AccelerometerControl> ("AccelerometerControl", root);
+			accelerometer.gui = Add<GUIText> ("AccelerometerText", root);
 			Add<AndroidIncrementalAchievementTest> ("AndroidIncrementalAchievementTest", root);
-			Add<TransformCachingTest> ("TransformCachingTest", root);
+			TransformCachingTest caching = Add<TransformCachingTest> ("TransformCachingTest", root);
+			caching.backupTransform = caching.transform;
 			Add<WP8Mem> ("WP8Mem", root);
 		}
 	}

@@ -119,10 +119,11 @@ static partial class Scenes
 	static TubeSegment TutorialSection (string name)
 	{
 		TubeSegment segment = Section (name, 60f);
-		SlowDownTrigger slow = Element<SlowDownTrigger> ("SwipeLeft", segment.transform, new Vector3 (0, 0, 10), ElementType.SlowDownTrigger);
+		// Deep enough that the ship is still inside when the slow-down has stopped time.
+		SlowDownTrigger slow = Element<SlowDownTrigger> ("SwipeLeft", segment.transform, new Vector3 (0, 0, 20), ElementType.SlowDownTrigger);
 		slow.localizedTutorialText = Localized.GAME_SWIPELEFT;
 		slow.restrictionsMask = Direction.Right | Direction.Up | Direction.Down | Direction.TapToVertical | Direction.TapToHorizontal;
-		BoxCollider (slow, new Vector3 (3, 3, 2));
+		BoxCollider (slow, new Vector3 (3, 3, 20));
 		TutorialTrigger done = Element<TutorialTrigger> ("Done", segment.transform, new Vector3 (0, 0, 50), ElementType.TutorialTrigger);
 		done.tutorialMessage = TutorialMessage.Done;
 		BoxCollider (done, new Vector3 (3, 3, 2));

@@ -190,4 +190,82 @@ public class JobTests
 		Assert.False (Has (p.Screen (3), "texture (376,1032 48x48) exclamationTexture"));
 		Assert.Equal ("1", p.Prefs () ["Comiccomic2"]);
 	}
+
+	[Fact]
+	public void TheTutorialShowsItsMessageSlowsDownRestrictsMovesAndPaysItsMission ()
+	{
+		Player p = new Player ().Play (ToMenu + Run + "wait 3\nscreen\nswipe right\nwait 1\nscreen\nswipe left\nwait 3\nscreen\n");
+		Assert.True (Has (p.Screen (0), "Swipe left") && Has (p.Screen (0), "Complete the tutorial"));
+		// Time stands still until the one allowed swipe.
+		Assert.Equal (p.Screen (0).Single (l => l.Contains ("PointsText")), p.Screen (1).Single (l => l.Contains ("PointsText")));
+		Assert.True (Has (p.Screen (2), "Mission complete: Complete the tutorial"));
+		Assert.Equal ("17", p.Prefs () ["Flags"]);
+		Assert.Equal ("2", p.Prefs () ["T0"]);
+	}
+
+	[Fact]
+	public void CreditsRollAfterIdlingOnTheMainMenuAndATapReturns ()
+	{
+		Player p = new Player ().Play (ToMenu + "wait 31\nscreen\ntap\nwait 1\nscreen\n");
+		Assert.True (Has (p.Screen (0), "Developers") && Has (p.Screen (0), "Version 1.2.2.0"));
+		Assert.True (Has (p.Screen (1), "SHOP"));
+	}
+
+	[Fact]
+	public void FacebookConnectsShowsTheScoresAndPaysTheConnectRewardOnce ()
+	{
+		Player p = new Player ().Saved ("HighScore", 1200).Play (ToMenu + "click 290 1055\nwait 0.5\nscreen\nclick 400 800\nwait 0.5\nscreen\nclick 80 800\nclick 290 1055\nwait 3\nscreen\n");
+		Assert.True (Has (p.Screen (0), "You get 5000") && Has (p.Screen (0), "for connecting"));
+		Assert.True (Has (p.Screen (1), "Me") && Has (p.Screen (1), "1200") && Has (p.Screen (1), "5000 gems for connecting to Facebook"));
+		Assert.False (Has (p.Screen (2), "5000 gems for connecting to Facebook"));
+		Assert.Equal ("7782777", p.Prefs () ["Gems"]);
+	}
+
+	[Fact]
+	public void TheScoreIsSharedOnFacebookFromTheGameOverList ()
+	{
+		Player p = new Player ().Play (TutorialOff + Run + "wait 14\ntap\nwait 2\nclick 323 304\nwait 2.5\nscreen\n");
+		Assert.True (p.Logged ("Facebook: posted to the feed: 1828 points in the tunnel!"));
+		Assert.True (Has (p.Screen (0), "Posted to Facebook"));
+	}
+
+	[Fact]
+	public void TheRatePopupFollowsTheThirdHighScoreAndOkCallsTheRatePlugin ()
+	{
+		Player p = new Player ().Saved ("NewHigeScoreCount", 2).Play (TutorialOff + Run + "wait 14\ntap\nwait 2\nscreen\nclick 460 700\n");
+		Assert.True (Has (p.Screen (0), "RATE THE GAME"));
+		Assert.True (p.Logged ("Java: AppRater.RateApp("));
+		Assert.Equal ("33", p.Prefs () ["Flags"]);
+	}
+
+	[Fact]
+	public void TheBackKeyStepsBackClosesPopupsAndQuitsFromTheMainMenu ()
+	{
+		Player p = new Player ().Saved ("Gems", 100).Play (ToMenu + "click 440 1100\nkey escape\nscreen\nclick 100 500\nclick 450 840\nclick 80 700\nkey escape\nscreen\nkey escape\nscreen\nkey escape\nscreen\n");
+		Assert.True (Has (p.Screen (0), "SHOP") && !Has (p.Screen (0), "Sound: on"));
+		Assert.True (Has (p.Screen (1), " 100") && !Has (p.Screen (1), "MORE GEMS NEEDED"));
+		Assert.True (Has (p.Screen (2), "SHOP"));
+		Assert.Contains ("== the game quit", p.Output);
+	}
+
+	[Fact]
+	public void AnotherSystemLanguageFallsBackToTheEnglishDictionary ()
+	{
+		Player p = new Player ();
+		p.Language = "German";
+		p.Play ("wait 1\nscreen\n");
+		Assert.True (Has (p.Screen (0), "Loading...") && Has (p.Screen (0), "Tip:"));
+	}
+
+	[Fact]
+	public void TheDriversRunTheMemoryOverlayAndTheAnalyticsLog ()
+	{
+		Player p = new Player ().Play (ToMenu + "click 100 90\nwait 40\nscreen\n", "--drivers");
+		string[] screen = p.Screen (0);
+		Assert.True (Has (screen, "Total: 0.00") && Has (screen, "Peak: 0.00"));
+		Assert.True (Has (screen, "AccelerometerText: fps: 30.00") && Has (screen, "button (0,64 256x64) Stop"));
+		Assert.True (p.Logged ("TEST AUTHENTICATE: True") && p.Logged ("TEST PROCESS ACHIEVEMENTS: 0"));
+		Assert.True (p.Logged ("I'll be at (0.0, 0.0, 0.0) if you need me") && p.Logged ("Error: DO'H!!!"));
+		Assert.True (p.Logged ("Flurry LogEvent: State - Settings timed: True") && p.Logged ("Flurry LogEvent: Game over paramenters: Segment:Block(Clone)"));
+	}
 }

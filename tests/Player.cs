@@ -12,6 +12,7 @@ public class Player
 	public readonly string PrefsPath = Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".txt");
 	// The loopback address of this player's time server, its own so that players can run at once.
 	public readonly string TimeServer = "127.0.0." + (2 + Math.Abs (Guid.NewGuid ().GetHashCode ()) % 250);
+	public string Language = "English";
 	public string Output { get; private set; }
 	public int ExitCode { get; private set; }
 
@@ -35,6 +36,7 @@ public class Player
 		info.Environment ["UNITY_RANDOM_SEED"] = "7";
 		info.Environment ["EXAMPLE_LOG"] = "1";
 		info.Environment ["NTP_SERVERS"] = TimeServer;
+		info.Environment ["UNITY_SYSTEM_LANGUAGE"] = Language;
 		using (Process p = Process.Start (info)) {
 			var stderr = p.StandardError.ReadToEndAsync ();
 			string stdout = p.StandardOutput.ReadToEnd ();

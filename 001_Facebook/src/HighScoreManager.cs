@@ -179,9 +179,14 @@ public class HighScoreManager : MonoBehaviour
 		this.IsUsingFacebook = true;
 		this.facebookHighScoreArray = entries;
 		
-		// This assumes the fetched entries include the current user; otherwise
-		// playerHighScoreEntry is null.
+		// A user with no score on the network yet joins the list, with the local best.
 		var playerHighScoreEntry = this.GetPlayerHighScore(true);
+		if(playerHighScoreEntry == null)
+		{
+			playerHighScoreEntry = new HighScoreEntry(this.UserId, "Me", 0, 0);
+			Array.Resize(ref this.facebookHighScoreArray, this.facebookHighScoreArray.Length + 1);
+			this.facebookHighScoreArray[this.facebookHighScoreArray.Length - 1] = playerHighScoreEntry;
+		}
 		playerHighScoreEntry.score = Mathf.Max(playerHighScoreEntry.score, GameDatabase.Instance.HighScore);
 		playerHighScoreEntry.isPlayer = true;
 		

@@ -66,6 +66,7 @@ public sealed class FB
 			if (!form.ContainsKey ("score") || !int.TryParse (form ["score"], NumberStyles.Integer, CultureInfo.InvariantCulture, out score))
 				return new FBResult ("", "400 Bad Request: score is missing");
 			scores [localUserId] = score;
+			Debug.Log ("Facebook: score " + score + " posted");
 			return new FBResult ("true", null);
 		}
 		if (path == AppId + "/scores" && method == HttpMethod.GET) {
@@ -81,6 +82,7 @@ public sealed class FB
 		}
 		if (path == "me/feed" && method == HttpMethod.POST) {
 			Feed.Add (new Dictionary<string, string> (form));
+			Debug.Log ("Facebook: posted to the feed: " + (form.ContainsKey ("message") ? form ["message"] : ""));
 			return new FBResult ("{\"id\":\"" + localUserId + "_" + Feed.Count + "\"}", null);
 		}
 		return new FBResult ("", "404 Not Found: " + method + " " + path);

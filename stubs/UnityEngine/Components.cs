@@ -509,18 +509,19 @@ namespace UnityEngine
 
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject (string className, params object[] args) { }
-		public void Call (string method, params object[] args) { }
+		protected readonly string className;
+		public AndroidJavaObject (string className, params object[] args) { this.className = className; }
+		public void Call (string method, params object[] args) { Debug.Log ("Java: " + className + "." + method + "(" + string.Join (", ", args) + ")"); }
 		public T Call<T> (string method, params object[] args) { return default (T); }
 		public T GetStatic<T> (string field) { return default (T); }
 		public void Dispose () { }
 	}
 
-	// There is no Java VM here: calls do nothing and answer defaults.
+	// There is no Java VM here: calls are logged and answer defaults.
 	public class AndroidJavaClass : AndroidJavaObject
 	{
 		public AndroidJavaClass (string className) : base (className) { }
-		public void CallStatic (string method, params object[] args) { }
+		public void CallStatic (string method, params object[] args) { Call (method, args); }
 		public T CallStatic<T> (string method, params object[] args) { return default (T); }
 	}
 }

@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static string ResourcesPath = Path.Combine (AppContext.BaseDirectory, "Resources");
 		public static int ScreenWidth = 640, ScreenHeight = 1136;
 		public static float Dpi = 326f;
-		public static SystemLanguage Language = SystemLanguage.English;
+		public static SystemLanguage Language = (SystemLanguage)Enum.Parse (typeof (SystemLanguage), Environment.GetEnvironmentVariable ("UNITY_SYSTEM_LANGUAGE") ?? "English");
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static RuntimePlatform Platform = RuntimePlatform.Android;
 		public static Vector3 Acceleration;
@@ -238,10 +238,12 @@ namespace UnityEngine
 			inputQueue.Enqueue (s);
 		}
 
-		// The 3D texts a camera would show: active TextMeshes whose renderer is on.
+		// The texts a camera would show: active TextMeshes whose renderer is on, and GUITexts.
 		public static List<string> VisibleTexts ()
 		{
 			List<string> texts = new List<string> ();
+			foreach (Object o in Find (typeof (GUIText)))
+				texts.Add (o.name + ": " + ((GUIText)o).text);
 			foreach (Object o in Find (typeof (TextMesh))) {
 				TextMesh t = (TextMesh)o;
 				Renderer r = t.GetComponent<Renderer> ();
