@@ -58,9 +58,8 @@ public class JobTests
 	[Fact]
 	public void BoostsBoughtInTheBriefingWorkInTheRunAndPowerUpsArePickedUp ()
 	{
-		// Repair droid, power shield and EMP, then a fourth that finds every slot in use.
-		Player p = new Player ().Play (TutorialOff + "click 470 900\nclick 240 270\nclick 290 270\nclick 340 270\nclick 400 270\nscreen\nclick 320 960\nwait 11\n");
-		Assert.True (Has (p.Screen (0), "ALL SLOTS USED"));
+		// Repair droid, power shield and EMP.
+		Player p = new Player ().Play (TutorialOff + "click 470 900\nclick 240 270\nclick 290 270\nclick 340 270\nclick 320 960\nwait 11\n");
 		var prefs = p.Prefs ();
 		Assert.Equal ("7774677", prefs ["Gems"]);
 		Assert.Equal ("1", prefs ["AchievementEngineer"]);
@@ -267,5 +266,17 @@ public class JobTests
 		Assert.True (p.Logged ("TEST AUTHENTICATE: True") && p.Logged ("TEST PROCESS ACHIEVEMENTS: 0"));
 		Assert.True (p.Logged ("I'll be at (0.0, 0.0, 0.0) if you need me") && p.Logged ("Error: DO'H!!!"));
 		Assert.True (p.Logged ("Flurry LogEvent: State - Settings timed: True") && p.Logged ("Flurry LogEvent: Game over paramenters: Segment:Block(Clone)"));
+	}
+
+	[Fact]
+	public void TheBriefingSellsUpToThreeBoostsAndKeepsLockedOnesWithUsesLeft ()
+	{
+		// A repair droid with two uses left in the first slot (type 0, two uses; empty slots hold
+		// type None, 5).
+		Player p = new Player ().Saved ("ActiveBoosts", 0x025050).Play (ToMenu + "click 470 900\nwait 0.3\nscreen\nclick 290 270\nclick 340 270\nclick 400 270\nwait 0.3\nscreen\nclick 320 960\nwait 1\n");
+		Assert.True (Has (p.Screen (0), "texture (216,251 48x48) boost0Button3") && Has (p.Screen (0), "texture (109,304 48x48) usesLeft1"));
+		Assert.True (Has (p.Screen (0), "label (429,571 48x48) 0"));
+		Assert.True (Has (p.Screen (1), "ALL SLOTS USED"));
+		Assert.Equal ("7775277", p.Prefs () ["Gems"]);
 	}
 }

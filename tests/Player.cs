@@ -11,7 +11,7 @@ public class Player
 {
 	public readonly string PrefsPath = Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".txt");
 	// The loopback address of this player's time server, its own so that players can run at once.
-	public readonly string TimeServer = "127.0.0." + (2 + Math.Abs (Guid.NewGuid ().GetHashCode ()) % 250);
+	public readonly string TimeServer = "127.0.0." + (2 + Math.Abs (Guid.NewGuid ().GetHashCode ()) % 198);
 	public string Language = "English";
 	public string Output { get; private set; }
 	public int ExitCode { get; private set; }

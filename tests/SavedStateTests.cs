@@ -1,18 +1,44 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
+// The saved game: what GameDatabase writes through CPlayerPrefs a fresh start reads back.
 public class SavedStateTests
 {
+	static void FreshStart ()
+	{
+		Host.Reset ();
+		typeof (GameDatabase).GetField ("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue (null, null);
+	}
+
 	[Fact]
-	public void ValuesSetThroughCPlayerPrefsAreReadBackByAFreshStart ()
+	public void GemsFlagsAndPackedBoostSlotsAreReadBackByAFreshStart ()
 	{
 		Host.PlayerPrefsPath = Path.GetTempFileName ();
-		Host.Reset ();
-		CPlayerPrefs.SetInt ("gems", 1250);
+		FreshStart ();
+		GameDatabase.Instance.AddGems (-7777777 + 1250);
+		GameDatabase.Instance.ToggleFlag (DBFlags.DoubleGems);
+		// The slots are read before they are set, as the briefing does.
+		Assert.Equal (3, GameDatabase.Instance.ActiveBoosts.Length);
+		GameDatabase.Instance.ActiveBoosts = new[] { BoostType.EMP, BoostType.None, BoostType.ScoreChaser };
+		GameDatabase.Instance.ActiveBoostUsesLeft = new[] { 2, 0, 3 };
+		FreshStart ();
+		Assert.Equal (1250, GameDatabase.Instance.GemCount);
+		Assert.True (GameDatabase.Instance.DoubleGems);
+		Assert.Equal (new[] { BoostType.EMP, BoostType.None, BoostType.ScoreChaser }, GameDatabase.Instance.ActiveBoosts);
+		Assert.Equal (new[] { 2, 0, 3 }, GameDatabase.Instance.ActiveBoostUsesLeft);
+	}
+
+	[Fact]
+	public void AFreshSaveStartsWithDefaultsAndKeepsTextAsSet ()
+	{
+		Host.PlayerPrefsPath = Path.GetTempFileName ();
+		FreshStart ();
+		Assert.Equal (7777777, GameDatabase.Instance.GemCount);
+		Assert.True (GameDatabase.Instance.Tutorial);
 		CPlayerPrefs.SetString ("name", "tab\there\nnew line");
-		Host.Reset ();
-		Assert.Equal (1250, CPlayerPrefs.GetInt ("gems", 0));
+		FreshStart ();
 		Assert.Equal ("tab\there\nnew line", CPlayerPrefs.GetString ("name", ""));
 		Assert.Equal (7, CPlayerPrefs.GetInt ("missing", 7));
 	}
