@@ -1,8 +1,5 @@
 // The GUI's inspector values: array sizes the scripts index, named styles, products, credits.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using static SceneTools;
 
 static partial class Scenes

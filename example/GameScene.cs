@@ -1,10 +1,8 @@
 // Scene 1: GameManager and every manager, camera, ship, pilot, GUI and effect object that the
 // scripts reference, with made-up missions, products, rewards, comics, credits, achievements,
 // pilots and tube sections built from the game's own TunnelElement classes.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using static SceneTools;
 
 static partial class Scenes

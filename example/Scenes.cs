@@ -1,8 +1,6 @@
 // Scene 0 (the splash) and scene 1 (the game), built as their scene files would have held them.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using static SceneTools;
 
 static partial class Scenes

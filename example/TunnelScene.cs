@@ -1,9 +1,6 @@
 // The tunnel's prefabs: tube sections built from the game's own TunnelElement classes, with box
 // and sphere colliders, and the joy ride's gem.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using static SceneTools;
 
 static partial class Scenes

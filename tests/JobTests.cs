@@ -221,6 +221,15 @@ public class JobTests
 	}
 
 	[Fact]
+	public void ANewHighScoreIsPostedToFacebookAndTheListReadBack ()
+	{
+		Player p = new Player ().Play (TutorialOff + "click 290 1055\nclick 400 800\nwait 0.5\nclick 80 800\n" + Run + "wait 14\ntap\nwait 2\nscreen\n");
+		Assert.True (p.Logged ("Facebook: score 1828 posted"));
+		Assert.True (Has (p.Screen (0), "label (96,280 320x64) Me") && Has (p.Screen (0), "label (416,280 192x64) 1828"));
+		Assert.Contains ("\"id\":\"100001\",\"name\":\"Me\",\"score\":1828", p.Prefs () ["HighScore_Data"]);
+	}
+
+	[Fact]
 	public void TheScoreIsSharedOnFacebookFromTheGameOverList ()
 	{
 		Player p = new Player ().Play (TutorialOff + Run + "wait 14\ntap\nwait 2\nclick 323 304\nwait 2.5\nscreen\n");
