@@ -68,6 +68,11 @@ public class JobTests
 		// The power shield takes the middle lane's block instead of the ship.
 		Assert.Equal ("1", prefs ["AchievementShieldsUp"]);
 		Assert.True (p.Logged ("PlayGames: android.PowerUp incremented by 1 to 2"));
+		// Power-up duration and the score chaser, which doubles the score from the start.
+		Player chaser = new Player ().Play (TutorialOff + "click 470 900\nclick 400 270\nclick 450 270\nclick 320 960\nwait 0.5\nscreen\n");
+		Assert.True (Has (chaser.Screen (0), "MultiplierText: x2"));
+		Assert.Equal ("1", chaser.Prefs () ["AchievementCurious"]);
+		Assert.Equal ("1", chaser.Prefs () ["AchievementLookAtMe"]);
 	}
 
 	[Fact]
