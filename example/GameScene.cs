@@ -254,8 +254,10 @@ static partial class Scenes
 		Transform dummies = Obj ("SpacedockPosDummies", dock.transform).transform;
 		foreach (string layout in new[] { "4x3", "3x2", "16x9" }) {
 			Transform l = Obj (layout + "SpacedockTransformDummy", dummies).transform;
-			foreach (string n in new[] { "ShipDisc", "CharacterManager", "ScoreSign", "PlayGame", "ChangePilot", "SpaceheadsTitle" })
-				Obj (n + "TransformDummy", l);
+			// One dummy for each transform the dock places, named after its field.
+			foreach (System.Reflection.FieldInfo f in typeof (SpaceDock).GetFields ())
+				if (f.FieldType == typeof (Transform) && f.Name != "scoreSignAnimRoot" && f.Name != "cameraTransform")
+					Obj (char.ToUpperInvariant (f.Name [0]) + f.Name.Substring (1) + "Dummy", l);
 		}
 		dock.spaceDockMeshFilter = dock.gameObject.AddComponent<MeshFilter> ();
 		dock.spaceDockMesh = Meshes ("SpaceDock", 3);

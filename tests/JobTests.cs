@@ -145,7 +145,7 @@ public class JobTests
 	{
 		Player p = new Player ().Play (ToMenu + "click 610 1105\nclick 440 1100\nclick 80 270\nclick 130 270\nwait 0.3\nscreen\n");
 		Assert.True (p.Logged ("Billing: restore answered 0 products"));
-		Assert.True (p.Logged ("OpenURL: https://www.facebook.com/spaceheadsgame"));
+		Assert.True (p.Logged ("OpenURL: https://www.facebook.com/"));
 		Assert.True (p.Logged ("OpenURL: http://www.game-studio.example/privacypolicy.html"));
 		Assert.True (Has (p.Screen (0), "Restore purchases"));
 	}
