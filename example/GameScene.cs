@@ -237,7 +237,7 @@ static partial class Scenes
 		game.spaceDock = BuildSpaceDock (t);
 		game.rewardWarpEffect = Warp ("RewardWarp", t);
 		game.highScoreWarpEffect = Warp ("HighScoreWarp", t);
-		SetPrivate (game, "introduceMinesDistance", 300f);
+		Set (game, "introduceMinesDistance", 300f);
 	}
 
 	static WarpEffect Warp (string name, Transform parent)
@@ -265,8 +265,6 @@ static partial class Scenes
 		dock.scoreSignAnimTimeLength = 1f;
 		return dock;
 	}
-
-	static void SetPrivate (object target, string field, object value) { Set (target, field, value); }
 
 	static void BuildMissions (MissionsManager missions)
 	{

@@ -89,16 +89,6 @@ static class SceneTools
 		throw new MissingFieldException (target.GetType ().Name, field);
 	}
 
-	public static T Get<T> (object target, string field)
-	{
-		for (Type t = target.GetType (); t != null; t = t.BaseType) {
-			FieldInfo f = t.GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null)
-				return (T)f.GetValue (target);
-		}
-		throw new MissingFieldException (target.GetType ().Name, field);
-	}
-
 	// Fills what is still empty in the inspector's fields: zero rects get a cell of their own,
 	// missing art, sound, styles, curves and inspector classes get blank stand-ins, and missing
 	// references get a child object of that type under owner (or the scene's one for a script

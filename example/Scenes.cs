@@ -18,8 +18,8 @@ static partial class Scenes
 
 	public static void Register ()
 	{
-		Host.RegisterLevel (0, "Splash", BuildSplash);
-		Host.RegisterLevel (1, "Game", BuildGame);
+		Host.RegisterLevel (0, BuildSplash);
+		Host.RegisterLevel (1, BuildGame);
 	}
 
 	public static GUISkin Skin ()

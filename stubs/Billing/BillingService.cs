@@ -21,17 +21,14 @@ public static class BillingService
 	static readonly List<string> owned = new List<string> ();
 
 	public static bool PayPurchases;
-	public static readonly List<string> Requests = new List<string> ();
 
 	public static void Connect (Action<bool> onConnected)
 	{
-		Requests.Add ("connect");
 		onConnected (true);
 	}
 
 	public static void QueryPrices (List<string> skus, Action<Dictionary<string, string>> onPrices)
 	{
-		Requests.Add ("prices");
 		Dictionary<string, string> prices = new Dictionary<string, string> ();
 		foreach (string sku in skus)
 			if (catalog.ContainsKey (sku))
@@ -41,7 +38,6 @@ public static class BillingService
 
 	public static void Purchase (string sku, Action<string, bool> onResult)
 	{
-		Requests.Add ("purchase " + sku);
 		bool paid = PayPurchases && catalog.ContainsKey (sku);
 		UnityEngine.Debug.Log ("Billing: " + sku + (paid ? " paid" : " not paid"));
 		if (paid && !owned.Contains (sku))
@@ -51,7 +47,6 @@ public static class BillingService
 
 	public static void Restore (Action<List<string>> onRestored)
 	{
-		Requests.Add ("restore");
 		UnityEngine.Debug.Log ("Billing: restore answered " + (PayPurchases ? owned.Count : 0) + " products");
 		onRestored (PayPurchases ? new List<string> (owned) : new List<string> ());
 	}

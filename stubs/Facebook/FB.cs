@@ -27,7 +27,7 @@ public sealed class FB
 	static bool loggedIn;
 	static readonly Dictionary<string, int> scores = new Dictionary<string, int> ();
 	static readonly Dictionary<string, string> names = new Dictionary<string, string> ();
-	public static readonly List<Dictionary<string, string>> Feed = new List<Dictionary<string, string>> ();
+	static readonly List<Dictionary<string, string>> Feed = new List<Dictionary<string, string>> ();
 
 	public static string AppId { get { return "0"; } }
 	public static bool IsLoggedIn { get { return loggedIn; } }

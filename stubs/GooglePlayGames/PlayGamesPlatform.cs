@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plugin for Unity, a sign-in service that is not rebuilt here.
-// Activate makes it Social.Active; the user signs in at once, and what is reported (progress,
-// incremented steps, scores) is kept in memory for the run.
+// Activate makes it Social.Active; the user signs in at once, and what is reported (progress and
+// incremented steps) is kept in memory for the run.
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -23,7 +23,6 @@ namespace UnityEngine
 	{
 		public Texture2D (int width, int height) { this.width = width; this.height = height; }
 		public Texture2D (int width, int height, TextureFormat format, bool mipmap) : this (width, height) { }
-		public void SetPixel (int x, int y, Color c) { }
 		public void Apply () { }
 	}
 
@@ -65,9 +64,7 @@ namespace UnityEngine
 		public Texture GetTexture (string p) { return Get (textures, p, null); }
 		public void SetTexture (string p, Texture t) { textures [p] = t; }
 		public void SetTextureOffset (string p, Vector2 o) { offsets [p] = o; }
-		public void SetTextureScale (string p, Vector2 s) { scales [p] = s; }
 		public void SetVector (string p, Vector4 v) { colors [p] = new Color (v.x, v.y, v.z, v.w); }
-		public bool HasProperty (string p) { return true; }
 	}
 
 	// As in Unity, the arrays are copied in and out, so a mesh's data changes only when assigned.
@@ -94,7 +91,6 @@ namespace UnityEngine
 				b.Encapsulate (v);
 			bounds = b;
 		}
-		public void RecalculateNormals () { }
 		public void MarkDynamic () { }
 		public void Clear () { vertexArray = new Vector3[0]; triangleArray = new int[0]; }
 	}
@@ -158,17 +154,13 @@ namespace UnityEngine
 	{
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public int eventMask = -1;
 		[NonSerialized] float fixedAspect;
 		public Color backgroundColor;
@@ -221,22 +213,18 @@ namespace UnityEngine
 		public bool enableEmission = true;
 		public float emissionRate = 10f;
 		public float startLifetime = 5f, startSpeed = 5f, startSize = 1f;
-		public Color startColor = Color.white;
 		public bool loop = true;
 		public bool playOnAwake = true;
 		[NonSerialized] bool playing;
-		[NonSerialized] float lastEmit = -1f;
-		public int particleCount { get { return isPlaying || (Time.time - lastEmit < startLifetime && lastEmit >= 0) ? 1 : 0; } }
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 		public void Play () { playing = true; }
 		public void Play (bool withChildren) { Play (); }
 		public void Stop () { playing = false; }
 		public void Stop (bool withChildren) { Stop (); }
 		public void Pause () { playing = false; }
-		public void Clear () { lastEmit = -1f; }
+		public void Clear () { }
 		public void Clear (bool withChildren) { Clear (); }
-		public void Emit (int count) { lastEmit = Time.time; }
+		public void Emit (int count) { }
 	}
 
 	public class AudioClip : Object
@@ -284,7 +272,6 @@ namespace UnityEngine
 	public class AudioLowPassFilter : Behaviour
 	{
 		public float cutoffFrequency = 5000f;
-		public float lowpassResonaceQ = 1f;
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
@@ -294,7 +281,6 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public WrapMode wrapMode;
-		public float frameRate = 60f;
 		[NonSerialized] float lastKey;
 		public float length { get { return lastKey; } }
 		// Only the curve's last key time is kept: it gives the clip its length.
@@ -342,13 +328,11 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState> ();
 
 		public AnimationState this [string name] { get { return states.Find (s => s.name == name); } }
 		public IEnumerator GetEnumerator () { return states.GetEnumerator (); }
-		public int GetClipCount () { return states.Count; }
 		public void AddClip (AnimationClip c, string name)
 		{
 			states.RemoveAll (s => s.name == name);
@@ -356,9 +340,7 @@ namespace UnityEngine
 			if (clip == null)
 				clip = c;
 		}
-		public AnimationClip GetClip (string name) { AnimationState s = this [name]; return s == null ? null : s.clip; }
 		public bool isPlaying { get { return states.Exists (s => s.Running); } }
-		public bool IsPlaying (string name) { AnimationState s = this [name]; return s != null && s.Running; }
 		public bool Play () { return clip != null && Play (clip.name); }
 		public bool Play (PlayMode mode) { return Play (); }
 		public bool Play (string name)
@@ -401,7 +383,6 @@ namespace UnityEngine
 		public void Stop (string name) { AnimationState s = this [name]; if (s != null) s.playing = s.enabled = false; }
 		public void Rewind () { foreach (AnimationState s in states) s.time = 0; }
 		public void Rewind (string name) { AnimationState s = this [name]; if (s != null) s.time = 0; }
-		public void Sample () { }
 	}
 
 	public class Collider : Component
@@ -445,7 +426,6 @@ namespace UnityEngine
 		public string text = "";
 		public Font font;
 		public int fontSize;
-		public float characterSize = 1f;
 		public Color color = Color.white;
 		public TextAnchor anchor;
 		public TextAlignment alignment;
@@ -491,10 +471,6 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceModel { get { return "Stand-in"; } }
-		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString (); } }
-		public static int systemMemorySize { get { return 1024; } }
 	}
 
 	public static class Gizmos

@@ -20,8 +20,6 @@ namespace UnityEngine
 		public char character;
 		// Relative to the innermost group, as in Unity.
 		public Vector2 mousePosition { get { return screenMouse - GUI.Offset; } set { screenMouse = value + GUI.Offset; } }
-		public bool isMouse { get { return type <= EventType.MouseDrag; } }
-		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
 		public void Use () { type = EventType.Used; }
 	}
 
@@ -33,7 +31,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Texture image;
-		public string tooltip = "";
 		public static GUIContent none { get { return new GUIContent (""); } }
 		public GUIContent () { }
 		public GUIContent (string text) { this.text = text ?? ""; }
@@ -278,7 +275,6 @@ namespace UnityEngine
 		{
 			return BeginScrollView (position, scrollPosition, viewRect, false, false);
 		}
-		public static void EndScrollView () { EndGroup (); }
 	}
 
 	public sealed class GUILayoutOption
@@ -301,7 +297,5 @@ namespace UnityEngine
 			GUI.Label (new Rect (0, y, size.x, size.y), c, style);
 			y += size.y;
 		}
-		public static GUILayoutOption Width (float w) { return new GUILayoutOption (); }
-		public static GUILayoutOption Height (float h) { return new GUILayoutOption (); }
 	}
 }

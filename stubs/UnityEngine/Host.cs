@@ -29,7 +29,6 @@ namespace UnityEngine
 			public List<Event> events = new List<Event> ();
 			public List<KeyCode> keys = new List<KeyCode> ();
 			public Vector2 mouse;
-			public bool held, down, up;
 		}
 
 		// Settings: what a device would report.
@@ -50,10 +49,8 @@ namespace UnityEngine
 		public static bool QuitRequested { get; private set; }
 		public static List<DrawCall> LastRepaint { get; private set; }
 		internal static List<DrawCall> Drawn = new List<DrawCall> ();
-		internal static int LoadedLevel;
-		internal static string LoadedLevelName = "";
 
-		static readonly Dictionary<int, KeyValuePair<string, Action>> levels = new Dictionary<int, KeyValuePair<string, Action>> ();
+		static readonly Dictionary<int, Action> levels = new Dictionary<int, Action> ();
 		static readonly List<GameObject> objects = new List<GameObject> ();
 		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour> ();
 		static readonly List<Coroutine> coroutines = new List<Coroutine> ();
@@ -67,7 +64,7 @@ namespace UnityEngine
 
 		// Levels
 
-		public static void RegisterLevel (int index, string name, Action build) { levels [index] = new KeyValuePair<string, Action> (name, build); }
+		public static void RegisterLevel (int index, Action build) { levels [index] = build; }
 
 		public static void LoadLevel (int index)
 		{
@@ -76,13 +73,10 @@ namespace UnityEngine
 					DestroyNow (go);
 			pendingWake = new List<Component> ();
 			try {
-				levels [index].Value ();
+				levels [index] ();
 			} finally {
 				List<Component> wake = pendingWake;
 				pendingWake = null;
-				LoadedLevel = index;
-				LoadedLevelName = levels [index].Key;
-				Time.levelLoadTime = Time.scaledTime;
 				foreach (Component c in wake)
 					if (c && !c.awoken && c.gameObject.activeInHierarchy && !c.gameObject.isPrefab)
 						Wake (c);
@@ -92,7 +86,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void RequestLoad (int index) { pendingLoad = new AsyncOperation { level = index }; }
 		internal static AsyncOperation LoadAsync (int index)
 		{
 			pendingLoad = new AsyncOperation { level = index, allowSceneActivation = true };
@@ -124,7 +117,6 @@ namespace UnityEngine
 		public static void Frame (float dt)
 		{
 			Time.frames++;
-			Time.unscaledDelta = dt;
 			Time.unscaledTime += dt;
 			Time.delta = dt * Time.timeScale;
 			Time.scaledTime += Time.delta;
@@ -133,11 +125,6 @@ namespace UnityEngine
 			lastMouse = step.mouse;
 			Input.currentTouches = step.touches.ToArray ();
 			Input.keysUp = new HashSet<KeyCode> (step.keys);
-			Input.keysDown = new HashSet<KeyCode> (step.keys);
-			Input.mouse = new Vector3 (step.mouse.x, ScreenHeight - step.mouse.y, 0);
-			Input.mouseHeld = step.held;
-			Input.mouseDown = step.down;
-			Input.mouseUp = step.up;
 
 			foreach (MonoBehaviour b in behaviours.ToArray ())
 				if (Ready (b) && !b.started) {
@@ -232,7 +219,7 @@ namespace UnityEngine
 
 		static void Touch (Vector2 point, TouchPhase phase, Vector2 delta, EventType mouse)
 		{
-			InputStep s = new InputStep { mouse = point, held = mouse != EventType.MouseUp, down = mouse == EventType.MouseDown, up = mouse == EventType.MouseUp };
+			InputStep s = new InputStep { mouse = point };
 			s.touches.Add (new Touch { fingerId = 0, phase = phase, position = new Vector2 (point.x, ScreenHeight - point.y), deltaPosition = new Vector2 (delta.x, -delta.y), tapCount = 1 });
 			s.events.Add (new Event { type = mouse, screenMouse = point, delta = delta, clickCount = 1 });
 			inputQueue.Enqueue (s);
@@ -290,7 +277,7 @@ namespace UnityEngine
 			pendingLoad = null;
 			pendingWake = null;
 			step = new InputStep ();
-			Time.scaledTime = Time.unscaledTime = Time.delta = Time.unscaledDelta = Time.levelLoadTime = 0;
+			Time.scaledTime = Time.unscaledTime = Time.delta = 0;
 			Time.frames = 0;
 			Time.timeScale = 1f;
 			Input.currentTouches = new Touch[0];

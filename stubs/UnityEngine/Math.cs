@@ -69,7 +69,6 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDelta || m == 0 ? target : current + d / m * maxDelta;
 		}
-		public static Vector3 Project (Vector3 v, Vector3 n) { float s = Dot (n, n); return s < 1E-15f ? zero : n * Dot (v, n) / s; }
 		public static float Angle (Vector3 a, Vector3 b) { return (float)Math.Acos (Mathf.Clamp (Dot (a.normalized, b.normalized), -1f, 1f)) * Mathf.Rad2Deg; }
 		public static Vector3 Min (Vector3 a, Vector3 b) { return new Vector3 (Math.Min (a.x, b.x), Math.Min (a.y, b.y), Math.Min (a.z, b.z)); }
 		public static Vector3 Max (Vector3 a, Vector3 b) { return new Vector3 (Math.Max (a.x, b.x), Math.Max (a.y, b.y), Math.Max (a.z, b.z)); }
@@ -187,11 +186,6 @@ namespace UnityEngine
 			return new Quaternion (q.x / n, q.y / n, q.z / n, q.w / n);
 		}
 		public static Quaternion Lerp (Quaternion a, Quaternion b, float t) { return Slerp (a, b, t); }
-		public static Quaternion RotateTowards (Quaternion from, Quaternion to, float maxDegrees)
-		{
-			float angle = Angle (from, to);
-			return angle == 0 ? to : Slerp (from, to, Math.Min (1f, maxDegrees / angle));
-		}
 
 		public static Quaternion operator * (Quaternion a, Quaternion b)
 		{
@@ -221,7 +215,6 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 		public const float Epsilon = float.Epsilon;
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
@@ -247,12 +240,10 @@ namespace UnityEngine
 		public static int Clamp (int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01 (float v) { return Clamp (v, 0f, 1f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
-		public static float InverseLerp (float a, float b, float v) { return a != b ? Clamp01 ((v - a) / (b - a)) : 0f; }
 		public static float MoveTowards (float current, float target, float maxDelta) { return Math.Abs (target - current) <= maxDelta ? target : current + Sign (target - current) * maxDelta; }
 		public static float Repeat (float t, float length) { return t - Floor (t / length) * length; }
 		public static float PingPong (float t, float length) { t = Repeat (t, length * 2f); return length - Math.Abs (t - length); }
 		public static float DeltaAngle (float current, float target) { float d = Repeat (target - current, 360f); return d > 180f ? d - 360f : d; }
-		public static float SmoothStep (float from, float to, float t) { t = Clamp01 (t); t = -2f * t * t * t + 3f * t * t; return to * t + from * (1f - t); }
 		public static bool Approximately (float a, float b) { return Math.Abs (b - a) < Math.Max (1E-06f * Math.Max (Math.Abs (a), Math.Abs (b)), Epsilon * 8f); }
 	}
 
@@ -268,7 +259,6 @@ namespace UnityEngine
 		public static Color blue { get { return new Color (0, 0, 1, 1); } }
 		public static Color yellow { get { return new Color (1, 0.921568632f, 0.0156862754f, 1); } }
 		public static Color grey { get { return new Color (0.5f, 0.5f, 0.5f, 1); } }
-		public static Color gray { get { return grey; } }
 		public static Color clear { get { return new Color (0, 0, 0, 0); } }
 		public static Color Lerp (Color a, Color b, float t)
 		{
@@ -333,11 +323,6 @@ namespace UnityEngine
 			Vector3 a = min, b = max;
 			return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z;
 		}
-		public bool Intersects (Bounds o)
-		{
-			Vector3 a = min, b = max, c = o.min, d = o.max;
-			return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
-		}
 		public void Encapsulate (Vector3 p)
 		{
 			Vector3 a = Vector3.Min (min, p), b = Vector3.Max (max, p);
@@ -345,11 +330,6 @@ namespace UnityEngine
 			extents = (b - a) * 0.5f;
 		}
 		public void Encapsulate (Bounds o) { Encapsulate (o.min); Encapsulate (o.max); }
-		public float SqrDistance (Vector3 p)
-		{
-			Vector3 c = Vector3.Max (min, Vector3.Min (max, p));
-			return (c - p).sqrMagnitude;
-		}
 	}
 
 	public struct Matrix4x4
@@ -378,7 +358,6 @@ namespace UnityEngine
 			float s = (v1 - v0) / (t1 - t0);
 			return new AnimationCurve (new Keyframe (t0, v0, 0, s), new Keyframe (t1, v1, s, 0));
 		}
-		public static AnimationCurve EaseInOut (float t0, float v0, float t1, float v1) { return new AnimationCurve (new Keyframe (t0, v0), new Keyframe (t1, v1)); }
 		public float Evaluate (float t)
 		{
 			if (keys.Length == 0)

@@ -16,7 +16,6 @@ namespace UnityEngine
 		[NonSerialized] string objectName = "";
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
-		public int GetInstanceID () { return id; }
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 		public override int GetHashCode () { return id; }
 		public override bool Equals (object o) { return o is Object && this == (Object)o; }
@@ -37,7 +36,6 @@ namespace UnityEngine
 
 		public static void Destroy (Object o) { Destroy (o, 0f); }
 		public static void Destroy (Object o, float t) { if (Alive (o)) Host.QueueDestroy (o, t); }
-		public static void DestroyImmediate (Object o) { if (Alive (o)) Host.DestroyNow (o); }
 		public static void DontDestroyOnLoad (Object o)
 		{
 			GameObject go = o is Component ? ((Component)o).gameObject : o as GameObject;
@@ -238,10 +236,8 @@ namespace UnityEngine
 			object result = m.Invoke (this, m.GetParameters ().Length == 0 ? null : new object[] { value });
 			return Host.StartCoroutine (this, (IEnumerator)result, methodName);
 		}
-		public Coroutine StartCoroutine_Auto (IEnumerator routine) { return StartCoroutine (routine); }
 		public void StopCoroutine (string methodName) { Host.StopCoroutines (this, methodName); }
 		public void StopAllCoroutines () { Host.StopCoroutines (this, null); }
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class YieldInstruction
@@ -295,13 +291,11 @@ namespace UnityEngine
 			}
 		}
 		static float Div (float a, float b) { return b == 0 ? a : a / b; }
-		public void SetParent (Transform p) { parent = p; }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int i) { return children [i]; }
 		public IEnumerator GetEnumerator () { return new List<Transform> (children).GetEnumerator (); }
 		public bool IsChildOf (Transform p) { return this == p || (parentTransform != null && parentTransform.IsChildOf (p)); }
-		public void DetachChildren () { foreach (Transform c in new List<Transform> (children)) c.parent = null; }
 
 		public Transform Find (string path)
 		{
@@ -350,7 +344,6 @@ namespace UnityEngine
 		}
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
 		public Vector3 TransformDirection (float x, float y, float z) { return rotation * new Vector3 (x, y, z); }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
 		public void Translate (Vector3 d) { position += rotation * d; }
 		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z)); }
@@ -372,12 +365,6 @@ namespace UnityEngine
 				Rotate (axis, angle);
 			else
 				rotation = Quaternion.AngleAxis (angle, axis) * rotation;
-		}
-		public void RotateAround (Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis (angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
 		}
 		public void LookAt (Vector3 target) { LookAt (target, Vector3.up); }
 		public void LookAt (Vector3 target, Vector3 up) { rotation = Quaternion.LookRotation (target - position, up); }

@@ -14,16 +14,13 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		internal static float scaledTime, unscaledTime, delta, unscaledDelta, levelLoadTime;
+		internal static float scaledTime, unscaledTime, delta;
 		internal static int frames;
 		public static float time { get { return scaledTime; } }
 		public static float deltaTime { get { return delta; } }
-		public static float unscaledDeltaTime { get { return unscaledDelta; } }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return scaledTime - levelLoadTime; } }
 		public static float timeScale = 1f;
 		public static int frameCount { get { return frames; } }
-		public static float fixedDeltaTime = 0.02f;
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20 }
@@ -49,14 +46,9 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return Host.Platform; } }
 		public static SystemLanguage systemLanguage { get { return Host.Language; } }
 		public static NetworkReachability internetReachability { get { return Host.Reachability; } }
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static int loadedLevel { get { return Host.LoadedLevel; } }
-		public static string loadedLevelName { get { return Host.LoadedLevelName; } }
-		public static int targetFrameRate = -1;
 		public static void OpenURL (string url) { Host.OpenedUrls.Add (url); Debug.Log ("OpenURL: " + url); }
 		public static void Quit () { Host.Quit (); }
-		public static void LoadLevel (int index) { Host.RequestLoad (index); }
 		public static AsyncOperation LoadLevelAsync (int index) { return Host.LoadAsync (index); }
 	}
 
@@ -117,8 +109,6 @@ namespace UnityEngine
 			File.WriteAllText (Host.PlayerPrefsPath, b.ToString ());
 		}
 
-		public static bool HasKey (string key) { return Values.ContainsKey (key); }
-		public static void DeleteKey (string key) { Values.Remove (key); }
 		public static void DeleteAll () { Values.Clear (); }
 		public static void SetInt (string key, int value) { Values [key] = value; }
 		public static void SetFloat (string key, float value) { Values [key] = value; }
@@ -148,20 +138,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static Touch[] currentTouches = new Touch[0];
-		internal static HashSet<KeyCode> keysUp = new HashSet<KeyCode> (), keysDown = new HashSet<KeyCode> ();
-		internal static Vector3 mouse;
-		internal static bool mouseHeld, mouseDown, mouseUp;
+		internal static HashSet<KeyCode> keysUp = new HashSet<KeyCode> ();
 		public static Vector3 acceleration { get { return Host.Acceleration; } }
 		public static int touchCount { get { return currentTouches.Length; } }
 		public static Touch[] touches { get { return (Touch[])currentTouches.Clone (); } }
-		public static Touch GetTouch (int i) { return currentTouches [i]; }
-		public static bool multiTouchEnabled = true;
 		public static bool GetKeyUp (KeyCode key) { return keysUp.Contains (key); }
-		public static bool GetKeyDown (KeyCode key) { return keysDown.Contains (key); }
-		public static Vector3 mousePosition { get { return mouse; } }
-		public static bool GetMouseButton (int button) { return button == 0 && mouseHeld; }
-		public static bool GetMouseButtonDown (int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp (int button) { return button == 0 && mouseUp; }
 	}
 
 	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
@@ -172,7 +153,7 @@ namespace UnityEngine
 		public static int height { get { return Host.ScreenHeight; } }
 		public static float dpi { get { return Host.Dpi; } }
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
-		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait = true, autorotateToPortraitUpsideDown;
+		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight;
 		public static int sleepTimeout;
 	}
 
@@ -184,10 +165,6 @@ namespace UnityEngine
 		public static void LogWarning (object message, Object context) { LogWarning (message); }
 		public static void LogError (object message) { Host.Log ("Error: ", message); }
 		public static void LogError (object message, Object context) { LogError (message); }
-		public static void LogException (Exception e) { Host.Log ("Exception: ", e); }
-		public static void DrawLine (Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay (Vector3 a, Vector3 d, Color c) { }
-		public static bool isDebugBuild { get { return false; } }
 	}
 
 	// Loads from the folder Host.ResourcesPath: an image as a Texture2D named after its file, a

@@ -31,7 +31,6 @@ namespace UnityEngine.SocialPlatforms
 		ILocalUser localUser { get; }
 		void ReportProgress (string achievementID, double progress, Action<bool> callback);
 		void LoadAchievements (Action<IAchievement[]> callback);
-		void ReportScore (long score, string board, Action<bool> callback);
 		void ShowAchievementsUI ();
 	}
 
@@ -53,12 +52,9 @@ namespace UnityEngine.SocialPlatforms
 		}
 
 		readonly User user = new User ();
-		protected readonly Dictionary<string, double> achievements = new Dictionary<string, double> ();
-		public readonly Dictionary<string, long> scores = new Dictionary<string, long> ();
-		public int achievementsUIShown;
+		readonly Dictionary<string, double> achievements = new Dictionary<string, double> ();
 
 		public ILocalUser localUser { get { return user; } }
-		public IDictionary<string, double> Achievements { get { return achievements; } }
 		public virtual void ReportProgress (string achievementID, double progress, Action<bool> callback)
 		{
 			bool ok = user.authenticated;
@@ -78,14 +74,7 @@ namespace UnityEngine.SocialPlatforms
 			if (callback != null)
 				callback (list.ToArray ());
 		}
-		public void ReportScore (long score, string board, Action<bool> callback)
-		{
-			long old;
-			scores [board] = scores.TryGetValue (board, out old) ? Math.Max (old, score) : score;
-			if (callback != null)
-				callback (user.authenticated);
-		}
-		public void ShowAchievementsUI () { achievementsUIShown++; Debug.Log ("Social: achievements UI shown"); }
+		public void ShowAchievementsUI () { Debug.Log ("Social: achievements UI shown"); }
 	}
 }
 
@@ -97,7 +86,6 @@ namespace UnityEngine
 		public static ISocialPlatform Active { get { return active ?? (active = new Local ()); } set { active = value; } }
 		public static ILocalUser localUser { get { return Active.localUser; } }
 		public static void ReportProgress (string achievementID, double progress, Action<bool> callback) { Active.ReportProgress (achievementID, progress, callback); }
-		public static void ReportScore (long score, string board, Action<bool> callback) { Active.ReportScore (score, board, callback); }
 		public static void LoadAchievements (Action<IAchievement[]> callback) { Active.LoadAchievements (callback); }
 		public static void ShowAchievementsUI () { Active.ShowAchievementsUI (); }
 	}
