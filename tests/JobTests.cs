@@ -132,10 +132,12 @@ public class JobTests
 	public void TheShopSellsASpaceCrateForGemsAndTheStoreAnswersUnpaid ()
 	{
 		// The crate is opened and pays its weighted reward; a gem pack through the store is not paid.
-		Player p = new Player ().Play (ToMenu + "click 180 70\nclick 500 360\nwait 0.5\nscreen\ntap\nwait 3\nscreen\ntap\nwait 1\nclick 390 320\nclick 500 360\nwait 0.5\nscreen\n");
-		Assert.True (Has (p.Screen (0), "button (0,88 640x1136)") && Has (p.Screen (0), " 7775777"));
-		Assert.True (Has (p.Screen (1), "165 gems added") && Has (p.Screen (1), "Tap to continue"));
-		Assert.True (Has (p.Screen (2), " 7775942"));
+		Player p = new Player ().Play (ToMenu + "click 180 70\nscreen\nclick 500 360\nwait 0.5\nscreen\ntap\nwait 3\nscreen\ntap\nwait 1\nclick 390 320\nclick 500 360\nwait 0.5\nscreen\n");
+		// The store's price of the doubler shows on the shop tab too.
+		Assert.True (Has (p.Screen (0), "label (442,760 154x70) $2.99"));
+		Assert.True (Has (p.Screen (1), "button (0,88 640x1136)") && Has (p.Screen (1), " 7775777"));
+		Assert.True (Has (p.Screen (2), "165 gems added") && Has (p.Screen (2), "Tap to continue"));
+		Assert.True (Has (p.Screen (3), " 7775942"));
 		Assert.True (p.Logged ("Purchase of US_NG_SH_GemDoubler_01 was not paid."));
 		Assert.Equal ("7775942", p.Prefs () ["Gems"]);
 	}
@@ -143,11 +145,13 @@ public class JobTests
 	[Fact]
 	public void RestoreAsksTheStoreAndTheLinksOpen ()
 	{
-		Player p = new Player ().Play (ToMenu + "click 610 1105\nclick 440 1100\nclick 80 270\nclick 130 270\nwait 0.3\nscreen\n");
+		Player p = new Player ().Saved ("Gems", 5000).Play (ToMenu + "click 610 1105\nclick 440 1100\nclick 130 270\nclick 80 270\nclick 570 130\nwait 0.3\nscreen\n");
 		Assert.True (p.Logged ("Billing: restore answered 0 products"));
 		Assert.True (p.Logged ("OpenURL: https://www.facebook.com/"));
 		Assert.True (p.Logged ("OpenURL: http://www.game-studio.example/privacypolicy.html"));
-		Assert.True (Has (p.Screen (0), "Restore purchases"));
+		// Back on the main menu, and nothing granted.
+		Assert.True (Has (p.Screen (0), "SHOP") && !Has (p.Screen (0), "Restore purchases"));
+		Assert.Equal ("5000", p.Prefs () ["Gems"]);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Net;
 using System.Threading;
 using UnityEngine;
@@ -48,5 +49,36 @@ public class RuleTests
 		for (int i = 0; i < 50; i++)
 			Assert.Same (first, segment.GetTubeSet ());
 		Host.Reset ();
+	}
+
+	// Starts the game in this process on a save of its own and plays an input script, so that a
+	// test's own call can set what the stand-ins answer.
+	static void PlayInProcess (string prefsPath, string script)
+	{
+		Host.Reset ();
+		Host.PlayerPrefsPath = prefsPath;
+		SavedStateTests.FreshStart ();
+		Scenes.Register ();
+		Host.LoadLevel (0);
+		Program.Play (script.Split ('\n'), TextWriter.Null);
+	}
+
+	[Fact]
+	public void APaidPurchaseIsGrantedAndARestoreOnAFreshSaveTurnsTheDoublerOn ()
+	{
+		BillingService.PayPurchases = true;
+		try {
+			// The gems tab: a small gem stash, then the doubler (a purchase returns to the pilots).
+			PlayInProcess (Path.GetTempFileName (), "wait 6\nclick 180 70\nclick 390 320\nclick 500 470\nkey escape\nclick 180 70\nclick 390 320\nclick 500 360\n");
+			Assert.Equal (7777777 + 5000, GameDatabase.Instance.GemCount);
+			Assert.True (GameDatabase.Instance.DoubleGems);
+			PlayInProcess (Path.GetTempFileName (), "wait 6\nclick 440 1100\nclick 80 270\n");
+			Assert.True (GameDatabase.Instance.DoubleGems);
+			Assert.Equal (State.MainMenu, GameManager.Instance.CurrentState);
+			Assert.Empty (Host.Exceptions);
+		} finally {
+			BillingService.PayPurchases = false;
+			Host.Reset ();
+		}
 	}
 }

@@ -6,7 +6,7 @@ using Xunit;
 // The saved game: what GameDatabase writes through CPlayerPrefs a fresh start reads back.
 public class SavedStateTests
 {
-	static void FreshStart ()
+	internal static void FreshStart ()
 	{
 		Host.Reset ();
 		typeof (GameDatabase).GetField ("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue (null, null);

@@ -61,11 +61,14 @@ public class IAPManagerAndroid : AIAPManager
 
 	private void OnPrices(Dictionary<string, string> prices)
 	{
-		foreach (KeyValuePair<string, string> price in prices)
+		List<StoreProduct> listed = new List<StoreProduct>(GUIManager.Instance.gemShopGUI.storeGemProducts);
+		listed.AddRange(GUIManager.Instance.gemShopGUI.storeShopProducts);
+		foreach (StoreProduct p in listed)
 		{
-			if (products.ContainsKey(price.Key))
+			string name = Enum.GetName(typeof(ProductID), p.productID);
+			if (prices.ContainsKey(name))
 			{
-				products[price.Key].formattedPrice = price.Value;
+				p.formattedPrice = prices[name];
 			}
 		}
 	}
@@ -83,7 +86,7 @@ public class IAPManagerAndroid : AIAPManager
 
 	public override void Restore()
 	{
-		returnState = GameManager.Instance.CurrentState;
+		returnState = GameManager.Instance.prevState;
 		BillingService.Restore(OnRestored);
 	}
 
