@@ -123,7 +123,7 @@ static partial class Scenes
 			},
 		};
 		gui.creditGUI = new GUIManager.CreditVariables {
-			creditDuration = 4f, startDelay = 0.5f,
+			creditDuration = 4f, startDelay = 0.5f, textAnimCurve = Curve (0, -1, 0.25f, 0, 0.75f, 0, 1, 1),
 			CreditEntries = new[] {
 				new GUIManager.CreditEntry { name = "Developers", CreditEntryParts = new[] { new GUIManager.CreditEntryPart { title = Localized.CREDITS_DEVELOPERS, text = "The studio" } } },
 				new GUIManager.CreditEntry { name = "Music", CreditEntryParts = new[] { new GUIManager.CreditEntryPart { title = Localized.CREDITS_MUSIC, text = "The composer" } } },

@@ -276,6 +276,8 @@ static partial class Scenes
 			MissionOf ("ScorePoints", Localized.MISSION_SCORE_POINTS, MissionEventType.ScoreChanged, 500, 200),
 			MissionOf ("ScoreWithoutDamage", Localized.MISSION_SCORE_WITHOUTDAMAGE, MissionEventType.ScoreChanged, 1000, 300),
 		};
+		// Damage starts the score without damage over.
+		missions.scoreMissions [1].resetEventMask = MissionEventType.Damaged;
 		missions.movesMissions = new[] {
 			MissionOf ("BarrelRolls", Localized.MISSION_MOVE_BARRELROLLS, MissionEventType.BarrelRoll, 3, 200),
 			MissionOf ("Graze", Localized.MISSION_MOVE_GRAZE, MissionEventType.GrazeCollision, 2, 300),

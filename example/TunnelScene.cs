@@ -1,5 +1,5 @@
 // The tunnel's prefabs: tube sections built from the game's own TunnelElement classes, with box
-// and sphere colliders, and the joy ride's gem.
+// colliders for what the ship hits and sphere colliders for what it picks up, and the joy ride's gem.
 using UnityEngine;
 using static SceneTools;
 
@@ -103,8 +103,7 @@ static partial class Scenes
 			mine.explosionEffect = Add<ExplosionEffect> ("Explosion", mine.transform);
 			Visible (mine.explosionEffect.gameObject, "Explosion");
 			mine.lightningTransform = Obj ("Lightning", mine.transform).transform;
-			mine.gameObject.AddComponent<SphereCollider> ().radius = 0.4f;
-			mine.gameObject.AddComponent<TunnelElementCollider> ();
+			BoxCollider (mine, new Vector3 (0.8f, 0.8f, 0.8f));
 		}
 		ElectricBeam beam = Element<ElectricBeam> ("Beam", segment.transform, new Vector3 (0, -1, 35), ElementType.EletricBeam);
 		BoxCollider (beam, new Vector3 (3, 0.2f, 0.2f));

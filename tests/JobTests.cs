@@ -73,6 +73,11 @@ public class JobTests
 		Assert.True (Has (chaser.Screen (0), "MultiplierText: x2"));
 		Assert.Equal ("1", chaser.Prefs () ["AchievementCurious"]);
 		Assert.Equal ("1", chaser.Prefs () ["AchievementLookAtMe"]);
+		// In the right lane a mine crashes the ship, unless the EMP clears the mines ahead.
+		Player mine = new Player { Seed = "2" }.Play (TutorialOff + Run + "wait 4.5\nswipe right\nwait 30\nscreen\n");
+		Assert.True (Has (mine.Screen (0), "CONTINUE?"));
+		Player emp = new Player { Seed = "2" }.Play (TutorialOff + "click 470 900\nclick 340 270\nclick 320 960\nwait 4.5\nswipe right\nwait 30\nscreen\n");
+		Assert.True (Has (emp.Screen (0), "PointsText") && !Has (emp.Screen (0), "CONTINUE?"));
 	}
 
 	[Fact]
@@ -140,6 +145,11 @@ public class JobTests
 		Assert.True (Has (p.Screen (3), " 7775942"));
 		Assert.True (p.Logged ("Purchase of US_NG_SH_GemDoubler_01 was not paid."));
 		Assert.Equal ("7775942", p.Prefs () ["Gems"]);
+		// Crates until a Duke token (the third) and a comic come out.
+		string crate = "click 500 360\nwait 0.5\ntap\nwait 3\nscreen\ntap\nwait 1\n";
+		Player crates = new Player ().Saved ("UnlockTokens3", 2).Play (ToMenu + "click 180 70\n" + string.Concat (Enumerable.Repeat (crate, 8)));
+		Assert.True (Has (crates.Screen (1), "Duke token 3/3"));
+		Assert.True (Has (crates.Screen (7), "New comic: Comic 2"));
 	}
 
 	[Fact]
@@ -168,12 +178,22 @@ public class JobTests
 	[Fact]
 	public void MissionsProgressCompletePayGemsAndAreReplaced ()
 	{
-		Player p = new Player ().Play (TutorialOff + Run + "wait 0.5\nswipe left\nwait 4\nclick 580 30\nscreen\nclick 320 960\nwait 12\nclick 580 30\nclick 570 130\nwait 0.5\nscreen\nclick 470 900\nclick 320 960\nwait 0.2\nclick 580 30\nscreen\n");
+		// The left lane's gems, then the right lane, clear of the soft block.
+		Player p = new Player ().Play (TutorialOff + Run + "wait 0.5\nswipe left\nwait 3\nswipe right\nwait 0.4\nswipe right\nwait 0.4\nclick 580 30\nscreen\nclick 320 960\nwait 12\nclick 580 30\nclick 570 130\nwait 0.5\nscreen\nclick 470 900\nclick 320 960\nwait 0.2\nclick 580 30\nscreen\n");
 		Assert.True (Has (p.Screen (0), "Pick up 20 blue gems (15 left)"));
 		Assert.Equal ("2", p.Prefs () ["S1"]);
 		Assert.True (Has (p.Screen (1), "You received 400 gems"));
 		Assert.True (Has (p.Screen (2), "Score ") && !Has (p.Screen (2), "Score 2000 points without damage"));
 		Assert.Equal ("7778177", p.Prefs () ["Gems"]);
+		// The graze on the left lane's soft block starts the score without damage over.
+		Player damaged = new Player ().Saved ("Flags", 1).Saved ("MissionIndices", 256).Play (ToMenu + Run + "wait 0.5\nswipe left\nwait 0.5\nclick 580 30\nscreen\nclick 320 960\nwait 8\nclick 580 30\nscreen\n");
+		Assert.True (Left (damaged.Screen (1), "without damage") > Left (damaged.Screen (0), "without damage"));
+	}
+
+	static int Left (string[] screen, string mission)
+	{
+		string line = screen.Single (l => l.Contains (mission));
+		return int.Parse (line.Substring (line.LastIndexOf ('(') + 1).Split (' ') [0]);
 	}
 
 	[Fact]
@@ -214,9 +234,11 @@ public class JobTests
 	[Fact]
 	public void CreditsRollAfterIdlingOnTheMainMenuAndATapReturns ()
 	{
-		Player p = new Player ().Play (ToMenu + "wait 31\nscreen\ntap\nwait 1\nscreen\n");
+		Player p = new Player ().Play (ToMenu + "wait 30\nscreen\nwait 0.5\nscreen\ntap\nwait 1\nscreen\n");
 		Assert.True (Has (p.Screen (0), "Developers") && Has (p.Screen (0), "Version 1.2.2.0"));
-		Assert.True (Has (p.Screen (1), "SHOP"));
+		// The entry stands still between sliding in and out.
+		Assert.Equal (p.Screen (0).Single (l => l.Contains ("Developers")), p.Screen (1).Single (l => l.Contains ("Developers")));
+		Assert.True (Has (p.Screen (2), "SHOP"));
 	}
 
 	[Fact]
@@ -296,5 +318,8 @@ public class JobTests
 		Assert.True (Has (p.Screen (0), "label (429,571 48x48) 0"));
 		Assert.True (Has (p.Screen (1), "ALL SLOTS USED"));
 		Assert.Equal ("7775277", p.Prefs () ["Gems"]);
+		// A power-up duration boost locked with one use names itself and the use left.
+		Player locked = new Player ().Saved ("Gems", 2500).Saved ("ActiveBoosts", 5452115).Play (ToMenu + "click 470 900\nclick 187 328\nscreen\n");
+		Assert.True (Has (locked.Screen (0), "POWER-UP DURATION: 1 use left"));
 	}
 }

@@ -13,6 +13,7 @@ public class Player
 	// The loopback address of this player's time server, its own so that players can run at once.
 	public readonly string TimeServer = "127.0.0." + (2 + Math.Abs (Guid.NewGuid ().GetHashCode ()) % 198);
 	public string Language = "English";
+	public string Seed = "7";
 	public string Output { get; private set; }
 	public int ExitCode { get; private set; }
 
@@ -33,7 +34,7 @@ public class Player
 		foreach (string flag in flags)
 			info.ArgumentList.Add (flag);
 		info.Environment ["UNITY_PLAYERPREFS"] = PrefsPath;
-		info.Environment ["UNITY_RANDOM_SEED"] = "7";
+		info.Environment ["UNITY_RANDOM_SEED"] = Seed;
 		info.Environment ["EXAMPLE_LOG"] = "1";
 		info.Environment ["NTP_SERVERS"] = TimeServer;
 		info.Environment ["UNITY_SYSTEM_LANGUAGE"] = Language;
