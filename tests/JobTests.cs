@@ -258,6 +258,11 @@ public class JobTests
 		Assert.True (p.Logged ("Facebook: score 1828 posted"));
 		Assert.True (Has (p.Screen (0), "label (96,280 320x64) Me") && Has (p.Screen (0), "label (416,280 192x64) 1828"));
 		Assert.Contains ("\"id\":\"100001\",\"name\":\"Me\",\"score\":1828", p.Prefs () ["HighScore_Data"]);
+		// After a restart the sign-in holds: the player is listed once, and a new high score is posted.
+		p.Play (ToMenu + "click 290 1055\nwait 0.5\nscreen\nkey escape\n" + Run + "wait 0.5\nswipe left\nwait 3\nswipe right\nwait 0.4\nswipe right\nwait 48\n");
+		Assert.Single (p.Screen (0), l => l.EndsWith (" Me"));
+		Assert.True (Has (p.Screen (0), " 1828"));
+		Assert.True (p.Logged ("Facebook: score 26826 posted"));
 	}
 
 	[Fact]

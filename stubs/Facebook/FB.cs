@@ -1,5 +1,6 @@
 // Stand-in for the Facebook SDK for Unity, a sign-in and social service that is not rebuilt here.
-// FB signs in one local user at once and answers the Graph requests the game makes (the app's
+// FB signs in one local user at once, keeps the sign-in in the device's storage (PlayerPrefs) across
+// launches as the SDK keeps its session, and answers the Graph requests the game makes (the app's
 // scores, posting a score, posting to the feed) from what was posted in this run, kept in memory.
 using System;
 using System.Collections.Generic;
@@ -23,15 +24,13 @@ public class FBResult
 
 public sealed class FB
 {
-	const string localUserId = "100001", localUserName = "Me";
-	static bool loggedIn;
+	const string localUserId = "100001", localUserName = "Me", sessionKey = "FacebookStandIn_LoggedIn";
 	static readonly Dictionary<string, int> scores = new Dictionary<string, int> ();
-	static readonly Dictionary<string, string> names = new Dictionary<string, string> ();
 	static readonly List<Dictionary<string, string>> Feed = new List<Dictionary<string, string>> ();
 
 	public static string AppId { get { return "0"; } }
-	public static bool IsLoggedIn { get { return loggedIn; } }
-	public static string UserId { get { return loggedIn ? localUserId : string.Empty; } }
+	public static bool IsLoggedIn { get { return PlayerPrefs.GetInt (sessionKey, 0) == 1; } }
+	public static string UserId { get { return IsLoggedIn ? localUserId : string.Empty; } }
 
 	public static void Init (InitDelegate onInitComplete)
 	{
@@ -41,13 +40,12 @@ public sealed class FB
 
 	public static void Login (string scope, FacebookDelegate callback)
 	{
-		loggedIn = true;
-		names [localUserId] = localUserName;
+		PlayerPrefs.SetInt (sessionKey, 1);
 		if (callback != null)
 			callback (new FBResult ("{\"is_logged_in\":true,\"user_id\":\"" + localUserId + "\"}", null));
 	}
 
-	public static void Logout () { loggedIn = false; }
+	public static void Logout () { PlayerPrefs.SetInt (sessionKey, 0); }
 
 	public static void API (string query, HttpMethod method, FacebookDelegate callback) { API (query, method, callback, new Dictionary<string, string> ()); }
 	public static void API (string query, HttpMethod method, FacebookDelegate callback, Dictionary<string, string> formData)
@@ -59,7 +57,7 @@ public sealed class FB
 
 	static FBResult Answer (string path, HttpMethod method, Dictionary<string, string> form)
 	{
-		if (!loggedIn)
+		if (!IsLoggedIn)
 			return new FBResult ("", "400 Bad Request: an active access token must be used");
 		if (path == "me/scores" && method == HttpMethod.POST) {
 			int score;
@@ -75,7 +73,7 @@ public sealed class FB
 			sorted.Sort ((a, b) => b.Value.CompareTo (a.Value));
 			foreach (KeyValuePair<string, int> kv in sorted)
 				data.Add (new Dictionary<string, object> {
-					{ "user", new Dictionary<string, object> { { "id", kv.Key }, { "name", names [kv.Key] } } },
+					{ "user", new Dictionary<string, object> { { "id", kv.Key }, { "name", localUserName } } },
 					{ "score", (long)kv.Value }
 				});
 			return new FBResult (EveryplayMiniJSON.Json.Serialize (new Dictionary<string, object> { { "data", data } }), null);
