@@ -79,13 +79,11 @@ static class SceneTools
 	// Sets a field the inspector shows, private [SerializeField] ones too.
 	public static void Set (object target, string field, object value)
 	{
-		for (Type t = target.GetType (); t != null; t = t.BaseType) {
-			FieldInfo f = t.GetField (field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) {
+		foreach (FieldInfo f in Host.SerializedFields (target.GetType ()))
+			if (f.Name == field) {
 				f.SetValue (target, value);
 				return;
 			}
-		}
 		throw new MissingFieldException (target.GetType ().Name, field);
 	}
 
@@ -95,15 +93,12 @@ static class SceneTools
 	// that the scene holds once).
 	public static void Fill (object target, Component owner)
 	{
-		for (Type t = target.GetType (); t != null && t != typeof (MonoBehaviour) && t != typeof (object); t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (f.IsInitOnly || f.IsNotSerialized || (!f.IsPublic && !f.IsDefined (typeof (SerializeField), false)))
-					continue;
-				object v = f.GetValue (target);
-				object filled = Value (f.FieldType, v, f.Name, owner);
-				if (!ReferenceEquals (filled, v) || f.FieldType.IsValueType)
-					f.SetValue (target, filled);
-			}
+		foreach (FieldInfo f in Host.SerializedFields (target.GetType ())) {
+			object v = f.GetValue (target);
+			object filled = Value (f.FieldType, v, f.Name, owner);
+			if (!ReferenceEquals (filled, v) || f.FieldType.IsValueType)
+				f.SetValue (target, filled);
+		}
 	}
 
 	static object Value (Type type, object v, string name, Component owner)

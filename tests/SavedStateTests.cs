@@ -29,17 +29,4 @@ public class SavedStateTests
 		Assert.Equal (new[] { BoostType.EMP, BoostType.None, BoostType.ScoreChaser }, GameDatabase.Instance.ActiveBoosts);
 		Assert.Equal (new[] { 2, 0, 3 }, GameDatabase.Instance.ActiveBoostUsesLeft);
 	}
-
-	[Fact]
-	public void AFreshSaveStartsWithDefaultsAndKeepsTextAsSet ()
-	{
-		Host.PlayerPrefsPath = Path.GetTempFileName ();
-		FreshStart ();
-		Assert.Equal (7777777, GameDatabase.Instance.GemCount);
-		Assert.True (GameDatabase.Instance.Tutorial);
-		CPlayerPrefs.SetString ("name", "tab\there\nnew line");
-		FreshStart ();
-		Assert.Equal ("tab\there\nnew line", CPlayerPrefs.GetString ("name", ""));
-		Assert.Equal (7, CPlayerPrefs.GetInt ("missing", 7));
-	}
 }

@@ -26,7 +26,7 @@ public sealed class FB
 {
 	const string localUserId = "100001", localUserName = "Me", sessionKey = "FacebookStandIn_LoggedIn";
 	static readonly Dictionary<string, int> scores = new Dictionary<string, int> ();
-	static readonly List<Dictionary<string, string>> Feed = new List<Dictionary<string, string>> ();
+	static int feedPosts;
 
 	public static string AppId { get { return "0"; } }
 	public static bool IsLoggedIn { get { return PlayerPrefs.GetInt (sessionKey, 0) == 1; } }
@@ -79,9 +79,9 @@ public sealed class FB
 			return new FBResult (EveryplayMiniJSON.Json.Serialize (new Dictionary<string, object> { { "data", data } }), null);
 		}
 		if (path == "me/feed" && method == HttpMethod.POST) {
-			Feed.Add (new Dictionary<string, string> (form));
+			feedPosts++;
 			Debug.Log ("Facebook: posted to the feed: " + (form.ContainsKey ("message") ? form ["message"] : ""));
-			return new FBResult ("{\"id\":\"" + localUserId + "_" + Feed.Count + "\"}", null);
+			return new FBResult ("{\"id\":\"" + localUserId + "_" + feedPosts + "\"}", null);
 		}
 		return new FBResult ("", "404 Not Found: " + method + " " + path);
 	}
@@ -89,7 +89,7 @@ public sealed class FB
 
 namespace Facebook
 {
-	public enum HttpMethod { GET, POST, DELETE }
+	public enum HttpMethod { GET, POST }
 
 	public interface IFacebook
 	{

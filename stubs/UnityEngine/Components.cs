@@ -9,26 +9,17 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
-		public static Shader Find (string name) { return new Shader { name = name }; }
 	}
 
 	public class Texture : Object
 	{
 		public int width, height;
-		public TextureWrapMode wrapMode;
-		public FilterMode filterMode;
 	}
 
 	public class Texture2D : Texture
 	{
 		public Texture2D (int width, int height) { this.width = width; this.height = height; }
-		public Texture2D (int width, int height, TextureFormat format, bool mipmap) : this (width, height) { }
-		public void Apply () { }
 	}
-
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	public class Material : Object
 	{
@@ -59,7 +50,6 @@ namespace UnityEngine
 		public Vector2 mainTextureScale { get { return Get (scales, "_MainTex", Vector2.one); } set { scales ["_MainTex"] = value; } }
 		public Color GetColor (string p) { return Get (colors, p, Color.white); }
 		public void SetColor (string p, Color c) { colors [p] = c; }
-		public float GetFloat (string p) { return Get (floats, p, 0f); }
 		public void SetFloat (string p, float f) { floats [p] = f; }
 		public Texture GetTexture (string p) { return Get (textures, p, null); }
 		public void SetTexture (string p, Texture t) { textures [p] = t; }
@@ -92,33 +82,18 @@ namespace UnityEngine
 			bounds = b;
 		}
 		public void MarkDynamic () { }
-		public void Clear () { vertexArray = new Vector3[0]; triangleArray = new int[0]; }
 	}
 
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
-		[NonSerialized] bool ownMesh;
-		public Mesh mesh {
-			get {
-				if (!ownMesh && sharedMesh != null) {
-					Mesh copy = new Mesh { name = sharedMesh.name, vertices = sharedMesh.vertices, normals = sharedMesh.normals,
-						uv = sharedMesh.uv, colors = sharedMesh.colors, triangles = sharedMesh.triangles, bounds = sharedMesh.bounds };
-					sharedMesh = copy;
-				}
-				ownMesh = true;
-				return sharedMesh;
-			}
-			set { sharedMesh = value; ownMesh = true; }
-		}
+		public Mesh mesh { set { sharedMesh = value; } }
 	}
 
 	public class Renderer : Component
 	{
 		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
-		public int sortingOrder;
-		public bool castShadows, receiveShadows;
 		[NonSerialized] bool ownMaterials;
 
 		public Material sharedMaterial {
@@ -159,13 +134,10 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float depth;
 		public int cullingMask = -1;
 		public int eventMask = -1;
 		[NonSerialized] float fixedAspect;
-		public Color backgroundColor;
 		public Rect rect = new Rect (0, 0, 1, 1);
-		[NonSerialized] internal int renders;
 
 		public static Camera main {
 			get {
@@ -184,7 +156,7 @@ namespace UnityEngine
 			set { fixedAspect = value; }
 		}
 		// Draws nothing: there is no renderer here.
-		public void Render () { renders++; }
+		public void Render () { }
 
 		float HalfHeightAt (float distance)
 		{
@@ -212,61 +184,40 @@ namespace UnityEngine
 	{
 		public bool enableEmission = true;
 		public float emissionRate = 10f;
-		public float startLifetime = 5f, startSpeed = 5f, startSize = 1f;
-		public bool loop = true;
-		public bool playOnAwake = true;
-		[NonSerialized] bool playing;
-		public bool isPlaying { get { return playing; } }
-		public void Play () { playing = true; }
-		public void Play (bool withChildren) { Play (); }
-		public void Stop () { playing = false; }
-		public void Stop (bool withChildren) { Stop (); }
-		public void Pause () { playing = false; }
+		public float startLifetime = 5f, startSpeed = 5f;
+		public void Play () { }
 		public void Clear () { }
-		public void Clear (bool withChildren) { Clear (); }
 		public void Emit (int count) { }
 	}
 
 	public class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public int samples { get; private set; }
-		public int frequency { get; private set; }
 		public static AudioClip Create (string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
 		{
-			return new AudioClip { name = name, samples = lengthSamples, frequency = frequency, length = (float)lengthSamples / frequency };
+			return new AudioClip { name = name, length = (float)lengthSamples / frequency };
 		}
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume, ignoreListenerPause;
+		public float pitch = 1f;
+		public bool loop;
 		public int priority = 128;
 		[NonSerialized] float startedAt = float.NegativeInfinity;
 		[NonSerialized] bool paused;
-		[NonSerialized] internal int oneShots;
 
 		public bool isPlaying {
 			get { return clip != null && !paused && (loop ? startedAt > float.NegativeInfinity : Time.time - startedAt < clip.length / Math.Max (pitch, 0.01f)); }
 		}
-		public float time {
-			get { return clip == null || startedAt == float.NegativeInfinity ? 0 : (Time.time - startedAt) * pitch % Math.Max (clip.length, 1e-6f); }
-			set { startedAt = Time.time - value / Math.Max (pitch, 0.01f); }
-		}
 		public void Play () { startedAt = Time.time; paused = false; }
-		public void Play (ulong delay) { Play (); }
 		public void Stop () { startedAt = float.NegativeInfinity; paused = false; }
-		public void Pause () { paused = true; }
-		public void PlayOneShot (AudioClip c) { oneShots++; }
-		public void PlayOneShot (AudioClip c, float volumeScale) { oneShots++; }
 	}
 
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1f;
-		public static bool pause;
 	}
 
 	public class AudioLowPassFilter : Behaviour
@@ -274,13 +225,11 @@ namespace UnityEngine
 		public float cutoffFrequency = 5000f;
 	}
 
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum WrapMode { Once = 1, Loop = 2 }
+	public enum AnimationBlendMode { Blend = 0 }
 
 	public class AnimationClip : Object
 	{
-		public WrapMode wrapMode;
 		[NonSerialized] float lastKey;
 		public float length { get { return lastKey; } }
 		// Only the curve's last key time is kept: it gives the clip its length.
@@ -294,7 +243,6 @@ namespace UnityEngine
 	[Serializable]
 	public class AnimationState
 	{
-		[NonSerialized] internal Animation owner;
 		[NonSerialized] internal float startedAt;
 		[NonSerialized] internal bool playing;
 		public AnimationClip clip;
@@ -306,29 +254,15 @@ namespace UnityEngine
 		public WrapMode wrapMode;
 		public AnimationBlendMode blendMode;
 		public float length { get { return clip == null ? 0 : clip.length; } }
-		WrapMode Mode { get { return wrapMode != WrapMode.Default ? wrapMode : owner.wrapMode != WrapMode.Default ? owner.wrapMode : clip.wrapMode; } }
 		public float time {
 			get { return playing ? (Time.time - startedAt) * speed : 0f; }
 			set { startedAt = Time.time - (speed == 0 ? 0 : value / speed); }
-		}
-		public float normalizedTime { get { return length == 0 ? 0 : time / length; } set { time = value * length; } }
-		internal bool Running {
-			get {
-				if (!playing)
-					return false;
-				WrapMode m = Mode;
-				if (m == WrapMode.Loop || m == WrapMode.PingPong || m == WrapMode.ClampForever)
-					return true;
-				float t = time;
-				return speed >= 0 ? t < length : t > 0;
-			}
 		}
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 		List<AnimationState> states = new List<AnimationState> ();
 
 		public AnimationState this [string name] { get { return states.Find (s => s.name == name); } }
@@ -336,13 +270,11 @@ namespace UnityEngine
 		public void AddClip (AnimationClip c, string name)
 		{
 			states.RemoveAll (s => s.name == name);
-			states.Add (new AnimationState { owner = this, clip = c, name = name });
+			states.Add (new AnimationState { clip = c, name = name });
 			if (clip == null)
 				clip = c;
 		}
-		public bool isPlaying { get { return states.Exists (s => s.Running); } }
 		public bool Play () { return clip != null && Play (clip.name); }
-		public bool Play (PlayMode mode) { return Play (); }
 		public bool Play (string name)
 		{
 			AnimationState state = this [name];
@@ -354,98 +286,58 @@ namespace UnityEngine
 				return false;
 			foreach (AnimationState s in states)
 				if (s != state && s.layer == state.layer)
-					s.playing = s.enabled = false;
-			state.owner = this;
-			state.playing = state.enabled = true;
+					s.playing = false;
+			state.playing = true;
 			state.startedAt = Time.time;
 			if (state.speed < 0)
 				state.time = state.length;
 			return true;
 		}
-		public bool Play (string name, PlayMode mode) { return Play (name); }
-		public void CrossFade (string name) { Play (name); }
-		public void CrossFade (string name, float fadeLength) { Play (name); }
-		public void Blend (string name) { Blend (name, 1f, 0.3f); }
-		public void Blend (string name, float targetWeight) { Blend (name, targetWeight, 0.3f); }
 		public void Blend (string name, float targetWeight, float fadeLength)
 		{
 			AnimationState state = this [name];
 			if (state == null)
 				return;
 			if (!state.playing) {
-				state.owner = this;
-				state.playing = state.enabled = true;
+				state.playing = true;
 				state.startedAt = Time.time;
 			}
 			state.weight = targetWeight;
 		}
-		public void Stop () { foreach (AnimationState s in states) s.playing = s.enabled = false; }
-		public void Stop (string name) { AnimationState s = this [name]; if (s != null) s.playing = s.enabled = false; }
+		public void Stop () { foreach (AnimationState s in states) s.playing = false; }
 		public void Rewind () { foreach (AnimationState s in states) s.time = 0; }
-		public void Rewind (string name) { AnimationState s = this [name]; if (s != null) s.time = 0; }
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
-		public bool isTrigger;
-		public virtual Bounds bounds { get { return new Bounds (transform.position, Vector3.zero); } }
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center;
 		public Vector3 size = Vector3.one;
-		public override Bounds bounds { get { return new Bounds (transform.TransformPoint (center), Vector3.Scale (size, transform.lossyScale)); } }
 	}
 
 	public class SphereCollider : Collider
 	{
 		public Vector3 center;
 		public float radius = 0.5f;
-		public override Bounds bounds {
-			get {
-				Vector3 s = transform.lossyScale;
-				float r = radius * Math.Max (Math.Abs (s.x), Math.Max (Math.Abs (s.y), Math.Abs (s.z)));
-				return new Bounds (transform.TransformPoint (center), Vector3.one * 2f * r);
-			}
-		}
 	}
 
 	public class Font : Object
 	{
-		public Material material;
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Font font;
-		public int fontSize;
-		public Color color = Color.white;
-		public TextAnchor anchor;
-		public TextAlignment alignment;
-		public FontStyle fontStyle;
 	}
 
 	public class GUIText : Behaviour
 	{
 		public string text = "";
-		public Font font;
-		public int fontSize;
-		public Color color = Color.white;
-		public Vector2 pixelOffset;
-		public TextAnchor anchor;
-		public Material material;
-	}
-
-	public sealed class TextAsset : Object
-	{
-		public string text { get; internal set; }
 	}
 
 	public class ScriptableObject : Object
@@ -469,10 +361,6 @@ namespace UnityEngine
 		}
 	}
 
-	public static class SystemInfo
-	{
-	}
-
 	public static class Gizmos
 	{
 		public static void DrawIcon (Vector3 center, string name, bool allowScaling) { }
@@ -488,8 +376,6 @@ namespace UnityEngine
 		protected readonly string className;
 		public AndroidJavaObject (string className, params object[] args) { this.className = className; }
 		public void Call (string method, params object[] args) { Debug.Log ("Java: " + className + "." + method + "(" + string.Join (", ", args) + ")"); }
-		public T Call<T> (string method, params object[] args) { return default (T); }
-		public T GetStatic<T> (string field) { return default (T); }
 		public void Dispose () { }
 	}
 
@@ -498,6 +384,5 @@ namespace UnityEngine
 	{
 		public AndroidJavaClass (string className) : base (className) { }
 		public void CallStatic (string method, params object[] args) { Call (method, args); }
-		public T CallStatic<T> (string method, params object[] args) { return default (T); }
 	}
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8, Used = 12, Ignore = 11 }
+	public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8, Used = 12, Ignore = 11 }
 
 	public class Event
 	{
@@ -15,66 +15,49 @@ namespace UnityEngine
 		public EventType type;
 		public Vector2 delta;
 		public int button;
-		public int clickCount;
-		public KeyCode keyCode;
-		public char character;
 		// Relative to the innermost group, as in Unity.
 		public Vector2 mousePosition { get { return screenMouse - GUI.Offset; } set { screenMouse = value + GUI.Offset; } }
 		public void Use () { type = EventType.Used; }
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-	public enum ImagePosition { ImageLeft, ImageAbove, ImageOnly, TextOnly }
-	public enum TextClipping { Overflow, Clip }
+	public enum ScaleMode { StretchToFill, ScaleToFit }
 
 	public class GUIContent
 	{
 		public string text = "";
-		public Texture image;
 		public static GUIContent none { get { return new GUIContent (""); } }
 		public GUIContent () { }
 		public GUIContent (string text) { this.text = text ?? ""; }
-		public GUIContent (Texture image) { this.image = image; }
-		public GUIContent (string text, Texture image) { this.text = text ?? ""; this.image = image; }
 	}
 
 	[Serializable]
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.black;
 	}
 
 	[Serializable]
 	public class GUIStyle
 	{
 		public string name = "";
-		public GUIStyleState normal = new GUIStyleState (), hover = new GUIStyleState (), active = new GUIStyleState (), focused = new GUIStyleState ();
-		public GUIStyleState onNormal = new GUIStyleState (), onHover = new GUIStyleState (), onActive = new GUIStyleState (), onFocused = new GUIStyleState ();
-		public RectOffset border = new RectOffset (), padding = new RectOffset (), margin = new RectOffset (), overflow = new RectOffset ();
+		public GUIStyleState normal = new GUIStyleState (), onActive = new GUIStyleState ();
+		public RectOffset border = new RectOffset (), padding = new RectOffset ();
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
 		public TextAnchor alignment;
-		public bool wordWrap, richText = true, stretchWidth = true, stretchHeight;
-		public TextClipping clipping;
-		public ImagePosition imagePosition;
+		public bool wordWrap;
 		public Vector2 contentOffset;
-		public float fixedWidth, fixedHeight;
 
 		public GUIStyle () { }
 		public GUIStyle (GUIStyle other)
 		{
 			name = other.name;
-			normal = Copy (other.normal); hover = Copy (other.hover); active = Copy (other.active); focused = Copy (other.focused);
-			onNormal = Copy (other.onNormal); onHover = Copy (other.onHover); onActive = Copy (other.onActive); onFocused = Copy (other.onFocused);
-			border = Copy (other.border); padding = Copy (other.padding); margin = Copy (other.margin); overflow = Copy (other.overflow);
-			font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-			wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
-			clipping = other.clipping; imagePosition = other.imagePosition; contentOffset = other.contentOffset;
-			fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
+			normal = Copy (other.normal); onActive = Copy (other.onActive);
+			border = Copy (other.border); padding = Copy (other.padding);
+			font = other.font; fontSize = other.fontSize; alignment = other.alignment;
+			wordWrap = other.wordWrap; contentOffset = other.contentOffset;
 		}
-		static GUIStyleState Copy (GUIStyleState s) { return new GUIStyleState { background = s.background, textColor = s.textColor }; }
+		static GUIStyleState Copy (GUIStyleState s) { return new GUIStyleState { background = s.background }; }
 		static RectOffset Copy (RectOffset r) { return new RectOffset (r.left, r.right, r.top, r.bottom); }
 
 		public static GUIStyle none { get { return new GUIStyle { name = "none" }; } }
@@ -89,8 +72,6 @@ namespace UnityEngine
 			string[] lines = content.text.Split ('\n');
 			foreach (string line in lines)
 				w = Math.Max (w, line.Length * Size * 0.5f);
-			if (content.image != null)
-				w += content.image.width;
 			return new Vector2 (w + padding.horizontal, lines.Length * lineHeight + padding.vertical);
 		}
 		public void CalcMinMaxWidth (GUIContent content, out float minWidth, out float maxWidth)
@@ -127,7 +108,6 @@ namespace UnityEngine
 
 	public class GUISkin : ScriptableObject
 	{
-		public Font font;
 		public GUIStyle box = new GUIStyle { name = "box" }, button = new GUIStyle { name = "button" }, label = new GUIStyle { name = "label" };
 		public GUIStyle textField = new GUIStyle { name = "textfield" }, window = new GUIStyle { name = "window" }, scrollView = new GUIStyle { name = "scrollview" };
 		public GUIStyle horizontalScrollbar = new GUIStyle { name = "horizontalscrollbar" }, verticalScrollbar = new GUIStyle { name = "verticalscrollbar" };
@@ -161,7 +141,6 @@ namespace UnityEngine
 		static GUISkin currentSkin;
 		public static Color color = Color.white, backgroundColor = Color.white, contentColor = Color.white;
 		public static bool enabled = true, changed;
-		public static int depth;
 		public static GUISkin skin { get { return currentSkin ?? defaultSkin; } set { currentSkin = value; } }
 
 		internal static Vector2 Offset {
@@ -192,28 +171,19 @@ namespace UnityEngine
 			Rect r = ToScreen (position);
 			if (style != null && style.normal.background != null)
 				Record ("texture", r, style.normal.background.name);
-			if (content.image != null)
-				Record ("texture", r, content.image.name);
 			if (!string.IsNullOrEmpty (content.text))
 				Record (kind, r, content.text);
 		}
 
 		public static void Label (Rect position, string text) { Label (position, new GUIContent (text), skin.label); }
 		public static void Label (Rect position, string text, GUIStyle style) { Label (position, new GUIContent (text), style); }
-		public static void Label (Rect position, Texture image) { Label (position, new GUIContent (image), skin.label); }
-		public static void Label (Rect position, Texture image, GUIStyle style) { Label (position, new GUIContent (image), style); }
-		public static void Label (Rect position, GUIContent content) { Label (position, content, skin.label); }
 		public static void Label (Rect position, GUIContent content, GUIStyle style) { Draw ("label", position, content, style); }
 
-		public static void Box (Rect position, string text) { Box (position, new GUIContent (text), skin.box); }
 		public static void Box (Rect position, string text, GUIStyle style) { Box (position, new GUIContent (text), style); }
-		public static void Box (Rect position, Texture image) { Box (position, new GUIContent (image), skin.box); }
 		public static void Box (Rect position, GUIContent content, GUIStyle style) { Draw ("box", position, content, style); }
 
 		public static bool Button (Rect position, string text) { return Button (position, new GUIContent (text), skin.button); }
 		public static bool Button (Rect position, string text, GUIStyle style) { return Button (position, new GUIContent (text), style); }
-		public static bool Button (Rect position, Texture image) { return Button (position, new GUIContent (image), skin.button); }
-		public static bool Button (Rect position, Texture image, GUIStyle style) { return Button (position, new GUIContent (image), style); }
 		public static bool Button (Rect position, GUIContent content) { return Button (position, content, skin.button); }
 		public static bool Button (Rect position, GUIContent content, GUIStyle style)
 		{
@@ -224,7 +194,7 @@ namespace UnityEngine
 				Rect r = ToScreen (position);
 				if (style != null && style.normal.background != null)
 					Record ("texture", r, style.normal.background.name);
-				Record ("button", r, !string.IsNullOrEmpty (content.text) ? content.text : content.image != null ? content.image.name : "");
+				Record ("button", r, content.text);
 				return false;
 			}
 			if (!enabled || !position.Contains (e.mousePosition))
@@ -241,19 +211,16 @@ namespace UnityEngine
 
 		public static void DrawTexture (Rect position, Texture image) { DrawTexture (position, image, ScaleMode.StretchToFill, true, 0f); }
 		public static void DrawTexture (Rect position, Texture image, ScaleMode scaleMode) { DrawTexture (position, image, scaleMode, true, 0f); }
-		public static void DrawTexture (Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { DrawTexture (position, image, scaleMode, alphaBlend, 0f); }
 		public static void DrawTexture (Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
 		{
 			Record ("texture", ToScreen (position), image == null ? null : image.name);
 		}
 		public static void DrawTextureWithTexCoords (Rect position, Texture image, Rect texCoords) { DrawTexture (position, image); }
-		public static void DrawTextureWithTexCoords (Rect position, Texture image, Rect texCoords, bool alphaBlend) { DrawTexture (position, image); }
 
 		public static void BeginGroup (Rect position) { BeginGroup (position, GUIContent.none, GUIStyle.none); }
 		public static void BeginGroup (Rect position, GUIStyle style) { BeginGroup (position, GUIContent.none, style); }
 		public static void BeginGroup (Rect position, string text) { BeginGroup (position, new GUIContent (text), GUIStyle.none); }
 		public static void BeginGroup (Rect position, string text, GUIStyle style) { BeginGroup (position, new GUIContent (text), style); }
-		public static void BeginGroup (Rect position, Texture image) { BeginGroup (position, new GUIContent (image), GUIStyle.none); }
 		public static void BeginGroup (Rect position, GUIContent content, GUIStyle style)
 		{
 			Draw ("label", position, content, style);
@@ -265,7 +232,6 @@ namespace UnityEngine
 				groups.RemoveAt (groups.Count - 1);
 		}
 
-		public static Vector2 BeginScrollView (Rect position, Vector2 scrollPosition, Rect viewRect) { return BeginScrollView (position, scrollPosition, viewRect, false, false); }
 		public static Vector2 BeginScrollView (Rect position, Vector2 scrollPosition, Rect viewRect, bool alwaysShowHorizontal, bool alwaysShowVertical)
 		{
 			groups.Add (new Rect (position.x - scrollPosition.x, position.y - scrollPosition.y, viewRect.width, viewRect.height));
@@ -286,7 +252,6 @@ namespace UnityEngine
 	{
 		static float y;
 		internal static void ResetState () { y = 0; }
-		public static void BeginVertical (params GUILayoutOption[] options) { }
 		public static void BeginVertical (GUIStyle style, params GUILayoutOption[] options) { }
 		public static void EndVertical () { }
 		public static void Label (string text, params GUILayoutOption[] options) { Label (text, GUI.skin.label, options); }

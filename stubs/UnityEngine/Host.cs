@@ -38,13 +38,10 @@ namespace UnityEngine
 		public static float Dpi = 326f;
 		public static SystemLanguage Language = (SystemLanguage)Enum.Parse (typeof (SystemLanguage), Environment.GetEnvironmentVariable ("UNITY_SYSTEM_LANGUAGE") ?? "English");
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static RuntimePlatform Platform = RuntimePlatform.Android;
 		public static Vector3 Acceleration;
 		public static TextWriter LogWriter = Console.Error;
 
 		// What the game did that a device would show elsewhere.
-		public static readonly List<string> OpenedUrls = new List<string> ();
-		public static readonly List<string> Logged = new List<string> ();
 		public static readonly List<Exception> Exceptions = new List<Exception> ();
 		public static bool QuitRequested { get; private set; }
 		public static List<DrawCall> LastRepaint { get; private set; }
@@ -212,16 +209,16 @@ namespace UnityEngine
 		{
 			InputStep s = new InputStep { mouse = lastMouse };
 			s.keys.Add (key);
-			s.events.Add (new Event { type = EventType.KeyDown, keyCode = key, screenMouse = lastMouse });
-			s.events.Add (new Event { type = EventType.KeyUp, keyCode = key, screenMouse = lastMouse });
+			s.events.Add (new Event { type = EventType.KeyDown, screenMouse = lastMouse });
+			s.events.Add (new Event { type = EventType.KeyUp, screenMouse = lastMouse });
 			inputQueue.Enqueue (s);
 		}
 
 		static void Touch (Vector2 point, TouchPhase phase, Vector2 delta, EventType mouse)
 		{
 			InputStep s = new InputStep { mouse = point };
-			s.touches.Add (new Touch { fingerId = 0, phase = phase, position = new Vector2 (point.x, ScreenHeight - point.y), deltaPosition = new Vector2 (delta.x, -delta.y), tapCount = 1 });
-			s.events.Add (new Event { type = mouse, screenMouse = point, delta = delta, clickCount = 1 });
+			s.touches.Add (new Touch { fingerId = 0, phase = phase, position = new Vector2 (point.x, ScreenHeight - point.y) });
+			s.events.Add (new Event { type = mouse, screenMouse = point, delta = delta });
 			inputQueue.Enqueue (s);
 		}
 
@@ -241,13 +238,6 @@ namespace UnityEngine
 		}
 
 		public static bool InputPending { get { return inputQueue.Count > 0; } }
-
-		public static void ApplicationPause (bool paused)
-		{
-			foreach (MonoBehaviour b in behaviours.ToArray ())
-				if (b && b.awoken)
-					Send (b, "OnApplicationPause", paused);
-		}
 
 		internal static void Quit ()
 		{
@@ -283,8 +273,6 @@ namespace UnityEngine
 			Input.currentTouches = new Touch[0];
 			PlayerPrefs.Forget ();
 			Social.Active = null;
-			OpenedUrls.Clear ();
-			Logged.Clear ();
 			Exceptions.Clear ();
 			LastRepaint = null;
 			QuitRequested = false;
@@ -293,7 +281,6 @@ namespace UnityEngine
 		internal static void Log (string prefix, object message)
 		{
 			string line = prefix + message;
-			Logged.Add (line);
 			if (LogWriter != null)
 				LogWriter.WriteLine (line);
 		}
@@ -595,16 +582,22 @@ namespace UnityEngine
 			return copy;
 		}
 
+		// The fields a scene or prefab saves, own and inherited, most derived first: the public and
+		// [SerializeField] ones that are neither readonly nor [NonSerialized] (with everyField, the
+		// private ones too, as for the engine's own components).
+		public static IEnumerable<FieldInfo> SerializedFields (Type type, bool everyField = false)
+		{
+			for (Type t = type; t != null && t != typeof (Object) && t != typeof (object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsNotSerialized && !f.IsInitOnly && (everyField || f.IsPublic || f.IsDefined (typeof (SerializeField), false)))
+						yield return f;
+		}
+
 		static void CopyFields (object from, object to, Dictionary<object, object> map, bool engine)
 		{
-			for (Type t = from.GetType (); t != null && t != typeof (Object) && t != typeof (object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized || f.IsInitOnly)
-						continue;
-					if (!engine && ((!f.IsPublic && !f.IsDefined (typeof (SerializeField), false)) || !Serializable (f.FieldType)))
-						continue;
+			foreach (FieldInfo f in SerializedFields (from.GetType (), engine))
+				if (engine || Serializable (f.FieldType))
 					f.SetValue (to, CopyValue (f.GetValue (from), map, engine));
-				}
 		}
 
 		static bool Serializable (Type type)

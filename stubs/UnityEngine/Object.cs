@@ -69,7 +69,6 @@ namespace UnityEngine
 			found.CopyTo (result);
 			return result;
 		}
-		public static T[] FindObjectsOfType<T> () where T : Object { return new List<Object> (Host.Find (typeof (T))).ConvertAll (o => (T)o).ToArray (); }
 	}
 
 	public sealed class GameObject : Object
@@ -82,7 +81,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject () : this ("New Game Object") { }
 		public GameObject (string name, params Type[] types)
 		{
 			this.name = name;
@@ -95,12 +93,10 @@ namespace UnityEngine
 		internal void SetTransform (Transform t) { cachedTransform = t; }
 
 		public Transform transform { get { return cachedTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activeSelfFlag; } }
 		public bool activeInHierarchy {
 			get { return activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive (value); } }
 		public void SetActive (bool value)
 		{
 			if (activeSelfFlag == value)
@@ -110,17 +106,9 @@ namespace UnityEngine
 			if (before != activeInHierarchy)
 				Host.ActiveChanged (this, activeInHierarchy);
 		}
-		public void SetActiveRecursively (bool value)
-		{
-			SetActive (value);
-			foreach (Transform child in transform)
-				child.gameObject.SetActiveRecursively (value);
-		}
-		public bool CompareTag (string t) { return tag == t; }
 
 		public Component AddComponent (Type type) { return Host.Attach (this, type, true); }
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof (T)); }
-		public Component AddComponent (string className) { return AddComponent (Host.TypeByName (className)); }
 
 		public Component GetComponent (Type type)
 		{
@@ -130,12 +118,10 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T> () where T : Component { return (T)GetComponent (typeof (T)); }
-		public Component GetComponent (string type) { Type t = Host.TypeByName (type); return t == null ? null : GetComponent (t); }
 		public Component[] GetComponents (Type type)
 		{
 			return components.FindAll (c => c && type.IsAssignableFrom (c.GetType ())).ToArray ();
 		}
-		public T[] GetComponents<T> () where T : Component { return Array.ConvertAll (GetComponents (typeof (T)), c => (T)c); }
 
 		public Component[] GetComponentsInChildren (Type type, bool includeInactive)
 		{
@@ -143,7 +129,6 @@ namespace UnityEngine
 			Collect (type, includeInactive, found);
 			return found.ToArray ();
 		}
-		public Component[] GetComponentsInChildren (Type type) { return GetComponentsInChildren (type, false); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) where T : Component { return Array.ConvertAll (GetComponentsInChildren (typeof (T), includeInactive), c => (T)c); }
 		public T[] GetComponentsInChildren<T> () where T : Component { return GetComponentsInChildren<T> (false); }
 		public Component GetComponentInChildren (Type type)
@@ -165,17 +150,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider> (); } }
 		public Animation animation { get { return GetComponent<Animation> (); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem> (); } }
-		public Camera camera { get { return GetComponent<Camera> (); } }
-		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
-		public GUIText guiText { get { return GetComponent<GUIText> (); } }
-
-		public static GameObject Find (string name)
-		{
-			foreach (Object o in Host.Find (typeof (GameObject)))
-				if (o.name == name)
-					return (GameObject)o;
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -191,13 +165,7 @@ namespace UnityEngine
 
 		public Component GetComponent (Type type) { return owner.GetComponent (type); }
 		public T GetComponent<T> () where T : Component { return owner.GetComponent<T> (); }
-		public Component GetComponent (string type) { return owner.GetComponent (type); }
-		public Component[] GetComponents (Type type) { return owner.GetComponents (type); }
-		public T[] GetComponents<T> () where T : Component { return owner.GetComponents<T> (); }
-		public Component GetComponentInChildren (Type type) { return owner.GetComponentInChildren (type); }
 		public T GetComponentInChildren<T> () where T : Component { return owner.GetComponentInChildren<T> (); }
-		public Component[] GetComponentsInChildren (Type type) { return owner.GetComponentsInChildren (type); }
-		public Component[] GetComponentsInChildren (Type type, bool includeInactive) { return owner.GetComponentsInChildren (type, includeInactive); }
 		public T[] GetComponentsInChildren<T> () where T : Component { return owner.GetComponentsInChildren<T> (); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) where T : Component { return owner.GetComponentsInChildren<T> (includeInactive); }
 
@@ -205,9 +173,6 @@ namespace UnityEngine
 		public Collider collider { get { return owner.collider; } }
 		public Animation animation { get { return owner.animation; } }
 		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-		public Camera camera { get { return owner.camera; } }
-		public AudioSource audio { get { return owner.audio; } }
-		public GUIText guiText { get { return owner.guiText; } }
 	}
 
 	public class Behaviour : Component
@@ -229,7 +194,6 @@ namespace UnityEngine
 	{
 		public bool useGUILayout = true;
 		public Coroutine StartCoroutine (IEnumerator routine) { return Host.StartCoroutine (this, routine, null); }
-		public Coroutine StartCoroutine (string methodName) { return StartCoroutine (methodName, null); }
 		public Coroutine StartCoroutine (string methodName, object value)
 		{
 			MethodInfo m = Host.FindMethod (GetType (), methodName);
@@ -259,10 +223,6 @@ namespace UnityEngine
 	{
 		internal float seconds;
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction
-	{
 	}
 
 	public class Transform : Component, IEnumerable
@@ -295,7 +255,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int i) { return children [i]; }
 		public IEnumerator GetEnumerator () { return new List<Transform> (children).GetEnumerator (); }
-		public bool IsChildOf (Transform p) { return this == p || (parentTransform != null && parentTransform.IsChildOf (p)); }
 
 		public Transform Find (string path)
 		{
@@ -326,9 +285,7 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale (parentTransform.lossyScale, localScale); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation (value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint (Vector3 p)
 		{
@@ -342,30 +299,14 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse (localRotation) * (p - localPosition);
 			return new Vector3 (Div (v.x, localScale.x), Div (v.y, localScale.y), Div (v.z, localScale.z));
 		}
-		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
 		public Vector3 TransformDirection (float x, float y, float z) { return rotation * new Vector3 (x, y, z); }
 
 		public void Translate (Vector3 d) { position += rotation * d; }
-		public void Translate (float x, float y, float z) { Translate (new Vector3 (x, y, z)); }
-		public void Translate (Vector3 d, Space space) { position += space == Space.World ? d : rotation * d; }
 		public void Rotate (Vector3 euler) { localRotation = localRotation * Quaternion.Euler (euler); }
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
-		public void Rotate (float x, float y, float z, Space space) { Rotate (new Vector3 (x, y, z), space); }
-		public void Rotate (Vector3 euler, Space space)
-		{
-			if (space == Space.Self)
-				Rotate (euler);
-			else
-				rotation = Quaternion.Euler (euler) * rotation;
-		}
-		public void Rotate (Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis (angle, axis); }
-		public void Rotate (Vector3 axis, float angle, Space space)
-		{
-			if (space == Space.Self)
-				Rotate (axis, angle);
-			else
-				rotation = Quaternion.AngleAxis (angle, axis) * rotation;
-		}
+		// Space.Self is the one space the scripts pass.
+		public void Rotate (float x, float y, float z, Space space) { Rotate (new Vector3 (x, y, z)); }
+		public void Rotate (Vector3 axis, float angle, Space space) { localRotation = localRotation * Quaternion.AngleAxis (angle, axis); }
 		public void LookAt (Vector3 target) { LookAt (target, Vector3.up); }
 		public void LookAt (Vector3 target, Vector3 up) { rotation = Quaternion.LookRotation (target - position, up); }
 		public void LookAt (Transform target) { LookAt (target.position); }
@@ -373,7 +314,6 @@ namespace UnityEngine
 
 	public enum Space
 	{
-		World = 0,
 		Self = 1
 	}
 
@@ -401,16 +341,6 @@ namespace UnityEngine
 
 	public sealed class RangeAttribute : PropertyAttribute
 	{
-		public readonly float min, max;
-		public RangeAttribute (float min, float max) { this.min = min; this.max = max; }
-	}
-
-	public sealed class ExecuteInEditMode : Attribute
-	{
-	}
-
-	public sealed class AddComponentMenu : Attribute
-	{
-		public AddComponentMenu (string menu) { }
+		public RangeAttribute (float min, float max) { }
 	}
 }

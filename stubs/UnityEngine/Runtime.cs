@@ -23,8 +23,7 @@ namespace UnityEngine
 		public static int frameCount { get { return frames; } }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WP8Player = 20 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
@@ -38,16 +37,13 @@ namespace UnityEngine
 		public float progress { get; internal set; }
 		public bool isDone { get; internal set; }
 		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get { return Host.Platform; } }
 		public static SystemLanguage systemLanguage { get { return Host.Language; } }
 		public static NetworkReachability internetReachability { get { return Host.Reachability; } }
-		public static bool isPlaying { get { return true; } }
-		public static void OpenURL (string url) { Host.OpenedUrls.Add (url); Debug.Log ("OpenURL: " + url); }
+		public static void OpenURL (string url) { Debug.Log ("OpenURL: " + url); }
 		public static void Quit () { Host.Quit (); }
 		public static AsyncOperation LoadLevelAsync (int index) { return Host.LoadAsync (index); }
 	}
@@ -76,7 +72,7 @@ namespace UnityEngine
 				if (parts.Length != 3)
 					continue;
 				string key = Unescape (parts [1]), v = Unescape (parts [2]);
-				d [key] = parts [0] == "i" ? (object)int.Parse (v, CultureInfo.InvariantCulture) : parts [0] == "f" ? (object)float.Parse (v, CultureInfo.InvariantCulture) : v;
+				d [key] = parts [0] == "i" ? (object)int.Parse (v, CultureInfo.InvariantCulture) : v;
 			}
 			return d;
 		}
@@ -100,8 +96,8 @@ namespace UnityEngine
 				return;
 			StringBuilder b = new StringBuilder ();
 			foreach (KeyValuePair<string, object> kv in values) {
-				string type = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-				string v = kv.Value is float ? ((float)kv.Value).ToString ("R", CultureInfo.InvariantCulture) : Convert.ToString (kv.Value, CultureInfo.InvariantCulture);
+				string type = kv.Value is int ? "i" : "s";
+				string v = Convert.ToString (kv.Value, CultureInfo.InvariantCulture);
 				b.Append (type).Append ('\t').Append (Escape (kv.Key)).Append ('\t').Append (Escape (v)).Append ('\n');
 			}
 			string dir = Path.GetDirectoryName (Path.GetFullPath (Host.PlayerPrefsPath));
@@ -111,25 +107,17 @@ namespace UnityEngine
 
 		public static void DeleteAll () { Values.Clear (); }
 		public static void SetInt (string key, int value) { Values [key] = value; }
-		public static void SetFloat (string key, float value) { Values [key] = value; }
 		public static void SetString (string key, string value) { Values [key] = value; }
-		public static int GetInt (string key) { return GetInt (key, 0); }
 		public static int GetInt (string key, int fallback) { object v; return Values.TryGetValue (key, out v) && v is int ? (int)v : fallback; }
-		public static float GetFloat (string key) { return GetFloat (key, 0f); }
-		public static float GetFloat (string key, float fallback) { object v; return Values.TryGetValue (key, out v) && v is float ? (float)v : fallback; }
-		public static string GetString (string key) { return GetString (key, ""); }
 		public static string GetString (string key, string fallback) { object v; return Values.TryGetValue (key, out v) && v is string ? (string)v : fallback; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
 
 	public struct Touch
 	{
 		public int fingerId { get; internal set; }
 		public Vector2 position { get; internal set; }
-		public Vector2 deltaPosition { get; internal set; }
-		public float deltaTime { get; internal set; }
-		public int tapCount { get; internal set; }
 		public TouchPhase phase { get; internal set; }
 	}
 
@@ -145,7 +133,7 @@ namespace UnityEngine
 		public static bool GetKeyUp (KeyCode key) { return keysUp.Contains (key); }
 	}
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+	public enum ScreenOrientation { Portrait = 1, AutoRotation = 5 }
 
 	public static class Screen
 	{
@@ -154,22 +142,18 @@ namespace UnityEngine
 		public static float dpi { get { return Host.Dpi; } }
 		public static ScreenOrientation orientation = ScreenOrientation.Portrait;
 		public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight;
-		public static int sleepTimeout;
 	}
 
 	public static class Debug
 	{
 		public static void Log (object message) { Host.Log ("", message); }
-		public static void Log (object message, Object context) { Log (message); }
 		public static void LogWarning (object message) { Host.Log ("Warning: ", message); }
-		public static void LogWarning (object message, Object context) { LogWarning (message); }
 		public static void LogError (object message) { Host.Log ("Error: ", message); }
-		public static void LogError (object message, Object context) { LogError (message); }
 	}
 
-	// Loads from the folder Host.ResourcesPath: an image as a Texture2D named after its file, a
+	// Loads from the folder Host.ResourcesPath: a PNG image as a Texture2D named after its file, a
 	// .prefab (JSON: {"name", "components": {"Type": {"field": value}}}) as a prefab object whose
-	// components' serialized fields are filled by name, any other file as a TextAsset.
+	// components' serialized fields are filled by name.
 	public static class Resources
 	{
 		static Dictionary<string, Object> loaded = new Dictionary<string, Object> ();
@@ -193,7 +177,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static T Load<T> (string path) where T : Object { return (T)Load (path, typeof (T)); }
 		public static void UnloadAsset (Object o)
 		{
 			foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>> (loaded))
@@ -204,10 +187,10 @@ namespace UnityEngine
 		static Object LoadFile (string file, string name)
 		{
 			string ext = Path.GetExtension (file).ToLowerInvariant ();
-			if (ext == ".png" || ext == ".jpg") {
+			if (ext == ".png") {
 				byte[] data = File.ReadAllBytes (file);
 				int w = 0, h = 0;
-				if (ext == ".png" && data.Length >= 24) {
+				if (data.Length >= 24) {
 					w = data [16] << 24 | data [17] << 16 | data [18] << 8 | data [19];
 					h = data [20] << 24 | data [21] << 16 | data [22] << 8 | data [23];
 				}
@@ -215,7 +198,7 @@ namespace UnityEngine
 			}
 			if (ext == ".prefab")
 				return LoadPrefab (file, name);
-			return new TextAsset { name = name, text = File.ReadAllText (file) };
+			return null;
 		}
 
 		static GameObject LoadPrefab (string file, string name)
@@ -236,19 +219,16 @@ namespace UnityEngine
 
 		static void Fill (object target, JsonElement json)
 		{
-			foreach (JsonProperty p in json.EnumerateObject ()) {
-				FieldInfo f = null;
-				for (Type t = target.GetType (); t != null && f == null; t = t.BaseType)
-					f = t.GetField (p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-				if (f != null)
-					f.SetValue (target, Convert (p.Value, f.FieldType));
-			}
+			foreach (JsonProperty p in json.EnumerateObject ())
+				foreach (FieldInfo f in Host.SerializedFields (target.GetType ()))
+					if (f.Name == p.Name) {
+						f.SetValue (target, Convert (p.Value, f.FieldType));
+						break;
+					}
 		}
 
 		static object Convert (JsonElement v, Type type)
 		{
-			if (v.ValueKind == JsonValueKind.Null)
-				return null;
 			if (type == typeof (string))
 				return v.GetString ();
 			// An asset is named by a string: a resource of that path, or a blank placeholder.
@@ -256,17 +236,6 @@ namespace UnityEngine
 				return Load (v.GetString (), typeof (Texture2D)) ?? new Texture2D (1, 1) { name = v.GetString () };
 			if (type == typeof (bool))
 				return v.GetBoolean ();
-			if (type.IsEnum)
-				return Enum.Parse (type, v.GetString ());
-			if (type.IsPrimitive)
-				return System.Convert.ChangeType (v.GetDouble (), type, CultureInfo.InvariantCulture);
-			if (type.IsArray) {
-				Array a = Array.CreateInstance (type.GetElementType (), v.GetArrayLength ());
-				int i = 0;
-				foreach (JsonElement e in v.EnumerateArray ())
-					a.SetValue (Convert (e, type.GetElementType ()), i++);
-				return a;
-			}
 			if (type.IsGenericType && type.GetGenericTypeDefinition () == typeof (List<>)) {
 				System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance (type);
 				foreach (JsonElement e in v.EnumerateArray ())

@@ -7,13 +7,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-	public interface IUserProfile
-	{
-		string userName { get; }
-		string id { get; }
-	}
-
-	public interface ILocalUser : IUserProfile
+	public interface ILocalUser
 	{
 		bool authenticated { get; }
 		void Authenticate (Action<bool> callback);
@@ -21,8 +15,8 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IAchievement
 	{
-		string id { get; set; }
-		double percentCompleted { get; set; }
+		string id { get; }
+		double percentCompleted { get; }
 		bool completed { get; }
 	}
 
@@ -39,8 +33,6 @@ namespace UnityEngine.SocialPlatforms
 		class User : ILocalUser
 		{
 			public bool authenticated { get; set; }
-			public string userName { get { return "Local user"; } }
-			public string id { get { return "0"; } }
 			public void Authenticate (Action<bool> callback) { authenticated = true; if (callback != null) callback (true); }
 		}
 
