@@ -8,6 +8,8 @@ public class JobTests
 	const string ToMenu = "wait 6\n";
 	const string TutorialOff = ToMenu + "click 440 1100\nclick 30 270\nclick 570 130\n";
 	const string Run = "click 470 900\nclick 320 960\n";
+	// In a run: the left lane's gems, then the right lane, clear of the soft block.
+	const string GemsThenRightLane = "wait 0.5\nswipe left\nwait 3\nswipe right\nwait 0.4\nswipe right\n";
 
 	static bool Has (string[] screen, string text) { return screen.Any (l => l.Contains (text)); }
 
@@ -178,8 +180,7 @@ public class JobTests
 	[Fact]
 	public void MissionsProgressCompletePayGemsAndAreReplaced ()
 	{
-		// The left lane's gems, then the right lane, clear of the soft block.
-		Player p = new Player ().Play (TutorialOff + Run + "wait 0.5\nswipe left\nwait 3\nswipe right\nwait 0.4\nswipe right\nwait 0.4\nclick 580 30\nscreen\nclick 320 960\nwait 12\nclick 580 30\nclick 570 130\nwait 0.5\nscreen\nclick 470 900\nclick 320 960\nwait 0.2\nclick 580 30\nscreen\n");
+		Player p = new Player ().Play (TutorialOff + Run + GemsThenRightLane + "wait 0.4\nclick 580 30\nscreen\nclick 320 960\nwait 12\nclick 580 30\nclick 570 130\nwait 0.5\nscreen\nclick 470 900\nclick 320 960\nwait 0.2\nclick 580 30\nscreen\n");
 		Assert.True (Has (p.Screen (0), "Pick up 20 blue gems (15 left)"));
 		Assert.Equal ("2", p.Prefs () ["S1"]);
 		Assert.True (Has (p.Screen (1), "You received 400 gems"));
@@ -259,7 +260,7 @@ public class JobTests
 		Assert.True (Has (p.Screen (0), "label (96,280 320x64) Me") && Has (p.Screen (0), "label (416,280 192x64) 1828"));
 		Assert.Contains ("\"id\":\"100001\",\"name\":\"Me\",\"score\":1828", p.Prefs () ["HighScore_Data"]);
 		// After a restart the sign-in holds: the player is listed once, and a new high score is posted.
-		p.Play (ToMenu + "click 290 1055\nwait 0.5\nscreen\nkey escape\n" + Run + "wait 0.5\nswipe left\nwait 3\nswipe right\nwait 0.4\nswipe right\nwait 48\n");
+		p.Play (ToMenu + "click 290 1055\nwait 0.5\nscreen\nkey escape\n" + Run + GemsThenRightLane + "wait 48\n");
 		Assert.Single (p.Screen (0), l => l.EndsWith (" Me"));
 		Assert.True (Has (p.Screen (0), " 1828"));
 		Assert.True (p.Logged ("Facebook: score 26826 posted"));
