@@ -85,7 +85,8 @@ public class JobTests
 	[Fact]
 	public void AContinueCostsLifePodsThatDoubleAndTooFewOfferTheStore ()
 	{
-		Player p = new Player ().Play (TutorialOff + Run + "wait 8\nscreen\nclick 320 528\nwait 0.2\nscreen\nwait 24\nscreen\n");
+		// A seed whose run after the continue ends in a second crash.
+		Player p = new Player { Seed = "6" }.Play (TutorialOff + Run + "wait 8\nscreen\nclick 320 528\nwait 0.2\nscreen\nwait 24\nscreen\n");
 		Assert.True (Has (p.Screen (0), "CONTINUE?") && Has (p.Screen (0), "label (192,480 256x96) 1"));
 		Assert.True (Has (p.Screen (1), "PointsText"));
 		Assert.True (Has (p.Screen (2), "CONTINUE?") && Has (p.Screen (2), "label (192,480 256x96) 2"));

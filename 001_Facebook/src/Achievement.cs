@@ -118,8 +118,8 @@ public class Achievement
 		if(completed == false)
 		{
 			// An event matches if it shares any bit with eventMask. eventMask is checked first, so
-			// it wins over resetEventMask. A reset zeroes only the in-memory counter and is
-			// neither written to the database nor applied to completedEventsMask.
+			// it wins over resetEventMask. A reset zeroes the counter and the events seen, and
+			// writes the counter to the database.
 			if((e & eventMask) != 0)
 			{
 				if(allEventsNeeded)
@@ -151,7 +151,8 @@ public class Achievement
 			else if((e & resetEventMask) != 0)
 			{
 				// reset the score
-				progressCounter = 0;
+				completedEventsMask = 0;
+				ProgressCounter = 0;
 			}
 		}
 	}

@@ -10,7 +10,7 @@ public class CharacterPoseScript : MonoBehaviour
 		public Transform[] eyes;
 		public Transform lookTarget;
 
-		private void start ()
+		private void Start ()
 		{
 				animation.Stop ();
 		}

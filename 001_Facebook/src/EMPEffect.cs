@@ -85,9 +85,8 @@ public class EMPEffect : MonoBehaviour {
 	public void Activate(){
 		// Restarting only when hidden keeps a running cycle from jumping back.
 		if(renderer.enabled == false){
-			// startTime uses Time.time while Update uses RealTime, so the phase depends on both
-			// clocks matching.
-			startTime = Time.time;
+			// startTime uses RealTime, the clock Update reads, so each cycle grows from zero.
+			startTime = RealTime.Instance.time;
 			renderer.enabled = true;
 		}
 	}

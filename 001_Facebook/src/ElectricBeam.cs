@@ -129,7 +129,7 @@ public class ElectricBeam : InteractiveElement
 			lightningVerts[curIndex + 1] = new Vector3(lightningVertsXPos[i] - lHeight, lRandom / 2f + prevLRange / 2f - lHeight, 0f);
 			
 			//update prev value for next match
-			prevLRange = lRange;
+			prevLRange = lRandom;
 		}
 		
 		//perform fade
@@ -141,16 +141,18 @@ public class ElectricBeam : InteractiveElement
 		
 		
 		//apply color gradient
+		Color[] colors = new Color[lightningColors.Length];
 		for(int i = 0; i < lightningColors.Length; i++)
 		{
-			// Colors build on the previous frame's values rather than a fixed base.
-			lightningColors[i].b += lightningColors[i].b + (lightningVerts[i].y/3f);
-			lightningColors[i] = lightningColor + lightningColors[i];
+			// Each update starts from the mesh's own colours, so nothing builds up between updates.
+			colors[i] = lightningColors[i];
+			colors[i].b += lightningVerts[i].y/3f;
+			colors[i] = lightningColor + colors[i];
 			
 		}
 		
 		//Apply lightning colors
-		lightningMesh.colors = lightningColors;
+		lightningMesh.colors = colors;
 		
 		//Apply lightning vert locations
 		lightningMesh.vertices = lightningVerts;

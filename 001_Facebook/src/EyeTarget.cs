@@ -83,7 +83,7 @@ public class EyeTarget : MonoBehaviour {
 		
 		while (tTime < 1) {
 			tTime+= Time.deltaTime*eyeSpeed;
-			eyeTargetTransform.position = Vector3.Lerp(eyeTargetTransform.localPosition,newOffset, tTime);
+			eyeTargetTransform.localPosition = Vector3.Lerp(eyeTargetTransform.localPosition,newOffset, tTime);
 			
 			yield return null;
 		}

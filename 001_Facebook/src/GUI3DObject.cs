@@ -71,12 +71,14 @@ public class GUI3DObject : MonoBehaviour
     }
 
     /// <summary>
-    /// The mesh is created at runtime and must be destroyed by hand or it leaks.
+    /// The mesh and the material copy are created at runtime and must be destroyed by hand or they
+    /// leak.
     /// </summary>
     void OnDestroy()
     {
         GetComponent<MeshFilter>().sharedMesh = null;
         Destroy(mesh);
+        Destroy(meshRenderer.material);
     }
 
     public void Refresh()
@@ -190,8 +192,8 @@ public class GUI3DObject : MonoBehaviour
         // proportions.
         float lp = (float)border.left / tex.width;
         float rp = ((float)tex.width - border.right) / tex.width;
-        float fp = ((float)tex.height - border.bottom) / tex.height;
-        float hp = (float)border.top / tex.height;
+        float fp = ((float)tex.height - border.top) / tex.height;
+        float hp = (float)border.bottom / tex.height;
 
         uvs[1] = new Vector2(lp, 1);
         uvs[2] = new Vector2(rp, 1);

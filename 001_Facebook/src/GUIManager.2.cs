@@ -97,7 +97,7 @@ public partial class GUIManager : MonoBehaviour {
 		charGUI.shipRenderRect.x += menuRect.x;
 		// Camera pixel rects count y from the bottom of the screen while GUI rects count from the
 		// top, so y is flipped and shifted by the menu origin.
-		charGUI.shipRenderRect.y = Screen.height - charGUI.shipRenderRect.y - menuRect.y;
+		charGUI.shipRenderRect.y = Screen.height - charGUI.shipRenderRect.y - charGUI.shipRenderRect.height - menuRect.y;
 
 		Rect distortShipRenderRect = new Rect(0, 0, charGUI.characterRenderRect.width, charGUI.characterRenderRect.height);
 		// The character camera is placed at the ship frame's bottom edge in bottom-up screen

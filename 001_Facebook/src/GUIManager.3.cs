@@ -179,9 +179,8 @@ public partial class GUIManager : MonoBehaviour
         // 4 gives 5 extra pixels per row.
         float adjustedSpacing = (position.height % templateRect.height) / entriesPerScreen;
 
-        // The content height uses the spacing passed in, not the adjusted spacing. When the
-        // spacing changes, this height lags by one call.
-        viewRect.height = (templateRect.height + spacing) * count;
+        // The content height uses the adjusted spacing, the one the rows are laid out with.
+        viewRect.height = (templateRect.height + adjustedSpacing) * count;
 
         // Existing rows are reused when there are enough of them and the spacing is the same. In
         // that case, arrays longer than count keep their extra entries.

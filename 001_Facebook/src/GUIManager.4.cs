@@ -501,6 +501,9 @@ public partial class GUIManager : MonoBehaviour
         // At least two row rects are always built, even for a shorter list.
         ConstructGameOverHighScoreScrollViewRects(Mathf.Max(2, highScoreEntries.Length));
         int scrollId = Array.IndexOf(highScoreEntries, playerHighScore);
+        if (scrollId == -1) {
+           scrollId = 0;
+        }
         // The reversed index matches the k ordering in the draw loop, so the share buttons line up
         // with the player's row.
         Rect localRect = gameOverGUI.scrollGroupRects[highScoreEntries.Length - scrollId-1];
@@ -510,9 +513,6 @@ public partial class GUIManager : MonoBehaviour
         twitterButtonRect.y = localRect.y + gameOverGUI.shareScoreFBRect.y;
         // The share button's y offset is half the icon's offset, matching its taller height.
         shareButtonRect.y = localRect.y + gameOverGUI.shareScoreFBRect.y * .5f;
-        if (scrollId == -1) {
-           scrollId = 0;
-        }
         localRect = gameOverGUI.scrollGroupRects[scrollId];
         // maxScroll is the overflow of the content over the visible group. If the content fits,
         // scrolling is locked at 0.

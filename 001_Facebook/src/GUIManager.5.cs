@@ -64,9 +64,9 @@ public partial class GUIManager : MonoBehaviour
         // Ship
         this.gemShopGUI.shipRect.x += this.menuRect.x;
         // Flips y from a top-left GUI coordinate to the bottom-left origin that Camera.pixelRect
-        // uses, measured within the menu. For example, with Screen.height 1280, y 200 and
-        // menuRect.y 100 it becomes 1280 - 200 - 100 = 980.
-        this.gemShopGUI.shipRect.y = Screen.height - this.gemShopGUI.shipRect.y - this.menuRect.y;
+        // uses, measured within the menu. For example, with Screen.height 1280, y 200, height 300
+        // and menuRect.y 100 it becomes 1280 - 200 - 300 - 100 = 680.
+        this.gemShopGUI.shipRect.y = Screen.height - this.gemShopGUI.shipRect.y - this.gemShopGUI.shipRect.height - this.menuRect.y;
         
         // Check if gem icons are quadratic
         this.gemShopGUI.storeGemIconIsQuadratic = new bool[this.gemShopGUI.storeGemProducts.Length];

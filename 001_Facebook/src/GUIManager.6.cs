@@ -314,7 +314,7 @@ public partial class GUIManager : MonoBehaviour
 
         // Camera rect are in ingame GUI space
         pauseGUI.shipRect.x += menuRect.x;
-        pauseGUI.shipRect.y = Screen.height - pauseGUI.shipRect.y - menuRect.y;
+        pauseGUI.shipRect.y = Screen.height - pauseGUI.shipRect.y - pauseGUI.shipRect.height - menuRect.y;
     }
 
     void DrawPausedGUI() {

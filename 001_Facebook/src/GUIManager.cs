@@ -73,7 +73,7 @@ public partial class GUIManager : MonoBehaviour {
         // camera renders outside the GUI group. This must run after ScaleAndRoundToPixels, or the
         // flip would use unscaled values.
         briefingGUI.shipRect.x += menuRect.x;
-        briefingGUI.shipRect.y = Screen.height - briefingGUI.shipRect.y - menuRect.y;
+        briefingGUI.shipRect.y = Screen.height - briefingGUI.shipRect.y - briefingGUI.shipRect.height - menuRect.y;
 
     }
 

@@ -150,8 +150,8 @@ public class GameCamera : MonoBehaviour {
 		float joyrideTransTime = 0f;
 		bool  stateChanged    = false;
 		do {
-			// Progress is clamped to 0..1, so the level switch below only fires if switchTime is
-			// at most 1.
+			// Progress is clamped to 0..1; the level switch below compares its seconds with
+			// switchTime.
 			joyrideTransTime 			= Mathf.Clamp01(joyrideTransTime + Time.deltaTime / joyRideTransitionDuration);
 			camera.fieldOfView 			= camFOVCurve.Evaluate(joyrideTransTime); 
 
@@ -161,7 +161,7 @@ public class GameCamera : MonoBehaviour {
 			
 			// The flag makes the level switch and player reset happen once, at the peak of the
 			// flash, while the screen is hidden.
-			if (!stateChanged && joyrideTransTime >= switchTime) {
+			if (!stateChanged && joyrideTransTime * joyRideTransitionDuration >= switchTime) {
 				stateChanged		= true;
 				LevelManager.Instance.JoyRide();
 				Fighter.Instance.ResetPosition();

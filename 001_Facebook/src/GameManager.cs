@@ -1180,7 +1180,7 @@ public class GameManager : MonoBehaviour
 			case State.GameOver:
 				eyeTarget.SetBaseOffsetIndex(1);
 				
-				if (prevState == State.Reward)
+				if (state == State.Reward)
 				{
 					CameraManager.Instance.ChangeCamera(CameraType.Game);
 				}

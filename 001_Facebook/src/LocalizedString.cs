@@ -40,14 +40,16 @@ public class LocalizedString : LocalizedObject
 
         text = originalString;
 
+        int start = 0;
         for (int i = 0; i < parameters.Length; i++)
         {
-            int index = text.IndexOf('%');
+            int index = text.IndexOf('%', start);
             if (index == -1)
                 break;
 
             text = text.Remove(index, 1);
             text = text.Insert(index, strings[i]);
+            start = index + strings[i].Length;
         }
 
         return text;

@@ -127,11 +127,13 @@ public class NTime
 	private IEnumerator TryCheckTime (string server)
 	{
 		try {
-			// If BeginGetHostAddresses throws, the callback never runs and the wait below never
-			// ends.
+			// If BeginGetHostAddresses throws, the callback never runs, so the lookup is ended
+			// here as a failed one.
 			dnsCallbackDone = false;
 			Dns.BeginGetHostAddresses (server, DnsCallback, null);
 		} catch (Exception) {
+			dnsCallbackSucces = false;
+			dnsCallbackDone = true;
 		}
 		
 		while (!dnsCallbackDone) {
@@ -157,6 +159,7 @@ public class NTime
 					ProcessConnect (socketEventArg);
 				}
 			} catch (Exception) {
+				isConnecting = false;
 			}
 				
 			// The timeout is counted with the wall clock, not Unity time, so it is not affected by

@@ -17,7 +17,7 @@ public static class SFTools
 		position.z -= bounds.min.z;
 		oldPosition.z -= bounds.min.z;
 		
-		float multiplier = (oldPosition.x - oldPosition.z * (position.x - oldPosition.x) / (position.z - oldPosition.z)) / bounds.max.x;
+		float multiplier = -oldPosition.z / (position.z - oldPosition.z);
 		Vector2 hitPosition = new Vector2(oldPosition.x + multiplier * (position.x - oldPosition.x), oldPosition.y + multiplier * (position.y - oldPosition.y));
 		// Strict comparisons, so a hit exactly on an edge is not frontal and falls through to the
 		// direction checks.
@@ -769,7 +769,7 @@ public static class SFTools
 			canceledChars += replacementsMinusOne[i];
 		}
 
-		for (int i = 0; i < iconPositions.Count; i++) {
+		for (int i = 0; i < iconPositions.Count && i < iconRects.Length; i++) {
 
 			//Offset from rect.x, where whitespaces are replaced by icons.
 			Vector2 iconCurPos = style.GetCursorPixelPosition(rect, new GUIContent(text), iconPositions[i]);

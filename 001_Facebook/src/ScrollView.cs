@@ -113,7 +113,7 @@ public class ScrollView
 				scrollPosition = this.HandleMouseDrag(scrollPosition, position, viewRect);
 			}
 		}
-		else
+		else if(eventType == EventType.Repaint)
 		{
 			scrollPosition = this.HandleIdle(scrollPosition, position, viewRect);
 		}
@@ -229,7 +229,7 @@ public class ScrollView
 	}
 	
 	/// <summary>
-	/// Runs on every non-input event: it pulls an overscrolled position back toward the nearest
+	/// Runs once a frame, on Repaint: it pulls an overscrolled position back toward the nearest
 	/// edge, otherwise it snaps, and it applies decaying momentum.
 	/// </summary>
 	private Vector2 HandleIdle(Vector2 scrollPosition, Rect position, Rect viewRect)

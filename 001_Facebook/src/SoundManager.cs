@@ -27,7 +27,7 @@ public class SoundManager : MonoBehaviour
 	public void Sound(bool enabled)
 	{
 		// The listener volume follows the stored sound setting and mutes everything at once.
-		AudioListener.volume = enabled ? 100 : 0;
+		AudioListener.volume = enabled ? 1 : 0;
 	}
 	
 	public AudioSource PlaySound(AudioClip sound, bool loop = false, float pitch = 1, int priority = 128)

@@ -117,12 +117,13 @@ public class TunnelElementCollider : MonoBehaviour {
 		
 			return true;
 		} else {
-			// Sphere
-			closestPoint.x = Mathf.Clamp(cachedTransform.position.x, cameraCollisionMin.x, cameraCollisionMax.x);
-			closestPoint.y = Mathf.Clamp(cachedTransform.position.y, cameraCollisionMin.y, cameraCollisionMax.y);
-			closestPoint.z = Mathf.Clamp(cachedTransform.position.z, cameraCollisionMin.z, cameraCollisionMax.z);
+			// Sphere, at the same centre the ray test uses
+			Vector3 center = cachedTransform.position + localCenter;
+			closestPoint.x = Mathf.Clamp(center.x, cameraCollisionMin.x, cameraCollisionMax.x);
+			closestPoint.y = Mathf.Clamp(center.y, cameraCollisionMin.y, cameraCollisionMax.y);
+			closestPoint.z = Mathf.Clamp(center.z, cameraCollisionMin.z, cameraCollisionMax.z);
 
-			return sqrCameraRadius >= (cachedTransform.position - closestPoint).sqrMagnitude;
+			return sqrCameraRadius >= (center - closestPoint).sqrMagnitude;
 		}
 	}
 	
