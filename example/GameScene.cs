@@ -307,8 +307,9 @@ static partial class Scenes
 			AchievementOf ("Curious", Localized.ACHIEVEMENT_CURIOUS, AchievementEventType.PowerupDurationUsed, 5),
 			AchievementOf ("LookAtMe", Localized.ACHIEVEMENT_LOOKATME, AchievementEventType.ScoreChaserUsed, 5),
 		};
-		// Power-ups are counted on the platform step by step.
+		// Power-ups are counted on the platform step by step; close shaves within one run.
 		manager.achievements [1].androidIncrementalAchievement = true;
+		manager.achievements [2].resetEventMask = AchievementEventType.RunStart;
 	}
 
 	static Achievement AchievementOf (string id, LocalizedString name, AchievementEventType events, int goal)

@@ -207,6 +207,9 @@ public class JobTests
 		// The steps sent to the platform are taken off the saved count.
 		Assert.Equal ("0", p.Prefs () ["AchievementPowerUp"]);
 		Assert.Equal ("1", p.Prefs () ["AchievementShieldsUp"]);
+		// Close shaves count within one run: a new run starts them over, saved at once.
+		Player shaves = new Player ().Saved ("AchievementCloseShave", 5).Play (TutorialOff + Run + "wait 0.2\n");
+		Assert.Equal ("0", shaves.Prefs () ["AchievementCloseShave"]);
 	}
 
 	[Fact]

@@ -36,6 +36,12 @@ public class RuleTests
 		Assert.True (time.Failed);
 		Assert.False (time.HasReceivedTime);
 		Environment.SetEnvironmentVariable ("NTP_SERVERS", null);
+		// A server whose lookup cannot even start fails the check too.
+		time = new NTime { servers = new[] { "0.0.0.0" } };
+		check = time.CheckTime ();
+		for (int i = 0; i < 2000 && check.MoveNext (); i++)
+			Thread.Sleep (1);
+		Assert.True (time.Failed);
 	}
 
 	[Fact]
@@ -61,6 +67,37 @@ public class RuleTests
 		Scenes.Register ();
 		Host.LoadLevel (0);
 		Program.Play (script.Split ('\n'), TextWriter.Null);
+	}
+
+	[Fact]
+	public void TheSoundSettingTurnsTheListenerFullOnOrOff ()
+	{
+		try {
+			PlayInProcess (Path.GetTempFileName (), "wait 6\n");
+			Assert.Equal (1f, AudioListener.volume);
+			Program.Play ("click 440 1100\nclick 560 220\n".Split ('\n'), TextWriter.Null);
+			Assert.Equal (0f, AudioListener.volume);
+		} finally {
+			Host.Reset ();
+		}
+	}
+
+	[Fact]
+	public void AnExpiredFacebookSessionFallsBackToTheOfflineListAndTheNextHighScoreIsSet ()
+	{
+		try {
+			// Connected, then the session expires: the scores request is refused.
+			PlayInProcess (Path.GetTempFileName (), "wait 6\nclick 440 1100\nclick 30 270\nclick 570 130\nclick 290 1055\nclick 400 800\nwait 0.5\nclick 80 800\n");
+			FB.Logout ();
+			SHFacebookManager.Instance.GetScores (HighScoreManager.Instance.CallbackUpdateHighScores);
+			Assert.False (HighScoreManager.Instance.IsUsingFacebook);
+			// The end of the next run with a new high score.
+			HighScoreManager.Instance.SetScore (2000);
+			Assert.Equal (2000, HighScoreManager.Instance.GetPlayerHighScore (false).score);
+			Assert.Equal (2000, GameDatabase.Instance.HighScore);
+		} finally {
+			Host.Reset ();
+		}
 	}
 
 	[Fact]

@@ -211,13 +211,14 @@ public class HighScoreManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clears the saved social data and falls back to the offline table; the arrays kept in memory
-	/// are only sorted again, not cleared.
+	/// Clears the saved social data and falls back to the offline table; both tables are rebuilt
+	/// as Load builds them, so each again holds a player entry for SetScore.
 	/// </summary>
 	public void Reset()
 	{
 		CPlayerPrefs.SetInt("HighScore_UsingFacebook", 0);
 		CPlayerPrefs.SetString("HighScore_Data", string.Empty);
+		this.Load();
 
 		this.IsUsingFacebook = false;
 		Array.Sort(this.facebookHighScoreArray);
