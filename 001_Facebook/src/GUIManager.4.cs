@@ -455,9 +455,9 @@ public partial class GUIManager : MonoBehaviour
             gemDoublerScale = gameOverGUI.gemDoublerAnimCurve.Evaluate(gemDoublerAnimTime);
             gemDoublerHalfScale = gemDoublerScale * 0.5f;
             gemDoublerAnimTime += Time.deltaTime;
-            // A scale of 0 keeps the original rect and a scale of 1 doubles it. x shifts left by
-            // half the added width to keep the sign centred.
-            gameOverGUI.gemDoublerRect = new Rect(gemDoublerOriginalRect.x - gemDoublerHalfScale * gemDoublerOriginalRect.width, gemDoublerOriginalRect.y - gemDoublerHalfScale * gemDoublerOriginalRect.width, gemDoublerOriginalRect.width * (gemDoublerScale + 1f), gemDoublerOriginalRect.height * (gemDoublerScale + 1f));
+            // A scale of 0 keeps the original rect and a scale of 1 doubles it. x and y shift by
+            // half the added width and height to keep the sign centred.
+            gameOverGUI.gemDoublerRect = new Rect(gemDoublerOriginalRect.x - gemDoublerHalfScale * gemDoublerOriginalRect.width, gemDoublerOriginalRect.y - gemDoublerHalfScale * gemDoublerOriginalRect.height, gemDoublerOriginalRect.width * (gemDoublerScale + 1f), gemDoublerOriginalRect.height * (gemDoublerScale + 1f));
             yield return null;
         } while (gemDoublerAnimTime < 1f);
         gameOverGUI.gemDoublerRect = gemDoublerOriginalRect;
