@@ -27,7 +27,7 @@ public class ComicReward : RewardItem
 		int comicAwardId = UnityEngine.Random.Range(0, comics.Count);
 		Comic awardedComic = comics[comicAwardId];
 		awardedComic.Unlock();
-		this.material.mainTexture = (Texture2D)comics[comicAwardId].comicTexture;
+		this.material.mainTexture = comics[comicAwardId].comicTexture;
 		this.processedDescription = this.localizedDescription.InsertSubStrings(new string[] {awardedComic.localizedName});
 		// Removing the awarded comic keeps one collection from handing out the same comic twice.
 		comics.Remove(awardedComic);

@@ -23,11 +23,11 @@ public class ExplosionEffect : MonoBehaviour {
 	void Start(){
 			
 		// Hidden at zero scale until an explosion runs.
-		explosion.localScale = new Vector3(0, 0, 0);
-		flare.localScale = new Vector3(0, 0, 0);
+		explosion.localScale = Vector3.zero;
+		flare.localScale = Vector3.zero;
 			
 		if(shockWave != null){
-			shockWave.localScale = new Vector3(0, 0, 0);
+			shockWave.localScale = Vector3.zero;
 		}
 			
 			if(explodeInstantly) StartCoroutine(Explode());
@@ -64,10 +64,10 @@ public class ExplosionEffect : MonoBehaviour {
 
 		} while(eTime < 1);
 			
-		explosion.localScale = new Vector3(0, 0, 0);
-		flare.localScale = new Vector3(0, 0, 0);
+		explosion.localScale = Vector3.zero;
+		flare.localScale = Vector3.zero;
 		if(shockWave != null){
-			shockWave.localScale = new Vector3(0, 0, 0);
+			shockWave.localScale = Vector3.zero;
 		}
 		// Reset so the next trigger starts from zero; two overlapping runs share eTime and end
 		// early.

@@ -200,27 +200,26 @@ public class GUI3DFormIngame : GUI3DForm
         }
         else
         {
-            Rect x = new Rect(gemTextureOriginalNormalRect);
-            Rect y = new Rect(gemLabelOriginalNormalRect);
-            float padding = x.x - y.x;
+            Rect gemTextureRect = new Rect(gemTextureOriginalNormalRect);
+            Rect gemLabelRect = new Rect(gemLabelOriginalNormalRect);
+            float padding = gemTextureRect.x - gemLabelRect.x;
             Rect textRect = GUI3DObject.ConvertPixelToNormalizedRect(gemLabel.CalculateTextRect());
 
             // Widens the frame to fit icon, padding on both sides, the text and a small margin.
-            y.width = x.width + padding * 2 + textRect.width + 0.02f;
+            gemLabelRect.width = gemTextureRect.width + padding * 2 + textRect.width + 0.02f;
             // Keeps the right edge of the frame where it was, so the label grows to the left.
-            y.x = 1f - (1f - (gemLabelOriginalNormalRect.x + gemLabelOriginalNormalRect.width) + y.width);
-            x.x = y.x + padding;
-            textRect.x = x.x + 0.01f;
+            gemLabelRect.x = 1f - (1f - (gemLabelOriginalNormalRect.x + gemLabelOriginalNormalRect.width) + gemLabelRect.width);
+            gemTextureRect.x = gemLabelRect.x + padding;
+            textRect.x = gemTextureRect.x + 0.01f;
 
             textRect = GUI3DObject.ConvertNormalizedToPixel(textRect, gemLabel.scaleFactor);
             
             // Text is anchored at its right edge at depth 1 from the form camera; y is flipped
             // because screen space runs bottom-up.
-            Vector3 v = parentCamera.ScreenToWorldPoint(new Vector3(textRect.x + textRect.width, Screen.height - textRect.y, 1f));
-            gemLabel.TextTransform.position = v;
+            gemLabel.TextTransform.position = parentCamera.ScreenToWorldPoint(new Vector3(textRect.x + textRect.width, Screen.height - textRect.y, 1f));
 
-            gemLabel.normalizedRect = y;
-            gemTexture.normalizedRect = x;
+            gemLabel.normalizedRect = gemLabelRect;
+            gemTexture.normalizedRect = gemTextureRect;
         }
 
         gemLabel.Refresh();

@@ -13,25 +13,25 @@ public partial class GUIManager : MonoBehaviour
     public void SetGUITextureAndBorders()
     {
         int index = 0;
-        float num = 1f;
+        float borderScale = 1f;
         if (Screen.width >= 320 && Screen.width < 480) {
             index = 0;
-            num = 1f;
+            borderScale = 1f;
         }
         if (Screen.width >= 480 && Screen.width < 640) {
             index = 1;
-            num = 1.5f;
+            borderScale = 1.5f;
         }
         if (Screen.width >= 640 && Screen.width <= 1080) {
             index = 2;
-            num = 2f;
+            borderScale = 2f;
         }
         if (Screen.width > 1080) {
             index = 3;
-            num = 4f;
+            borderScale = 4f;
         }
         inventoryBarStyle.normal.background = commonGUI.blackBarTexture[index];
-        blackBarStyle.normal.background = (messageGUI.blackBarStyle.normal.background = commonGUI.blackBarTexture[index]);
+        blackBarStyle.normal.background = messageGUI.blackBarStyle.normal.background = commonGUI.blackBarTexture[index];
         orangeBarStyle.normal.background = commonGUI.orangeBarTexture[index];
         bigFrameStyle.normal.background = commonGUI.bigFrameTexture[index];
         smallFrameStyle.normal.background = commonGUI.smallFrameTexture[index];
@@ -46,15 +46,15 @@ public partial class GUIManager : MonoBehaviour
         tabButtonStyle.normal.background = commonGUI.tabInactiveTexture[index];
         tabButtonStyle.onActive.background = commonGUI.tabActiveTexture[index];
         messageStyle.normal.background = simpleFrameStyle.normal.background;
-        blackBarStyle.border = (messageGUI.blackBarStyle.border = ScaleAndRoundBorders(commonGUI.blackBarBorders, num));
-        bigFrameStyle.border = ScaleAndRoundBorders(commonGUI.bigFrameBorders, num);
-        smallFrameStyle.border = ScaleAndRoundBorders(commonGUI.smallFrameBorders, num);
-        simpleFrameStyle.border = ScaleAndRoundBorders(commonGUI.simpleFrameBorders, num);
-        loadingBarStyle.border = ScaleAndRoundBorders(commonGUI.loadingBarBorders, num);
-        tabButtonStyle.border = ScaleAndRoundBorders(commonGUI.tabTextureBorders, num);
+        blackBarStyle.border = messageGUI.blackBarStyle.border = ScaleAndRoundBorders(commonGUI.blackBarBorders, borderScale);
+        bigFrameStyle.border = ScaleAndRoundBorders(commonGUI.bigFrameBorders, borderScale);
+        smallFrameStyle.border = ScaleAndRoundBorders(commonGUI.smallFrameBorders, borderScale);
+        simpleFrameStyle.border = ScaleAndRoundBorders(commonGUI.simpleFrameBorders, borderScale);
+        loadingBarStyle.border = ScaleAndRoundBorders(commonGUI.loadingBarBorders, borderScale);
+        tabButtonStyle.border = ScaleAndRoundBorders(commonGUI.tabTextureBorders, borderScale);
         // One RectOffset instance is shared by every button style below, so changing it changes
         // all of them.
-        RectOffset sharedButtonBorder = ScaleAndRoundBorders(commonGUI.buttonBorders, num);
+        RectOffset sharedButtonBorder = ScaleAndRoundBorders(commonGUI.buttonBorders, borderScale);
         greenButtonLargeTextStyle.border = sharedButtonBorder;
         greenButtonSmallTextStyle.border = sharedButtonBorder;
         blueButtonStyle.border = sharedButtonBorder;
@@ -81,15 +81,15 @@ public partial class GUIManager : MonoBehaviour
         ingame3dGui.pointLabel.Texture = commonGUI.blackBarTexture[index];
         // This scales the stored offset in place, so every call multiplies it again. With a width
         // of 10, two calls at scale 2 give 20 and then 40. Call it once per screen setup.
-        commonGUI.scanLineEffectRectOffset = new Rect(commonGUI.scanLineEffectRectOffset.x * num, commonGUI.scanLineEffectRectOffset.y * num, commonGUI.scanLineEffectRectOffset.width * num, commonGUI.scanLineEffectRectOffset.height * num);
+        commonGUI.scanLineEffectRectOffset = new Rect(commonGUI.scanLineEffectRectOffset.x * borderScale, commonGUI.scanLineEffectRectOffset.y * borderScale, commonGUI.scanLineEffectRectOffset.width * borderScale, commonGUI.scanLineEffectRectOffset.height * borderScale);
         scanLineMaskTexture = commonGUI.scanEffectMasks[index];
     }
 
-    private RectOffset ScaleAndRoundBorders(RectOffset rectOffset, float x)
+    private RectOffset ScaleAndRoundBorders(RectOffset rectOffset, float scale)
     {
         // Mathf.RoundToInt rounds halves to even. A left border of 7 at scale 1.5 gives 10.5,
         // which becomes 10, not 11.
-        return new RectOffset(Mathf.RoundToInt(rectOffset.left * x), Mathf.RoundToInt(rectOffset.right * x), Mathf.RoundToInt(rectOffset.top * x), Mathf.RoundToInt(rectOffset.bottom * x));
+        return new RectOffset(Mathf.RoundToInt(rectOffset.left * scale), Mathf.RoundToInt(rectOffset.right * scale), Mathf.RoundToInt(rectOffset.top * scale), Mathf.RoundToInt(rectOffset.bottom * scale));
     }
 
     private void TapTextColorUpdate()
@@ -262,34 +262,34 @@ public partial class GUIManager : MonoBehaviour
     private void SetupGameOverGUI()
     {
         shareButtonStyle = new GUIStyle(gameSkin.GetStyle("ShareButton"));
-        shareButtonStyle.padding = SFTools.ScaleAndRoundToPixels(shareButtonStyle.padding, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.scoreBoxRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameScoreTitleRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookButtonRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookTextRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookGemRewardRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookIconRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.fbButtonGemIconRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.highscoreRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookHighscoreRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.friendScoreTemplate, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameScoreTallyRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameOverFrameRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gemDoublerRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.spaceGemsCollectedRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.spaceGemIconRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.charCornerMaskRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateRankRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateNameRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateScoreRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.everyplayButton, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.everyplayButtonIconRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.connectIconRects1[0], (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.connectIconRects1[1], (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.connectIconRects2[0], (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookButtonHolderLabelRect, (float)menuWidth);
-        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameOverRenderRect, (float)menuWidth);
+        shareButtonStyle.padding = SFTools.ScaleAndRoundToPixels(shareButtonStyle.padding, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.scoreBoxRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameScoreTitleRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookButtonRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookTextRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookGemRewardRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookIconRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.fbButtonGemIconRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.highscoreRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookHighscoreRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.friendScoreTemplate, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameScoreTallyRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameOverFrameRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gemDoublerRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.spaceGemsCollectedRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.spaceGemIconRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.charCornerMaskRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateRankRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateNameRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateScoreRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.templateRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.everyplayButton, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.everyplayButtonIconRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.connectIconRects1[0], menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.connectIconRects1[1], menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.connectIconRects2[0], menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.facebookButtonHolderLabelRect, menuWidth);
+        SFTools.ScaleAndRoundToPixels(ref gameOverGUI.gameOverRenderRect, menuWidth);
         // The untouched size is saved after scaling. The doubling animation grows from it and
         // restores it at the end.
         gemDoublerOriginalRect = gameOverGUI.gemDoublerRect;
@@ -484,7 +484,7 @@ public partial class GUIManager : MonoBehaviour
         shownCompundScore = GameManager.Instance.Score;
         // With DoubleGems the counter starts at half the gems, so the doubling step can jump it
         // back to the full amount. The cast truncates, so 15 gems start at 7.
-        shownCollectedGems = (int)((float)GameManager.Instance.CollectedSpaceGems * (GameDatabase.Instance.DoubleGems ? 0.5f : 1f));
+        shownCollectedGems = (int)(GameManager.Instance.CollectedSpaceGems * (GameDatabase.Instance.DoubleGems ? 0.5f : 1f));
         tallyPitch = startingPitch;
         doubleGemsStartTime = Time.time + gameOverGUI.doubleGemsWaitTime;
         gemsDoubled = false;

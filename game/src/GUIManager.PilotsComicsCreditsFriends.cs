@@ -435,45 +435,46 @@ public partial class GUIManager : MonoBehaviour {
 			part.currentImageBoxRect.x -= Screen.width;
 		}
 
-		cTime = -creditGUI.startDelay;
+		creditTime = -creditGUI.startDelay;
 	}
 
 	/// <summary>
-	/// cTime has three phases. Below 0 is the start delay; from 0 to 1 the current entry slides
+	/// creditTime has three phases. Below 0 is the start delay; from 0 to 1 the current entry slides
 	/// along the animation curve; at 1 or above the last entry has finished, and after another
 	/// startDelay the menu returns.
 	/// </summary>
 	private void CreditsUpdate() {
-		if(cTime < 0) {
-			cTime += Time.deltaTime;
-			if(cTime > 0) {
-				cTime = 0;
+		if(creditTime < 0) {
+			creditTime += Time.deltaTime;
+			if(creditTime > 0) {
+				creditTime = 0;
 			}
 		}
-		else if(cTime >= 1f) {
-			cTime += Time.deltaTime	;
-			if(cTime > creditGUI.startDelay + 1) {
+		else if(creditTime >= 1f) {
+			creditTime += Time.deltaTime	;
+			if(creditTime > creditGUI.startDelay + 1) {
 				GameManager.Instance.ChangeState(State.MainMenu);
 			}
 		}
 		else {
-			// x is evaluated before cTime advances, so it lags one step behind the time value.
-			x = creditGUI.textAnimCurve.Evaluate(cTime) * Screen.width;
-			cTime = Mathf.Clamp01(cTime + Time.deltaTime / creditGUI.creditDuration);
+			// The offset is evaluated before creditTime advances, so it lags one step behind the time
+			// value.
+			creditOffsetX = creditGUI.textAnimCurve.Evaluate(creditTime) * Screen.width;
+			creditTime = Mathf.Clamp01(creditTime + Time.deltaTime / creditGUI.creditDuration);
 			
 			foreach(CreditEntryPart part in creditGUI.CreditEntries[creditIndex].CreditEntryParts) {
-				part.currentTextBoxRect.x = x + part.textBoxRect.x;
-				part.currentImageBoxRect.x = x + part.imageBoxRect.x;
+				part.currentTextBoxRect.x = creditOffsetX + part.textBoxRect.x;
+				part.currentImageBoxRect.x = creditOffsetX + part.imageBoxRect.x;
 			}
 
 			// Move to next one
-			if(cTime == 1f) {
+			if(creditTime == 1f) {
 				creditIndex++;
-				// After the last entry the index wraps to 0 but cTime stays at 1, which sends the
+				// After the last entry the index wraps to 0 but creditTime stays at 1, which sends the
 				// next update into the exit phase.
 				if(creditIndex == creditGUI.CreditEntries.Length) {
 					creditIndex = 0;
-					x = Screen.width;
+					creditOffsetX = Screen.width;
 				}
 				else {
 					foreach(CreditEntryPart part in creditGUI.CreditEntries[creditIndex].CreditEntryParts) {
@@ -483,9 +484,9 @@ public partial class GUIManager : MonoBehaviour {
 						part.currentImageBoxRect = part.imageBoxRect;
 						part.currentImageBoxRect.x -= Screen.width;
 
-						// cTime is reset only inside the part loop, so an entry with no parts
-						// leaves cTime at 1.
-						cTime = 0f;
+						// creditTime is reset only inside the part loop, so an entry with no parts
+						// leaves creditTime at 1.
+						creditTime = 0f;
 					}
 				}
 			}

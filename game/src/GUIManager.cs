@@ -474,10 +474,10 @@ public partial class GUIManager : MonoBehaviour {
 
     public CreditVariables creditGUI;
     private Rect exitCreditsRect;
-    private float cTime;
+    private float creditTime;
 
     int creditIndex;
-    float x;
+    float creditOffsetX;
 
     #endregion
 
@@ -573,7 +573,6 @@ public partial class GUIManager : MonoBehaviour {
     private Rect gemPlusIconRect;
 
     private float scanTimeDelta;
-    private Rect tempMenuRect2;
     private float sideMargin;
     private float menuWidth;
     private float inGameMenuWidth;

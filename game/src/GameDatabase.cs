@@ -202,7 +202,7 @@ public class GameDatabase {
 	private void SetFlag(DBFlags flag, bool value) {
 		// Reading Flags here loads the stored value first, so bits that are not touched keep their
 		// saved state.
-		flags = (DBFlags)(value ? (int)Flags | (int)flag : (int)Flags & ~(int)flag);
+		flags = value ? Flags | flag : Flags & ~flag;
 		CPlayerPrefs.SetInt("Flags", (int)flags.Value);
 	}
 	#endregion

@@ -1102,7 +1102,7 @@ public class GameManager : MonoBehaviour
 					MissionsManager.Instance.HandleEvent(MissionEventType.NarrowSpot, 1);
 					AchievementManager.Instance.HandleEvent(AchievementEventType.NarrowSpotTraversed, 1);
 				
-					if ((int)((NarrowSpot)element).orientation == (int)Orientation.Horizontal)
+					if (((NarrowSpot)element).orientation == Orientation.Horizontal)
 						MissionsManager.Instance.HandleEvent(MissionEventType.HorizontalNarrowSpot, 1);
 					else
 						MissionsManager.Instance.HandleEvent(MissionEventType.VerticalNarrowSpot, 1);

@@ -8,7 +8,7 @@ public class LevelSegment
 	public TubeSet[] tubeSets;
 
 	private int maxIndex;
-	private float p;
+	private float biasExponent;
 
 	public LevelSegment ()
 	{
@@ -20,7 +20,7 @@ public class LevelSegment
 	/// </summary>
 	public void Reset ()
 	{
-		p = 1f;
+		biasExponent = 1f;
 		maxIndex = 0;
 		foreach (TubeSet tubeSet in tubeSets) { 
 			if (tubeSet.introduceAtLoop == 0) {
@@ -38,19 +38,19 @@ public class LevelSegment
 	{
 		if (maxIndex < tubeSets.Length) {
 			for (int i = maxIndex; i < tubeSets.Length; i++) {
-				// Adds every newly unlocked set in order. Once any set is added, p stays 0.5 until
-				// Reset.
+				// Adds every newly unlocked set in order. Once any set is added, biasExponent stays
+				// 0.5 until Reset.
 				if (tubeSets[i].introduceAtLoop > LevelManager.Instance.CompletedLoops) {
 					break;
 				}
 				maxIndex++;
-				p = 0.5f;
+				biasExponent = 0.5f;
 			}
 		}
-		// With p = 0.5, value^0.5 leans toward 1, so newer sets are picked more often. For
-		// maxIndex 4 and value 0.25 the sqrt gives 0.5, so index is 2. If maxIndex is 0, index is
-		// 0 and no set is active at all.
-		int index = Mathf.FloorToInt (Mathf.Pow (UnityEngine.Random.value, p) * maxIndex);
+		// With biasExponent = 0.5, value^0.5 leans toward 1, so newer sets are picked more often.
+		// For maxIndex 4 and value 0.25 the sqrt gives 0.5, so index is 2. If maxIndex is 0, index
+		// is 0 and no set is active at all.
+		int index = Mathf.FloorToInt (Mathf.Pow (UnityEngine.Random.value, biasExponent) * maxIndex);
 		if (index == maxIndex)
 			index = maxIndex - 1;
 		return tubeSets [index];

@@ -41,9 +41,9 @@ public class LocalizedDictionary : MonoBehaviour
 	public void Unload ()
 	{
 		for (int i = 0; i < textures.Count; i ++) {
-			KeyValueTexture rw = textures [i];
-			if (rw.texture != null)
-				Resources.UnloadAsset (rw.texture);
+			KeyValueTexture entry = textures [i];
+			if (entry.texture != null)
+				Resources.UnloadAsset (entry.texture);
 		}
 	}
 	

@@ -13,8 +13,8 @@ public class NarrowSpot : InteractiveElement
 	{
 		// Z is rounded to whole degrees. Exactly 0 or 180 is horizontal; any other angle is
 		// vertical.
-		int temp = Mathf.RoundToInt(transform.eulerAngles.z);
-		if(temp == 0 || temp == 180) orientation = Orientation.Horizontal;
+		int roundedAngle = Mathf.RoundToInt(transform.eulerAngles.z);
+		if(roundedAngle == 0 || roundedAngle == 180) orientation = Orientation.Horizontal;
 		else orientation = Orientation.Vertical;
 	}
 	
@@ -22,6 +22,6 @@ public class NarrowSpot : InteractiveElement
 	{
 		base.AddActions(parent);
 		// PostSetup is queued on the parent segment instead of running in Setup.
-		parent.AddAction(new System.Action(PostSetup));
+		parent.AddAction(PostSetup);
 	}
 }

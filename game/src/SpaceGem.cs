@@ -148,9 +148,9 @@ public class SpaceGem : InteractiveElement
 	protected override void AddActions(TubeSegment parent)
 	{
 		base.AddActions(parent);
-		parent.AddAction(new System.Action(PostSetup));
+		parent.AddAction(PostSetup);
 		// DoUpdate is also queued on the parent segment for gems placed in the tunnel.
-		parent.AddAction(new System.Action(DoUpdate));
+		parent.AddAction(DoUpdate);
 	}
 	
 }

@@ -272,11 +272,11 @@ public class SplashScreenGUI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Example: a left border of 5 with x = 1.5 gives 7.5, which rounds to 8.
+	/// Example: a left border of 5 with scale = 1.5 gives 7.5, which rounds to 8.
 	/// </summary>
-	RectOffset ScaleAndRoundBorders (RectOffset rectOffset, float x)
+	RectOffset ScaleAndRoundBorders (RectOffset rectOffset, float scale)
 	{
-		return new RectOffset (Mathf.RoundToInt (rectOffset.left * x), Mathf.RoundToInt (rectOffset.right * x),
-		                       Mathf.RoundToInt (rectOffset.top * x), Mathf.RoundToInt (rectOffset.bottom * x));
+		return new RectOffset (Mathf.RoundToInt (rectOffset.left * scale), Mathf.RoundToInt (rectOffset.right * scale),
+		                       Mathf.RoundToInt (rectOffset.top * scale), Mathf.RoundToInt (rectOffset.bottom * scale));
 	}
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Drives the swipe-arrow hint. The value a moves along the swipe and alpha curves, and a = 2 means
-/// idle.
+/// Drives the swipe-arrow hint. The value curveTime moves along the swipe and alpha curves, and
+/// curveTime = 2 means idle.
 /// </summary>
 public class TutorialManager : MonoBehaviour
 {
@@ -46,7 +46,7 @@ public class TutorialManager : MonoBehaviour
 	private float animationScale = 1f;
 
 	// the current position on the time axis of the animation curves
-	private float a = 2f;
+	private float curveTime = 2f;
 
 	// outside of viewable camera view (useful if we want to have the arrows off-screen until they are enabling in the tutorial)
 	Vector3 offscreenPos = new Vector3(0, 0, -100f);
@@ -73,8 +73,8 @@ public class TutorialManager : MonoBehaviour
 		
 		arrowMaterial.SetFloat("_Alpha", 0f);
 		
-		// Setting a = 2 stops the animation but does not move the arrow offscreen.
-		a = 2;
+		// Setting curveTime = 2 stops the animation but does not move the arrow offscreen.
+		curveTime = 2;
 	}
 	
 	public void ShowTutorialMSG(TutorialTrigger tutorialTrigger)
@@ -90,7 +90,7 @@ public class TutorialManager : MonoBehaviour
 			break;
 			
 			case TutorialMessage.Done:
-				// Clearing the flag and setting a = 2 lets the coroutine exit after its current
+				// Clearing the flag and setting curveTime = 2 lets the coroutine exit after its current
 				// frame.
 				tutorialUpdateRunning = false;
 
@@ -102,7 +102,7 @@ public class TutorialManager : MonoBehaviour
 				// hide object
 				arrowRoot.localPosition = offscreenPos;
 				arrowMaterial.SetFloat("_Alpha", 0f);
-				a = 2f;
+				curveTime = 2f;
 				
 			break;
 
@@ -113,7 +113,7 @@ public class TutorialManager : MonoBehaviour
 				// The rotation of the arrow object accounts for either one of them, so an animation scale
 				// is the only necessary difference between these two situations
 				animationScale = (tutorialTrigger.tutorialMessage == TutorialMessage.SwipeLeft ||
-				                  (int)tutorialTrigger.tutorialMessage == 0) ? 0.8f : 1f;
+				                  tutorialTrigger.tutorialMessage == TutorialMessage.SwipeRight) ? 0.8f : 1f;
 				
 				arrowRoot.localPosition = Vector3.zero;
 				arrowRoot.eulerAngles = new Vector3(0, 0, 90 * (int)tutorialTrigger.tutorialMessage);
@@ -121,8 +121,8 @@ public class TutorialManager : MonoBehaviour
 				// Enable the arrowRenderer
 				arrowRenderer.enabled = true;
 				
-				// start playing at a=0 in the curve
-				a = 0f;
+				// start playing at curveTime = 0 in the curve
+				curveTime = 0f;
 
 			break;
 		}
@@ -146,33 +146,33 @@ public class TutorialManager : MonoBehaviour
 		tutorialUpdateRunning = true;
         do
 		{
-			if(a < 2)
+			if(curveTime < 2)
 			{
 				// play the curve(s) at our own speed (preferrably a bit faster to give off the impression to the player that this is important and that movement is required
-				a += RealTime.Instance.deltaTime * arrowAnimSpeed;
+				curveTime += RealTime.Instance.deltaTime * arrowAnimSpeed;
 				
 				// if we have reached the end of the animation, but we are still in the trigger zone, replay
 				// otherwise, disable the renderer (since this is run every frame, the renderer will be disabled next frame as well.
-				if (a >= 1.4f)
+				if (curveTime >= 1.4f)
 				{
 					if (inTrigger)
-						a = 0f;
+						curveTime = 0f;
 					// if we did not re-start the algorithm, disable the renderer so we only see it while the tutorial triggers are active
 					else
 					{
 						arrowRoot.localPosition = offscreenPos;
 						arrowRenderer.enabled = false;
-						a = 2f;
+						curveTime = 2f;
 					}
 				}
 
 				// gather the alpha from the corresponding alpha curve, and update the alpha of the arrow material object
-				arrowMaterial.SetFloat("_Alpha", alpha.Evaluate(a));
+				arrowMaterial.SetFloat("_Alpha", alpha.Evaluate(curveTime));
 
 				// gather the position of the swipe from the corresponding curve
 				// Scale the x value so we have the possibility of creating smaller or wider arrow swipes
 				// without regenerating a new curve/material
-				arrowPosition.x = swipe.Evaluate(a) * animationScale;
+				arrowPosition.x = swipe.Evaluate(curveTime) * animationScale;
 
 				arrowGeometry.localPosition = arrowPosition;
 			}
@@ -200,7 +200,7 @@ public class TutorialManager : MonoBehaviour
 			// Advances one step per frame.
 			yield return null;
 			
-		} while(tutorialUpdateRunning || a < 2f);
+		} while(tutorialUpdateRunning || curveTime < 2f);
 	}
 
 	public string TutorialText
