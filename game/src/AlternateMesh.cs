@@ -8,7 +8,7 @@ public class AlternateMesh : InteractiveElement
 	// Use this for initialization
 	void Start () 
 	{
-		meshFilter = base.GetComponent<MeshFilter>();
+		meshFilter = GetComponent<MeshFilter>();
 	}
 	
 	protected override void Setup ()

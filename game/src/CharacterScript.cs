@@ -42,7 +42,7 @@ public class CharacterScript : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		this.renderers = base.GetComponentsInChildren<Renderer>();
+		this.renderers = GetComponentsInChildren<Renderer>();
 
 		// Stops any auto-played clip so the layered idle set up in Start is the only one running.
 		animation.Stop();

@@ -15,7 +15,7 @@ public class Collumn : InteractiveElement {
 	
 	// Use this for initialization
 	void Start () {
-		thisMeshFilter = base.GetComponent<MeshFilter>();
+		thisMeshFilter = GetComponent<MeshFilter>();
 	}
 	
 	/// <summary>

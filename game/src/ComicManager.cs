@@ -37,9 +37,7 @@ public class ComicManager : MonoBehaviour
 	{
 		ComicManager.instance = this;
 
-		var tmpComics = this.comics;
-		
-		foreach(var comic in tmpComics)
+		foreach(var comic in this.comics)
 		{
 			comic.Initialize();
 		}

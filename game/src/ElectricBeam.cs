@@ -97,7 +97,7 @@ public class ElectricBeam : InteractiveElement
 	{
 		// The mesh is copied so vertex edits do not change the shared asset used by other beams.
 		lightningMesh = (Mesh)Instantiate(lightningMesh); 
-		(GetComponent<MeshFilter>()as MeshFilter).mesh = lightningMesh;
+		GetComponent<MeshFilter>().mesh = lightningMesh;
 		
 		lightningVerts = lightningMesh.vertices;	
 		lightningColors = lightningMesh.colors;

@@ -159,16 +159,16 @@ public class FacebookManagerIOS : AFacebookManager
                 getScoresCallback(false, entries.ToArray());
                 return;
             }
-            var aList = (List<object>)jsonObject["data"];
+            var data = (List<object>)jsonObject["data"];
 
-            for (int i = 0; i < aList.Count; ++i)
+            for (int i = 0; i < data.Count; ++i)
             {
-                var aItem = (Dictionary<string, object>)aList[i];
+                var item = (Dictionary<string, object>)data[i];
 
-                var userDict = (Dictionary<string, object>)aItem["user"];
+                var userDict = (Dictionary<string, object>)item["user"];
                 var userId = (string)userDict["id"];
                 var userName = (string)userDict["name"];
-                var score = (int)(long)aItem["score"];
+                var score = (int)(long)item["score"];
                 // Rank is the 1-based position in the returned list.
                 entries.Add(new HighScoreEntry(userId, userName, score, i + 1, false));
             }

@@ -40,8 +40,8 @@ public class FighterManager : MonoBehaviour {
 			if(radius == -1) {
 				// Read once, then the collider is destroyed; later reads use the cached value, so
 				// the first read must come first.
-				radius = ((SphereCollider)base.collider).radius;
-				Destroy(base.collider);
+				radius = ((SphereCollider)collider).radius;
+				Destroy(collider);
 			}
 			return radius;
 		}

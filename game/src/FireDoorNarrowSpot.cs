@@ -26,24 +26,24 @@ public class FireDoorNarrowSpot : TunnelElement {
         // Children are matched by exact name; any child without one of the two door names is taken
         // as the sound trigger.
         for (int i = 0; i < transform.childCount; ++i) {
-            Transform transform = this.transform.GetChild(i);
-            if (transform.name.Equals("Left/Top Door"))
+            Transform child = transform.GetChild(i);
+            if (child.name.Equals("Left/Top Door"))
             {
-                topLeftDoor = transform;
+                topLeftDoor = child;
             }
-            else if (transform.name.Equals("Right/Bottom Door"))
+            else if (child.name.Equals("Right/Bottom Door"))
             {
-                bottomRightDoor = transform;
+                bottomRightDoor = child;
             }
             else
             {
-                soundTrigger = transform;
+                soundTrigger = child;
             }
         }
 
         // The prefab layout is recorded once so TearDown can restore it before the section is
         // reused.
-        InitialRotation = this.transform.localRotation;
+        InitialRotation = transform.localRotation;
         InitialTopLeftDoorPosition = topLeftDoor.localPosition;
         InitialBottomRightDoorPosition = bottomRightDoor.localPosition;
         InitialSoundTriggerPosition = soundTrigger.localPosition;

@@ -104,7 +104,7 @@ public class FireDoorNarrowSpotController : TunnelElement {
         bool rotated = Mathf.Approximately(Mathf.Abs(Mathf.DeltaAngle(0, door.transform.localEulerAngles.z)), 90);
         if (Random.value <= rotationProbability) {
             rotated = Random.value < 0.5f;
-            configuration.rotation = rotated ? Quaternion.AngleAxis(90, new Vector3(0, 0, 1)) : Quaternion.identity;
+            configuration.rotation = rotated ? Quaternion.AngleAxis(90, Vector3.forward) : Quaternion.identity;
         }
 
         if (Random.value <= positionProbability) {

@@ -194,7 +194,7 @@ public class FlappyGate : TunnelElement {
 		// has passed clearDistance.
 		float min1 = transform.FindChild("DrillHolder").renderer.bounds.min.z;
 		float min2 = drill.renderer.bounds.min.z;
-		float min3 = gates[0].renderer.bounds.min.z;;
+		float min3 = gates[0].renderer.bounds.min.z;
 		float min4 = gates[1].renderer.bounds.min.z;
 		
 		float zmin = Mathf.Min(new float[] {min1, min2, min3, min4});

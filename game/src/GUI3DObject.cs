@@ -125,13 +125,11 @@ public class GUI3DObject : MonoBehaviour
 
     protected virtual void RecalculatePosition(Rect rect, float screenWidth, float screenHeight)
     {
-        Camera theCamera = null;
-        bool cameraEnabled = true;
-        theCamera = parent.parentCamera;
+        Camera theCamera = parent.parentCamera;
 
         if (theCamera == null)
             theCamera = Camera.main;
-        cameraEnabled = theCamera.enabled;
+        bool cameraEnabled = theCamera.enabled;
         // ScreenToWorldPoint needs the camera enabled, so it is turned on for the maths and
         // restored at the end.
         theCamera.enabled = true;
@@ -160,53 +158,53 @@ public class GUI3DObject : MonoBehaviour
 
         // Border widths are pixels; they are turned into world units by their share of the rect
         // size.
-        float pH = ((float)border.top / rect.height) * h;
-        float pF = ((float)border.bottom / rect.height) * h;
-        float pL = ((float)border.left / rect.width) * w;
-        float pR = ((float)border.right / rect.width) * w;
+        float topBorder = ((float)border.top / rect.height) * h;
+        float bottomBorder = ((float)border.bottom / rect.height) * h;
+        float leftBorder = ((float)border.left / rect.width) * w;
+        float rightBorder = ((float)border.right / rect.width) * w;
 
         // Vertex index is row*4 + column; rows run top to bottom, columns left to right.
         vertices[0] = new Vector3(x, y, 0);
-        vertices[4] = new Vector3(x, y - pH, 0);
-        vertices[8] = new Vector3(x, y - h + pF, 0);
+        vertices[4] = new Vector3(x, y - topBorder, 0);
+        vertices[8] = new Vector3(x, y - h + bottomBorder, 0);
         vertices[12] = new Vector3(x, y - h, 0);
 
-        vertices[1] = new Vector3(x + pL, y, 0);
-        vertices[5] = new Vector3(x + pL, y - pH, 0);
-        vertices[9] = new Vector3(x + pL, y - h + pF, 0);
-        vertices[13] = new Vector3(x + pL, y - h, 0);
+        vertices[1] = new Vector3(x + leftBorder, y, 0);
+        vertices[5] = new Vector3(x + leftBorder, y - topBorder, 0);
+        vertices[9] = new Vector3(x + leftBorder, y - h + bottomBorder, 0);
+        vertices[13] = new Vector3(x + leftBorder, y - h, 0);
 
-        vertices[2] = new Vector3(x + w - pR, y, 0);
-        vertices[6] = new Vector3(x + w - pR, y - pH, 0);
-        vertices[10] = new Vector3(x + w - pR, y - h + pF, 0);
-        vertices[14] = new Vector3(x + w - pR, y - h, 0);
+        vertices[2] = new Vector3(x + w - rightBorder, y, 0);
+        vertices[6] = new Vector3(x + w - rightBorder, y - topBorder, 0);
+        vertices[10] = new Vector3(x + w - rightBorder, y - h + bottomBorder, 0);
+        vertices[14] = new Vector3(x + w - rightBorder, y - h, 0);
 
         vertices[3] = new Vector3(x + w, y, 0);
-        vertices[7] = new Vector3(x + w, y - pH, 0);
-        vertices[11] = new Vector3(x + w, y - h + pF, 0);
+        vertices[7] = new Vector3(x + w, y - topBorder, 0);
+        vertices[11] = new Vector3(x + w, y - h + bottomBorder, 0);
         vertices[15] = new Vector3(x + w, y - h, 0);
 
         Texture tex = renderer.sharedMaterial.GetTexture("_MainTexture");
         
         // UV cut lines come from the border in texture pixels, so edges keep the texture's own
         // proportions.
-        float lp = (float)border.left / tex.width;
-        float rp = ((float)tex.width - border.right) / tex.width;
-        float fp = ((float)tex.height - border.top) / tex.height;
-        float hp = (float)border.bottom / tex.height;
+        float uvLeft = (float)border.left / tex.width;
+        float uvRight = ((float)tex.width - border.right) / tex.width;
+        float uvTop = ((float)tex.height - border.top) / tex.height;
+        float uvBottom = (float)border.bottom / tex.height;
 
-        uvs[1] = new Vector2(lp, 1);
-        uvs[2] = new Vector2(rp, 1);
-        uvs[4] = new Vector2(0, fp);
-        uvs[5] = new Vector2(lp, fp);
-        uvs[6] = new Vector2(rp, fp);
-        uvs[7] = new Vector2(1f, fp);
-        uvs[8] = new Vector2(0, hp);
-        uvs[9] = new Vector2(lp, hp);
-        uvs[10] = new Vector2(rp, hp);
-        uvs[11] = new Vector2(1f, hp);
-        uvs[13] = new Vector2(lp, 0);
-        uvs[14] = new Vector2(rp, 0);
+        uvs[1] = new Vector2(uvLeft, 1);
+        uvs[2] = new Vector2(uvRight, 1);
+        uvs[4] = new Vector2(0, uvTop);
+        uvs[5] = new Vector2(uvLeft, uvTop);
+        uvs[6] = new Vector2(uvRight, uvTop);
+        uvs[7] = new Vector2(1f, uvTop);
+        uvs[8] = new Vector2(0, uvBottom);
+        uvs[9] = new Vector2(uvLeft, uvBottom);
+        uvs[10] = new Vector2(uvRight, uvBottom);
+        uvs[11] = new Vector2(1f, uvBottom);
+        uvs[13] = new Vector2(uvLeft, 0);
+        uvs[14] = new Vector2(uvRight, 0);
         
         mesh.vertices = vertices;
         mesh.uv = uvs;

@@ -509,7 +509,7 @@ public partial class GUIManager : MonoBehaviour
         Rect localRect = gameOverGUI.scrollGroupRects[highScoreEntries.Length - scrollId-1];
         // Both icons use the Facebook rect's y offset within a row, so they sit at the same
         // height.
-        fbButtonRect.y = localRect.y + gameOverGUI.shareScoreFBRect.y;;
+        fbButtonRect.y = localRect.y + gameOverGUI.shareScoreFBRect.y;
         twitterButtonRect.y = localRect.y + gameOverGUI.shareScoreFBRect.y;
         // The share button's y offset is half the icon's offset, matching its taller height.
         shareButtonRect.y = localRect.y + gameOverGUI.shareScoreFBRect.y * .5f;
