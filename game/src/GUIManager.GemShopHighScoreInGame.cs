@@ -344,7 +344,7 @@ public partial class GUIManager : MonoBehaviour
     void BuyProduct(StoreProduct sp)
     {
         // The doubler is never bought twice: a second click only shows the already-owned popup.
-        if (sp.productID == ProductID.US_NG_SH_GemDoubler_01 && GameDatabase.Instance.DoubleGems)
+        if ((int)sp.productID == 0 && GameDatabase.Instance.DoubleGems)
         {
 			this.drawPopup += this.DrawAlreadyOwnedGemDoublerPopUp;
             return;

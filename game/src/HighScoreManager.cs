@@ -183,7 +183,7 @@ public class HighScoreManager : MonoBehaviour
 		var playerHighScoreEntry = this.GetPlayerHighScore(true);
 		if(playerHighScoreEntry == null)
 		{
-			playerHighScoreEntry = new HighScoreEntry(this.UserId, "Me", 0, 0);
+			playerHighScoreEntry = new HighScoreEntry(this.UserId, HighScoreManager.Me, 0, 0);
 			Array.Resize(ref this.facebookHighScoreArray, this.facebookHighScoreArray.Length + 1);
 			this.facebookHighScoreArray[this.facebookHighScoreArray.Length - 1] = playerHighScoreEntry;
 		}

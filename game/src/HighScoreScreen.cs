@@ -41,7 +41,6 @@ public class HighScoreScreen : MonoBehaviour
 			fighters [selectedFighter].transform.localPosition = Vector3.zero;
 			fighters [selectedFighter].transform.localRotation = Quaternion.identity;
 			fighters [selectedFighter].transform.localScale = Vector3.one;
-			fighters [selectedFighter].transform.localRotation = fighters [selectedFighter].transform.localRotation;
 			animationRoot.Play ();
 			SoundManager.Instance.PlaySound (newHighScoreSound, false, 1f);
 		} else {

@@ -261,7 +261,7 @@ public class JoyRideManager : MonoBehaviour
 				
 				gemCount++;
 				
-				Vector3 tmpNewpos = new Vector3((float)horizontalLane, (float)verticalLane, 100-gemDistTracker);
+				Vector3 tmpNewpos = new Vector3(horizontalLane, verticalLane, 100-gemDistTracker);
 				
 				//This function is the same as above, but in a lower number (5 gems) and the shape is at the end,
 				//also there is a variation that allows the start of the gem trail to be differnt from the end( shorter, always tight )

@@ -248,9 +248,9 @@ public class NTime
 				ulong milliseconds = ((ulong)BitConverter.ToUInt32 (intPart, 0) * 1000L);
 				// The fraction counts units of 1/2^32 of a second. Example: 0x80000000 gives 1000
 				// * 2^31 / 2^32 = 500 ms.
-				ulong milliseconds2 = ((ulong)BitConverter.ToUInt32 (fractPart, 0) * 1000L) / 0x100000000L;
+				ulong fractionMilliseconds = ((ulong)BitConverter.ToUInt32 (fractPart, 0) * 1000L) / 0x100000000L;
 				
-				Int64 totalMilliseconds = (Int64)(milliseconds + milliseconds2);
+				Int64 totalMilliseconds = (Int64)(milliseconds + fractionMilliseconds);
 				
 				// The seconds are counted from the start of 1900 in UTC.
 				DateTime startOfEpoch = new DateTime (1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);

@@ -31,13 +31,13 @@ public class RewardManager : MonoBehaviour
 	{
 		float randomProbability = Random.Range(0, probabilitySum);
 		
-		float probabilitySunPartial = 0;
+		float probabilityPartialSum = 0;
 		int index;
 		for(index = 0; index < rewardItems.Length; index++)
 		{
-			probabilitySunPartial += rewardItems[index].probability;
+			probabilityPartialSum += rewardItems[index].probability;
 			
-			if(randomProbability <= probabilitySunPartial)
+			if(randomProbability <= probabilityPartialSum)
 				break;
 		}
 		

@@ -7,7 +7,7 @@ public class RotatingDecoration : TunnelElement {
 	public Transform rotatingObjectTransform;
 	public float angularSpeed = 150.0f;
 	
-	private Vector3 up = new Vector3(0, 1.0f, 0);
+	private Vector3 up = Vector3.up;
   
 	void DoUpdate() {
 		// rotate around the Y axis

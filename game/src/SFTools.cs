@@ -4,11 +4,15 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// Judges how a moving object meets a box from its last two positions, and whether it was changing
-/// lane (direction) at the time.
+/// Static helpers: collision typing, screen sizes, rect scaling, GUI buttons and painting,
+/// component lookups and number formatting.
 /// </summary>
 public static class SFTools
 {
+	/// <summary>
+	/// Judges how a moving object meets a box from its last two positions, and whether it was
+	/// changing lane (direction) at the time.
+	/// </summary>
 	public static CollisionType GetCollisionType(Bounds bounds, Vector3 position, Vector3 oldPosition, Direction direction)
 	{
 		// With no direction change, every hit counts as head-on.

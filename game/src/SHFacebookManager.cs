@@ -61,7 +61,7 @@ public class SHFacebookManager : MonoBehaviour
 		// assigned to drawPopup.
 		if (!pauseStatus && GUIManager.Instance.drawPopup != null && GUIManager.Instance.drawPopup == new GUIManager.DrawPopup(GUIManager.Instance.DrawWatingPopup))
 		{
-			GUIManager.Instance.drawPopup -= new GUIManager.DrawPopup(GUIManager.Instance.DrawWatingPopup);
+			GUIManager.Instance.drawPopup -= GUIManager.Instance.DrawWatingPopup;
 		}
 	}
 

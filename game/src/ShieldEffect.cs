@@ -37,9 +37,8 @@ public class ShieldEffect : MonoBehaviour {
 			// Uses RealTime so the scrolling keeps running when Time.timeScale is 0. Past 1 the
 			// offset wraps back to one frame's delta.
 			if (uvOffset.y < 1) uvOffset.y += RealTime.Instance.deltaTime;
-			else uvOffset.y = 0.0f+RealTime.Instance.deltaTime;
+			else uvOffset.y = RealTime.Instance.deltaTime;
 			
-			shieldTransform.localScale = shieldTransform.localScale;
 			shieldTransform.Rotate(0,0,RealTime.Instance.deltaTime * rotationSpeed, Space.Self);
 			shieldRenderer.material.SetTextureOffset("_MainTex", uvOffset);
 		}

@@ -118,7 +118,6 @@ public class SpaceDock : MonoBehaviour
 		spaceheadsTitleTransform.position = spaceheadsTitleTransformDummy.position;
 		spaceheadsTitleTransform.rotation = spaceheadsTitleTransformDummy.rotation;
 
-        scoreSignTransform.position = scoreSignTransform.position;
     }
 
     /// <summary>

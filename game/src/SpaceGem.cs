@@ -16,7 +16,7 @@ public class SpaceGem : InteractiveElement
 	/// (1,0,0,0) is a 180° turn about X, not Quaternion.identity. The glow is held at it so the
 	/// spin never turns it.
 	/// </summary>
-	private readonly Quaternion identity = new Quaternion(1f, 0f, 0f, 0f);
+	private readonly Quaternion glowRotation = new Quaternion(1f, 0f, 0f, 0f);
 	public bool BeeingCollectedWithMagnet {
 		get { return beeingCollectWithMagnet; }
 	}
@@ -87,7 +87,7 @@ public class SpaceGem : InteractiveElement
 		// The angle follows depth, 10° per unit, so neighbouring gems spin out of phase.
 		transform.rotation = Quaternion.AngleAxis(transform.position.z * 10, Vector3.up);
 		
-		glowTransform.rotation = identity;
+		glowTransform.rotation = glowRotation;
 	}
 	
 	public void DoUpdate()
@@ -95,7 +95,7 @@ public class SpaceGem : InteractiveElement
 		//Do not update if the gem is not on screen
 		if(!renderers[0].isVisible) return;
 		transform.localRotation *= Quaternion.AngleAxis(Time.deltaTime * angularSpeed, Vector3.up);
-		glowTransform.rotation = identity;
+		glowTransform.rotation = glowRotation;
 		
 		if(GameDatabase.Instance.GetCondition(ConditionType.Magnet))
 		{

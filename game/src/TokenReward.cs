@@ -31,9 +31,8 @@ public class TokenReward : RewardItem
 	{
 		// The message only appears on the collection that completes the unlock.
 		if (this.Depeleted) {
-			Character c = character;
 			GUIManager.Instance.ShowMessage(Localized.MESSAGE_UNLOCKABLE.InsertSubStrings(
-				new string[] {CharacterManager.Instance.GetCharacter(character).characterName}), 0, c);
+				new string[] {CharacterManager.Instance.GetCharacter(character).characterName}), 0, character);
 		}
 	}
 

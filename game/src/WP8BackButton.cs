@@ -38,16 +38,16 @@ public class WP8BackButton : MonoBehaviour {
 	}
 
 	void DoPopup() {
-		Delegate[] Temp_actions = GUIManager.Instance.drawPopup.GetInvocationList();
+		Delegate[] invocationList = GUIManager.Instance.drawPopup.GetInvocationList();
 		// Back acts only when exactly one draw method is subscribed. With several, the popup stays
 		// open.
-		if(Temp_actions.Length!=1) return;
+		if(invocationList.Length!=1) return;
 		
 		// Popups are matched by method name, so renaming those methods changes this. Any other
 		// single popup is just closed.
-		if(Temp_actions[0].Method.Name.Equals("DrawNeedGemsPopup")){
+		if(invocationList[0].Method.Name.Equals("DrawNeedGemsPopup")){
 			GUIManager.Instance.CancelNeedGemsPopup();
-		} else if(Temp_actions[0].Method.Name.Equals("DrawContinuePopUp")) {
+		} else if(invocationList[0].Method.Name.Equals("DrawContinuePopUp")) {
 			GameManager.Instance.EndGame();
 		}
 		
