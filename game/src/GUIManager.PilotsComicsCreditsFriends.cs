@@ -574,11 +574,11 @@ public partial class GUIManager : MonoBehaviour {
 		ConstructFriendsHighScoreScrollViewRects(Mathf.Max(2, friendsEntries.Length));
 
 		// If the player is not in the list, the view targets the first row.
-		int playerRect = System.Array.IndexOf(friendsEntries, playerEntry);
-		if(playerRect == -1) {
-			playerRect = 0;
+		int playerRow = System.Array.IndexOf(friendsEntries, playerEntry);
+		if(playerRow == -1) {
+			playerRow = 0;
 		}
-		Rect playerScoreRect = friendsGUI.scrollGroupRects[playerRect];
+		Rect playerScoreRect = friendsGUI.scrollGroupRects[playerRow];
 		// When the content fits in the view there is nothing to scroll, so the maximum is 0.
 		float maxScrollPosition = friendsGUI.scrollGroupViewRect.height - friendsGUI.scrollGroupRect.height;
 		if(friendsGUI.scrollGroupViewRect.height <= friendsGUI.scrollGroupRect.height) {

@@ -195,22 +195,22 @@ public partial class GUIManager : MonoBehaviour
         Array.Resize(ref names, count);
         Array.Resize(ref scores, count);
 
-        float V = position.width;
-        float W = templateRect.height;
+        float rowWidth = position.width;
+        float rowHeight = templateRect.height;
 
         for (int i = 0; i < count; ++i)
         {
             // Row tops are rounded to whole pixels so the text does not blur. Example: (120 + 5) *
             // 3 = 375.
-            float Y = Mathf.RoundToInt((templateRect.height + spacing) * i);
+            float rowTop = Mathf.RoundToInt((templateRect.height + spacing) * i);
 
             // Each group spans the full view width. The rank, name and score rects below are
             // offsets inside that row.
-            groups[i] = new Rect(0, Y, V, W);
+            groups[i] = new Rect(0, rowTop, rowWidth, rowHeight);
 
-            ranks[i] = new Rect(templateRank.x, Y + templateRank.y, templateRank.width, templateRank.height);
-            names[i] = new Rect(templateName.x, Y + templateName.y, templateName.width, templateName.height);
-            scores[i] = new Rect(templateScore.x, Y + templateScore.y, templateScore.width, templateScore.height);
+            ranks[i] = new Rect(templateRank.x, rowTop + templateRank.y, templateRank.width, templateRank.height);
+            names[i] = new Rect(templateName.x, rowTop + templateName.y, templateName.width, templateName.height);
+            scores[i] = new Rect(templateScore.x, rowTop + templateScore.y, templateScore.width, templateScore.height);
         }
     }
 
