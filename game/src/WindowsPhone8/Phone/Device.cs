@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace WindowsPhone8.Phone
 {
 #if !UNITY_WP8_SDK
